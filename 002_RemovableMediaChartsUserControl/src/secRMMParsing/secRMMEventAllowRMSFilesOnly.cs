@@ -69,7 +69,7 @@ namespace secRMMParsing
                     case FieldOffset.SourceShare:
                     case FieldOffset.SourceDomain:
                     case FieldOffset.SourceFileFullPath:
-                    case FieldOffset.Program:
+                    case FieldOffset.ProgramName:
                     case FieldOffset.ProgramFullPath:
                     case FieldOffset.AdditionalProgramInfo:
                         boolResult = true;

@@ -229,6 +229,7 @@ namespace secRMMParsing
                 // Any parse failure is appended to a text file in the current working directory
                 // and null is returned, so the caller must handle a null record. The fields are
                 // separated by '~', and the message may itself contain line breaks.
+                EventRecord = null;
                 using (StreamWriter writer2 = File.AppendText(m_stringParsingErrorLogFile))
                 {
                     string line = string.Format("{0}~{1}~{2}~{3}", longId_in, DateTimeCreated_in, stringMachineName_in, stringMessage_in);
@@ -1222,6 +1223,32 @@ namespace secRMMParsing
             ConfigurationTarget = 23,
             PropertyOperationStatus = 24,
             AdditionalProgramInfo = 25,
+            // columns named by SupportsColumn that no event stores a value for
+            DevicePnPDeviceID = 26,
+            MobileDeviceID = 27,
+            SourceFileDeviceType = 28,
+            SourceFileSerialNumber = 29,
+            SourceFileVidPid = 30,
+            SourceFileStatus = 31,
+            UserProgDir = 32,
+            UserProduct = 33,
+            UserModel = 34,
+            UserType = 35,
+            UserNumber = 36,
+            UserPurchasedFromWhere = 37,
+            UserPurchasedOfWhom = 38,
+            EventType = 39,
+            ClientName = 40,
+            ClientUserName = 41,
+            ClientUserDomain = 42,
+            TargetShare = 43,
+            TargetDomain = 44,
+            TargetFileFullPath = 45,
+            SourceShare = 46,
+            SourceDomain = 47,
+            SourceFileFullPath = 48,
+            ProgramFullPath = 49,
+            GooglePlayMusic = 50,
         }
 
         #endregion

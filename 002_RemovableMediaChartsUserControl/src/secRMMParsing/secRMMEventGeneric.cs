@@ -16,6 +16,17 @@ namespace secRMMParsing
 		{
 		}
 
+		// Every column value is supplied by Fill, so nothing is parsed from the message here.
+		public override void AddUnCommonData()
+		{
+		}
+
+		// A record filled from the log carries all 25 columns, so each one is relevant.
+		public override bool SupportsColumn(int intColumnNumber_in)
+		{
+			return true;
+		}
+
 		/// <summary>
 		/// The values are added in FieldOffset order, from Event to AdditionalProgramInfo, so a new
 		/// column must be added here in the same position.

@@ -129,8 +129,8 @@ namespace secRMMParsing {
 					case FieldOffset.PropertyAction:
 					case FieldOffset.PropertyName:
 					case FieldOffset.PropertyOperationStatus:
-					case FieldOffset.PropertyPreviousValue:
-					case FieldOffset.PropertySetFor:
+					case FieldOffset.PreviousPropertyValue:
+					case FieldOffset.ConfigurationTarget:
 					case FieldOffset.PropertyValue:
 
 					case FieldOffset.User:
