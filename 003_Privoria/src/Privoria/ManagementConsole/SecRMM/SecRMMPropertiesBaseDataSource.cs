@@ -396,6 +396,13 @@ namespace Privoria.ManagementConsole.SecRMM
             SCCM
         }
 
+        // What SetSecRMMProperty returns: 0 is success.
+        public enum Result
+        {
+            SUCCESS = 0,
+            FAILURE
+        }
+
         #endregion enums
     }
 }

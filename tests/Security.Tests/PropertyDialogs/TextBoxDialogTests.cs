@@ -1,0 +1,104 @@
+using System.Windows.Forms;
+using Privoria.ManagementConsole.SecRMM;
+using Xunit;
+
+namespace Security.Tests.PropertyDialogs
+{
+    [Collection("PropertyDialogs")]
+    public class TextBoxDialogTests
+    {
+        private static System.Tuple<bool, int> Confirm(MemoryDataSource data, string name, string stored, string typed = null, bool? enforce = null)
+        {
+            return DialogHarness.ConfirmWithOK(() =>
+            {
+                FormForTextBoxSecRMMProperties form = new FormForTextBoxSecRMMProperties(data);
+                form.Initialize(name, stored);
+                return form;
+            }, form =>
+            {
+                if (typed != null) DialogHarness.Control<TextBox>(form, "textBoxSecRMMPropertyValue").Text = typed;
+                if (enforce.HasValue) DialogHarness.Control<CheckBox>(form, "checkBoxEnforceWhenPluggedIn").Checked = enforce.Value;
+            });
+        }
+
+        [Fact]
+        public void EditedListIsStored()
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            var result = Confirm(data, "AllowedPrograms", @"C:\a.exe", @" C:\a.exe;C:\b.exe ");
+
+            Assert.True(result.Item1);
+            Assert.Equal(@"C:\a.exe;C:\b.exe", data.GetSecRMMProperty("AllowedPrograms"));
+        }
+
+        [Theory]
+        [InlineData("[EnforceWhenPluggedIn]123;456", null, "[EnforceWhenPluggedIn]123;456")]
+        [InlineData("[enforcewhenpluggedin]123", null, "[EnforceWhenPluggedIn]123")]
+        [InlineData("[EnforceWhenPluggedIn]123;456", false, "123;456")]
+        [InlineData("123", true, "[EnforceWhenPluggedIn]123")]
+        [InlineData("123", null, "123")]
+        public void EnforceWhenPluggedInPrefixFollowsTheCheckBox(string stored, bool? enforce, string expected)
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            Confirm(data, "AllowedSerialNumbers", stored, null, enforce);
+
+            Assert.Equal(expected, data.GetSecRMMProperty("AllowedSerialNumbers"));
+        }
+
+        [Fact]
+        public void EnforcePrefixIsKeptAsTextForOtherProperties()
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            Confirm(data, "AllowedDirectories", @"[EnforceWhenPluggedIn]C:\x\");
+
+            Assert.Equal(@"[EnforceWhenPluggedIn]C:\x\", data.GetSecRMMProperty("AllowedDirectories"));
+        }
+
+        [Theory]
+        [InlineData("MD5")]
+        [InlineData("sha256")]
+        [InlineData("SHA384")]
+        public void HashAlgorithmAcceptsTheThreeNames(string typed)
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            var result = Confirm(data, "HashAlgorithm", "", typed);
+
+            Assert.True(result.Item1);
+            Assert.Equal(typed, data.GetSecRMMProperty("HashAlgorithm"));
+        }
+
+        [Theory]
+        [InlineData("HashAlgorithm", "SHA1")]
+        [InlineData("HashAlgorithm", "MD5;SHA256")]
+        [InlineData("AllowedUsers", "<AD:Group:?>")]
+        public void RejectedValueKeepsTheDialogOpenAndStoresNothing(string name, string typed)
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            var result = Confirm(data, name, "", typed);
+
+            Assert.False(result.Item1);
+            Assert.Equal(1, result.Item2);
+            Assert.Empty(data.Sets);
+        }
+
+        [Fact]
+        public void BlankTextStoresNull()
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            Confirm(data, "AllowedUsers", "DOMAIN\\x", "   ");
+
+            Assert.Single(data.Sets);
+            Assert.Null(data.GetSecRMMProperty("AllowedUsers"));
+        }
+
+        [Theory]
+        [InlineData("a; b;;A;c", "a;b;c")]
+        [InlineData("x\r\ny\nx", "x;y")]
+        [InlineData("", "")]
+        [InlineData(null, "")]
+        public void AdvancedEditorDeduplicatesEntries(string input, string expected)
+        {
+            Assert.Equal(expected, FormForAdvancedEditor.CleanInputStringByDeduplicating(input));
+        }
+    }
+}
