@@ -12,6 +12,16 @@ namespace RemovableMediaChartsUserControl
     /// </summary>
     public class CMTraceWriter
     {
+        /// <summary>
+        /// The CM log type field: 1 information, 2 warning, 3 error.
+        /// </summary>
+        public enum enumTrace
+        {
+            INFO = 1,
+            INFO_WARNING,
+            INFO_ERROR
+        }
+
         private String m_stringLogFile;
         private String m_stringTraceComponent;
 
@@ -60,6 +70,8 @@ namespace RemovableMediaChartsUserControl
 
             // at startup, the Settings Ini File is configured for the computer and current data source
             boolDebugFlag = thisSettingsWindow.m_boolDebugFlag;
+            // never shown, closed so that it does not keep the application open
+            thisSettingsWindow.Close();
 
             // use the setting of the data source if possible, otherwise use the Debug flag directly if no data source instance is available
             if ((SettingsDataSource != null) && (boolIsDebuggingCallersFromRemovableMediaDataProviders != false))

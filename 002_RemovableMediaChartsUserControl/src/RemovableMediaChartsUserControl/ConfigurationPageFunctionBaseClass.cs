@@ -26,8 +26,12 @@ namespace RemovableMediaChartsUserControl
         {
         }
 
+        /// <summary>
+        /// Returns no result, so the navigation window closes as cancelled.
+        /// </summary>
         protected void ButtonCancel_Click(object sender, RoutedEventArgs e)
         {
+            m_PageFunctionReturnDelegate(this, null);
         }
 
         /// <summary>

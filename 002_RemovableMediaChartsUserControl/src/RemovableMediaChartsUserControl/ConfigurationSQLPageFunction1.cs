@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Navigation;
-using RemovableMediaDiagnostics;
-using RemovableMediaSettings;
 using System.Security.Principal;
 using System.Security;
 

@@ -15,6 +15,8 @@ namespace RemovableMediaChartsUserControl
 
     /*
      * This is an interface definition which needs to be implemented by any data provider.
+     * Contract every data source satisfies so charts can fetch, count calls and test a connection
+     * without knowing the source kind.
      */
     public interface RemovableMediaDataProviderInterface
     {
@@ -38,6 +40,9 @@ namespace RemovableMediaChartsUserControl
         /// </summary>
         void TrimData(DateTime DateTimeTrimFrom_in);
         void ClearData();
+
+        SettingsDataSource GetSettingsDataSource();
+        int GetCalledGetSecRMMDataCount();
 
         bool Test();
 

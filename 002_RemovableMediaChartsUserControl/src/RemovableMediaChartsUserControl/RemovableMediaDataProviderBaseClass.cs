@@ -159,6 +159,16 @@ namespace RemovableMediaChartsUserControl
                 return _DictionaryOfSecRMMEvents;
             }
         }
+
+        public SettingsDataSource GetSettingsDataSource()
+        {
+            return _SettingsDataSource;
+        }
+
+        public int GetCalledGetSecRMMDataCount()
+        {
+            return (int)m_ulongCalledGetSecRMMDataCount;
+        }
 		//
 		// Main constructor
 		//
@@ -660,6 +670,8 @@ namespace RemovableMediaChartsUserControl
 
         protected void StopDataRetrivalMessages(string stringChartName_in)
         {
+            CancelDataRetrievalThread();
+
             // With tracing off the status line is cleared. With tracing on it shows a completion
             // summary.
             if (m_CMTraceWriter == null)

@@ -22,6 +22,7 @@ namespace RemovableMediaChartsUserControl
         {
             // wire up the setter
             m_SetUpdateDataRetrievalMessageFunc = SetUpdateDataRetrievalMessageFunc_in;
+            m_stringChartName = stringChartName_in;
         }
 
         public void StartThread()
@@ -30,6 +31,9 @@ namespace RemovableMediaChartsUserControl
 
             this.m_BackgroundWorker.WorkerReportsProgress = true;
             this.m_BackgroundWorker.WorkerSupportsCancellation = true;
+            this.m_BackgroundWorker.DoWork += backgroundWorker1_DoWork;
+            this.m_BackgroundWorker.ProgressChanged += backgroundWorker1_ProgressChanged;
+            this.m_BackgroundWorker.RunWorkerCompleted += backgroundWorker1_RunWorkerCompleted;
 
             // The worker was just created, so this check passes on the first start.
             if (!this.m_BackgroundWorker.IsBusy)

@@ -6,6 +6,22 @@ using System.DirectoryServices.AccountManagement;          // AD User Search
 namespace RemovableMediaChartsUserControl
 {
     /// <summary>
+    /// dwLogonType values of LogonUser.
+    /// </summary>
+    enum LogonSessionType
+    {
+        Interactive = 2
+    }
+
+    /// <summary>
+    /// dwLogonProvider values of LogonUser.
+    /// </summary>
+    enum LogonProvider
+    {
+        Default = 0
+    }
+
+    /// <summary>
     /// Wraps a Windows logon for a given account so SQL access can run under it; the caller must
     /// pair Impersonate with StopImpersonation on the same thread.
     /// </summary>

@@ -6,18 +6,6 @@ using secRMMRemovableMediaDashboard;
 
 namespace RemovableMediaChartsUserControl
 {
-    /// <summary>
-    /// Contract every data source satisfies so charts can fetch, count calls and test a connection
-    /// without knowing the source kind.
-    /// </summary>
-    public interface RemovableMediaDataProviderInterface
-    {
-        SettingsDataSource GetSettingsDataSource();
-        void GetSecRMMData(string stringChartName_in, ulong ulongCalledGetSecRMMDataCount_in);
-        int GetCalledGetSecRMMDataCount();
-        bool Test();
-    }
-
     public static class RemovableMediaDataProviderLoader
     {
         /// <summary>

@@ -4,6 +4,14 @@ using System.Data.SqlTypes;
 
 namespace RemovableMediaChartsUserControl
 {
+    /// <summary>
+    /// Return codes of ProcessEventRecord.
+    /// </summary>
+    public enum Err
+    {
+        ERROR_SUCCESS = 0
+    }
+
     public class RemovableMediaDataProviderSQL : RemovableMediaDataProviderBaseClass, RemovableMediaDataProviderInterface
     {
         protected const String m_stringSqlParameterName = "@latestDateTime";

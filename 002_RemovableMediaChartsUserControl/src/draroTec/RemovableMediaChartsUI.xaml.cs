@@ -148,8 +148,11 @@ namespace draroTec
                 Reload();
             }
             // Handled is set whether or not settings changed, so the click does not bubble to
-            // parent controls.
-            e.Handled = true;
+            // parent controls; the console's Settings action comes without event args.
+            if (e != null)
+            {
+                e.Handled = true;
+            }
         }
 
         /// <summary>

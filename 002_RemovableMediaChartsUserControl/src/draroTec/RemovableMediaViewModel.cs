@@ -137,7 +137,7 @@ namespace draroTec {
         private SettingsDataSource GetActiveDataSource()
         {
             // Show the settings window to get the active data source
-            SettingsWindow l_SettingsWindow = new SettingsWindow(boolShowUpdateCheckBox_in: false, boolShowCancelButton_in: false);
+            SettingsWindow l_SettingsWindow = new SettingsWindow(boolIsSCCM_in: false, boolShowDataSourceTab_in: false);
             SettingsDataSource l_CurrentSettingsDataSource = l_SettingsWindow.GetActiveDataSource();
             l_SettingsWindow.Close();
             return l_CurrentSettingsDataSource;
@@ -164,7 +164,7 @@ namespace draroTec {
             {
                 // Show the modal settings window.
 
-                bool? boolDialogResult = RemovableMediaChartsUI.ShowSettingsWindowStatic(boolShowUpdateCheckBox_in: false, boolShowCancelButton_in: true, Window_in);
+                bool? boolDialogResult = RemovableMediaChartsUI.ShowSettingsWindowStatic(boolIsSCCM_in: false, boolShowDataSourceTab_in: true, Window_in);
 
                 if (boolDialogResult == true)
                 {

@@ -1021,6 +1021,7 @@ namespace secRMMAzureAuthentication
         /* ######################################################################################## */
         public static void Log(string stringLogData_in)
         {
+            System.Diagnostics.Trace.WriteLine(stringLogData_in);
         }
         #endregion
     }

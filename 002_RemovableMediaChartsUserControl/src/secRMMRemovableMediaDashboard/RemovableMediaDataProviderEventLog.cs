@@ -6,7 +6,6 @@ using System.Globalization;
 
 using System.Windows;
 
-using AdminUI.WqlQueryEngine;
 
 using System.Diagnostics;
 
