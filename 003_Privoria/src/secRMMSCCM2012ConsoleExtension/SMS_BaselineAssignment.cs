@@ -1,7 +1,7 @@
 using System;
 
 using Microsoft.ConfigurationManagement.ManagementProvider;
-using Microsoft.ManagementProvider.WqlQueryEngine;
+using Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine;
 
 namespace secRMMSCCM2012ConsoleExtension
 {

@@ -13,7 +13,7 @@ using Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine;
 using Microsoft.ConfigurationManagement.ManagementProvider;
 
 using Microsoft.ConfigurationManagement.ManagementProvider.Editor;
-using secRMMPropertiesSCCMDataSource;
+using static secRMMSCCM2012ConsoleExtension.secRMMPropertiesSCCMDataSource;
 using System.IO;
 using System.Diagnostics;
 

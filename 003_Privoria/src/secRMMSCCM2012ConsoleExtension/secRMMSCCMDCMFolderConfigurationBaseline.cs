@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using Microsoft.ConfigurationManagement.ManagementProvider;
 using System.Globalization;
-using Microsoft.ManagementProvider.WqlQueryEngine;
-using Microsoft.ManagementProvider;
+using Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine;
 using Microsoft.ConfigurationManagement.AdminConsole.AdminUI.DataBoundControls;
 
 namespace secRMMSCCM2012ConsoleExtension

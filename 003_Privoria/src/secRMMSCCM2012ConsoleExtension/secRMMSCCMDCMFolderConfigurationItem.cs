@@ -1,7 +1,6 @@
 using Microsoft.ConfigurationManagement.AdminConsole.AdminUI.DataBoundControls;
 using Microsoft.ConfigurationManagement.ManagementProvider;
-using Microsoft.ManagementProvider;
-using Microsoft.ManagementProvider.WqlQueryEngine;
+using Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

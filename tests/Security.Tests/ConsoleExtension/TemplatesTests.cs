@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Xml;
+using secRMMSCCM2012ConsoleExtension;
+using Xunit;
+
+namespace Security.Tests.ConsoleExtension
+{
+    /// <summary>
+    /// The DCM templates as secRMMSCCMDCMBase.GetResourceFile loads them, and the description that
+    /// the list, the save and Deploy all rest on.
+    /// </summary>
+    public class TemplatesTests
+    {
+        private static readonly object m_ConfigurationItem = Activator.CreateInstance(typeof(secRMMSCCMDCMFolderBase).Assembly.GetType("secRMMSCCM2012ConsoleExtension.secRMMSCCMDCMConfigurationItem"));
+
+        private static object Call(string stringMethod_in, params object[] objectArguments_in)
+        {
+            return m_ConfigurationItem.GetType().GetMethod(stringMethod_in, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(m_ConfigurationItem, objectArguments_in);
+        }
+
+        private static Dictionary<string, string> ReadBack(string stringXML_in)
+        {
+            object[] l_objectArguments = new object[] { stringXML_in, new Dictionary<string, string>() };
+            typeof(secRMMSCCMDCMFolderConfigurationItem).GetMethod("GetPropertyAndValueFromSDMPackageXML", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, l_objectArguments);
+            return (Dictionary<string, string>)l_objectArguments[1];
+        }
+
+        // Every placeholder the saving code replaces is in its template, and the filled template is well-formed.
+        [Theory]
+        [InlineData("secRMM DCM Configuration Item Parent Template.xml", new string[] { "{{PARENTGUID}}", "{{NAME}}", "{{DESCRIPTION}}", "{{TYPE}}", "{{POLICYSETTYPE}}", "{{POLICYSETNAME}}", "{{VERSION}}" })]
+        [InlineData("secRMM DCM Configuration Item Child Template.xml", new string[] { "{{CHILDGUID}}", "{{PARENTGUID}}", "{{NAME}}", "{{DESCRIPTION}}", "{{TYPE}}", "{{PROPERTYNAME}}", "{{PROPERTYVALUE}}", "{{POLICYSETTYPE}}", "{{POLICYSETNAME}}", "{{VERSION}}", "var l_strSID = \"{{SID}}\";" })]
+        [InlineData("secRMM DCM Configuration Baseline Template.xml", new string[] { "{{GUID}}", "{{NAME}}", "{{DESCRIPTION}}", "{{TYPE}}", "{{APPLICATIONREFERENCES}}", "{{VERSION}}" })]
+        public void TemplateHoldsThePlaceholdersTheCodeReplaces(string stringTemplate_in, string[] stringPlaceholders_in)
+        {
+            string l_stringXML = (string)Call("GetResourceFile", stringTemplate_in);
+
+            foreach (string l_stringPlaceholder in stringPlaceholders_in)
+            {
+                Assert.Contains(l_stringPlaceholder, l_stringXML);
+            }
+            new XmlDocument().LoadXml(l_stringXML.Replace("{{APPLICATIONREFERENCES}}", "").Replace("{{PROPERTYVALUE}}", secRMMEncoderHelper.Encoder("P", "a\"<&", "test")));
+        }
+
+        // The folder walk reads each child's property back, and nothing from the parent, which it walks too.
+        [Fact]
+        public void ChildItemIsReadBackAndParentAddsNothing()
+        {
+            string l_stringChild = ((string)Call("GetResourceFile", "secRMM DCM Configuration Item Child Template.xml")).Replace("{{PROPERTYNAME}}", "EmailAddress").Replace("{{PROPERTYVALUE}}", secRMMEncoderHelper.Encoder("EmailAddress", "a@b.c; \"x\"", "test"));
+
+            Assert.Equal("a@b.c; \"x\"", ReadBack(l_stringChild)["EmailAddress"]);
+            Assert.Empty(ReadBack((string)Call("GetResourceFile", "secRMM DCM Configuration Item Parent Template.xml")));
+        }
+
+        // secRMMSCCMDCMConfigurationBaseline.GetVersion reads the version from the baseline's Version attribute.
+        [Fact]
+        public void BaselineVersionIsWhereGetVersionReadsIt()
+        {
+            XmlDocument l_XmlDocument = new XmlDocument();
+            l_XmlDocument.LoadXml(((string)Call("GetResourceFile", "secRMM DCM Configuration Baseline Template.xml")).Replace("{{APPLICATIONREFERENCES}}", "").Replace("{{VERSION}}", "7"));
+            XmlNamespaceManager l_XmlNamespaceManager = new XmlNamespaceManager(l_XmlDocument.NameTable);
+            l_XmlNamespaceManager.AddNamespace("sccm", @"http://schemas.microsoft.com/SystemsCenterConfigurationManager/2009/07/10/DesiredConfiguration");
+
+            Assert.Equal("7", l_XmlDocument.DocumentElement.SelectSingleNode("//sccm:Baseline", l_XmlNamespaceManager).Attributes["Version"].Value);
+        }
+
+        // The list shows User only for a User description; saving a listed description again (edit, copy,
+        // type change) replaces its ending, so the baseline Deploy looks for keeps the listed text as prefix.
+        [Theory]
+        [InlineData("Lab", "User", "Lab - User - Removable Media Policy")]
+        [InlineData("", "Computer", "P1 - Computer - Removable Media Policy")]
+        [InlineData("Lab - User - Removable Media Policy", "Computer", "Lab - Computer - Removable Media Policy")]
+        [InlineData("Copy of Lab - Computer - Removable Media Policy", "Computer", "Copy of Lab - Computer - Removable Media Policy")]
+        public void DescriptionEndsWithItsTypeOnce(string stringDescription_in, string stringType_in, string stringExpected_in)
+        {
+            string l_stringDescription = (string)Call("ProcessDescription1", "P1", stringType_in, stringDescription_in);
+
+            Assert.Equal(stringExpected_in, l_stringDescription);
+            Assert.Equal(stringType_in == "User", l_stringDescription.IndexOf("User - Removable Media Policy") != -1);
+            Assert.Equal(l_stringDescription, Call("ProcessDescription1", "P1", stringType_in, l_stringDescription));
+        }
+    }
+}
