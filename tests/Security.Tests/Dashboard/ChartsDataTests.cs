@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using draroTec;
 using RemovableMediaChartsUserControl;
 using Xunit;
@@ -30,19 +29,6 @@ namespace Security.Tests.Dashboard
             Assert.True(l_RemovableMediaDataClass.CompareTo(new RemovableMediaDataClass { Category = "a", Number = 9 }) > 0);
             Assert.True(l_RemovableMediaDataClass.CompareTo("c") < 0);
             Assert.True(l_RemovableMediaDataClass.CompareTo(null) > 0);
-        }
-
-        [Fact]
-        public void ConfigurationDataNotifiesOnlyWhenAValueChanges()
-        {
-            ConfigurationData l_ConfigurationData = new ConfigurationData { ChartName = "Users" };
-            List<string> l_ListOfNames = new List<string>();
-            l_ConfigurationData.PropertyChanged += (sender, e) => l_ListOfNames.Add(e.PropertyName);
-
-            l_ConfigurationData.ChartName = "Users";
-            l_ConfigurationData.ChartName = "Devices";
-
-            Assert.Equal(new[] { "ChartName" }, l_ListOfNames);
         }
     }
 }

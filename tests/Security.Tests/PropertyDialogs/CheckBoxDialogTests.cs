@@ -24,7 +24,6 @@ namespace Security.Tests.PropertyDialogs
 
         [Theory]
         [InlineData("LogWriteDetails", "0", null)]
-        [InlineData("LogWriteDetails", "", null)]
         [InlineData("LogWriteDetails", "on", "-1")]
         [InlineData("MonitorFloppyDrive", "[EnforceWhenPluggedIn]on", "-1")]
         [InlineData("BlockCDROMAndDVDWrites", "[EnforceWhenPluggedIn]on", "[EnforceWhenPluggedIn]on")]

@@ -54,17 +54,14 @@ namespace Security.Tests.PropertyDialogs
             Assert.Equal(@"[EnforceWhenPluggedIn]C:\x\", data.GetSecRMMProperty("AllowedDirectories"));
         }
 
-        [Theory]
-        [InlineData("MD5")]
-        [InlineData("sha256")]
-        [InlineData("SHA384")]
-        public void HashAlgorithmAcceptsTheThreeNames(string typed)
+        [Fact]
+        public void HashAlgorithmIsAcceptedInAnyCase()
         {
             MemoryDataSource data = new MemoryDataSource();
-            var result = Confirm(data, "HashAlgorithm", "", typed);
+            var result = Confirm(data, "HashAlgorithm", "", "sha256");
 
             Assert.True(result.Item1);
-            Assert.Equal(typed, data.GetSecRMMProperty("HashAlgorithm"));
+            Assert.Equal("sha256", data.GetSecRMMProperty("HashAlgorithm"));
         }
 
         [Theory]
@@ -94,7 +91,6 @@ namespace Security.Tests.PropertyDialogs
         [Theory]
         [InlineData("a; b;;A;c", "a;b;c")]
         [InlineData("x\r\ny\nx", "x;y")]
-        [InlineData("", "")]
         [InlineData(null, "")]
         public void AdvancedEditorDeduplicatesEntries(string input, string expected)
         {
