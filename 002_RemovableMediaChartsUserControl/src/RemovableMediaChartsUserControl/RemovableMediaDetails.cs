@@ -11,7 +11,7 @@ namespace RemovableMediaChartsUserControl
     /// Runs one detailed chart: copies the bundled workbook, starts the spreadsheet program on the
     /// copy, and serves its data over DDE until that process exits or Stop is called.
     /// </summary>
-    class RemovableMediaDetails
+    public class RemovableMediaDetails
     {
         #region Variables
 
@@ -110,7 +110,7 @@ namespace RemovableMediaChartsUserControl
         /// First try to find the Excel executable in the registry under Microsoft Windows Current Version
         /// </summary>
         /// <returns></returns>
-        private string GetExcelExecutable()
+        public static string GetExcelExecutable()
         {
             string stringReturn = null;
 
@@ -217,7 +217,7 @@ namespace RemovableMediaChartsUserControl
         /// Get location of secRMM AdminUtils directory from the registry
         /// </summary>
         /// <returns></returns>
-        private string GetSecRMMExcelWorkbook()
+        public static string GetSecRMMExcelWorkbook()
         {
             string stringReturn = null;
 
