@@ -55,10 +55,10 @@ namespace Security.Tests.PropertyDialogs
             return (T)form.Controls.Find(name, true)[0];
         }
 
-        /// <summary>Returns whether the dialog closed through OK, and how many message boxes it showed.</summary>
-        public static Tuple<bool, int> ConfirmWithOK(Func<Form> open, Action<Form> edit = null)
+        /// <summary>Returns whether the dialog closed through OK (null: it stayed open), and how many message boxes it showed.</summary>
+        public static Tuple<bool?, int> ConfirmWithOK(Func<Form> open, Action<Form> edit = null)
         {
-            Tuple<bool, int> result = null;
+            Tuple<bool?, int> result = null;
             Exception error = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
@@ -74,10 +74,10 @@ namespace Security.Tests.PropertyDialogs
             return result;
         }
 
-        private static Tuple<bool, int> Run(Form form, Action<Form> edit)
+        private static Tuple<bool?, int> Run(Form form, Action<Form> edit)
         {
             int messageBoxes = 0;
-            bool closedByOK = false;
+            bool? closedByOK = null;
             System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 300 };
             watchdog.Tick += (s, e) =>
             {
@@ -90,9 +90,11 @@ namespace Security.Tests.PropertyDialogs
             {
                 watchdog.Start();
                 if (edit != null) edit(form);
+                bool? closing = null;
+                form.FormClosing += (s2, e2) => closing = form.DialogResult == DialogResult.OK;
                 Control<Button>(form, "buttonOK").PerformClick();
-                closedByOK = form.DialogResult == DialogResult.OK;
-                if (!closedByOK) form.BeginInvoke(new Action(() => { form.DialogResult = DialogResult.Cancel; form.Close(); }));
+                closedByOK = closing;
+                if (closedByOK == null) form.BeginInvoke(new Action(() => { form.DialogResult = DialogResult.Cancel; form.Close(); }));
             };
             form.ShowDialog();
             watchdog.Dispose();

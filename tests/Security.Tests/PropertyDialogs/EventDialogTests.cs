@@ -70,7 +70,7 @@ namespace Security.Tests.PropertyDialogs
                 return form;
             });
 
-            Assert.False(result.Item1);
+            Assert.Null(result.Item1);
             Assert.Empty(data.Sets);
         }
 

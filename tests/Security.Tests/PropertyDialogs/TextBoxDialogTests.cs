@@ -7,7 +7,7 @@ namespace Security.Tests.PropertyDialogs
     [Collection("PropertyDialogs")]
     public class TextBoxDialogTests
     {
-        private static System.Tuple<bool, int> Confirm(MemoryDataSource data, string name, string stored, string typed = null, bool? enforce = null)
+        private static System.Tuple<bool?, int> Confirm(MemoryDataSource data, string name, string stored, string typed = null, bool? enforce = null, System.Action<Form> edit = null)
         {
             return DialogHarness.ConfirmWithOK(() =>
             {
@@ -18,6 +18,7 @@ namespace Security.Tests.PropertyDialogs
             {
                 if (typed != null) DialogHarness.Control<TextBox>(form, "textBoxSecRMMPropertyValue").Text = typed;
                 if (enforce.HasValue) DialogHarness.Control<CheckBox>(form, "checkBoxEnforceWhenPluggedIn").Checked = enforce.Value;
+                if (edit != null) edit(form);
             });
         }
 
@@ -43,6 +44,34 @@ namespace Security.Tests.PropertyDialogs
             Confirm(data, "AllowedSerialNumbers", stored, null, enforce);
 
             Assert.Equal(expected, data.GetSecRMMProperty("AllowedSerialNumbers"));
+        }
+
+        [Fact]
+        public void UsersButtonAppendsThePickedUsers()
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            var result = Confirm(data, "AllowedUsers", @"[EnforceWhenPluggedIn]DOM\alice", edit: form =>
+            {
+                Timer picker = new Timer { Interval = 20 };
+                picker.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        Control[] names = open.Controls.Find("textBoxNames", true);
+                        if (names.Length == 0) continue;
+                        picker.Stop();
+                        names[0].Text = @"DOM\bob; carol@corp.example";
+                        DialogHarness.Control<Button>(open, "buttonOK").PerformClick();
+                        break;
+                    }
+                };
+                picker.Start();
+                DialogHarness.Control<Button>(form, "buttonDialogHelper").PerformClick();
+                picker.Dispose();
+            });
+
+            Assert.True(result.Item1);
+            Assert.Equal(@"[EnforceWhenPluggedIn]DOM\alice;DOM\bob;carol", data.GetSecRMMProperty("AllowedUsers"));
         }
 
         [Fact]
@@ -73,7 +102,7 @@ namespace Security.Tests.PropertyDialogs
             MemoryDataSource data = new MemoryDataSource();
             var result = Confirm(data, name, "", typed);
 
-            Assert.False(result.Item1);
+            Assert.Null(result.Item1);
             Assert.Equal(1, result.Item2);
             Assert.Empty(data.Sets);
         }

@@ -482,18 +482,17 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 if (UpdateSecRMMAzureLogProperties() != 0)
                 {
-                    // The OK button's designer DialogResult is applied before this handler runs.
-                    // Resetting it to None keeps a modal dialog open after a failed save.
+                    // None keeps a modal dialog open after a failed save.
                     DialogResult = System.Windows.Forms.DialogResult.None;
                 }
                 else
                 {
-                    this.Close();
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
             }
             else
             {
-                this.Close();
+                DialogResult = System.Windows.Forms.DialogResult.OK;
             }
         }
 

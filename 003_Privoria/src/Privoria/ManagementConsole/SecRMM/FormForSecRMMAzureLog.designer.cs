@@ -134,7 +134,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(116, 259);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);
@@ -221,6 +220,7 @@ namespace Privoria.ManagementConsole.SecRMM
             this.comboBoxCloud.Name = "comboBoxCloud";
             this.comboBoxCloud.Size = new System.Drawing.Size(216, 21);
             this.comboBoxCloud.TabIndex = 1;
+            this.comboBoxCloud.SelectedIndexChanged += new System.EventHandler(this.textBoxSharedKey_TextChanged);
             // 
             // FormForSecRMMAzureLog
             // 

@@ -448,18 +448,16 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 if (UpdateSecRMMSendEmailProperties() != 0) //NOT WMI: 0 == Success
                 {
-                    // buttonOK carries DialogResult.OK from the designer. Resetting it to None
-                    // here keeps the dialog open after a failed save.
                     DialogResult = System.Windows.Forms.DialogResult.None; //DialogResult of 'None' leaves the form open
                 }
                 else
                 {
-                    Close();
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
                 }
             }
             else
             {
-                Close();
+                DialogResult = System.Windows.Forms.DialogResult.OK;
             }
             return;
         }
@@ -733,7 +731,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(116, 361);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);
@@ -786,6 +783,7 @@ namespace Privoria.ManagementConsole.SecRMM
             this.checkBoxSMTPUseSSL.TabIndex = 5;
             this.checkBoxSMTPUseSSL.Text = "Use SSL";
             this.checkBoxSMTPUseSSL.UseVisualStyleBackColor = true;
+            this.checkBoxSMTPUseSSL.CheckedChanged += new System.EventHandler(this.textBoxSMTPServer_TextChanged);
             // 
             // textBoxSMTPPassword
             // 

@@ -368,6 +368,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 {
                     UpdateSecRMMRMSProperties();
                 }
+                DialogResult = DialogResult.OK;
             }
         }
 
@@ -384,7 +385,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 else
                 {
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
             }
             else
@@ -407,7 +408,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 else
                 {
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
             }
             else

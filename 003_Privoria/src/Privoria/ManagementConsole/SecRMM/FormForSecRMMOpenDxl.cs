@@ -480,9 +480,9 @@ namespace Privoria.ManagementConsole.SecRMM
         }
 
         /// <summary>
-        /// buttonOK has DialogResult OK from the designer. Setting DialogResult to None when saving
-        /// fails keeps the form open. If Apply is disabled, nothing changed since the last
-        /// successful save, so the form closes without saving.
+        /// The form closes through DialogResult OK only after a successful save. If Apply is
+        /// disabled, nothing changed since the last successful save, so the form closes without
+        /// saving.
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
@@ -497,12 +497,12 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 else
                 {
-                    Close(); // the form
+                    this.DialogResult = DialogResult.OK; // closes the form
                 }
             }
             else
             {
-                Close();//the form
+                this.DialogResult = DialogResult.OK;//closes the form
             }
         }
 

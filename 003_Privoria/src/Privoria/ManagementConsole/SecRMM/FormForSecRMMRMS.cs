@@ -450,13 +450,12 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 else
                 {
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
             }
             else
             {
-                // buttonOK carries DialogResult OK, which closes the dialog once this handler
-                // returns. Resetting it to None keeps the dialog open after a validation failure.
+                // None keeps the dialog open after a validation failure.
                 DialogResult = DialogResult.None;
             }
         }
@@ -1006,7 +1005,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(34, 279);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);

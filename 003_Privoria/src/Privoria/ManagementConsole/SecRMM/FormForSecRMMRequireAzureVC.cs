@@ -249,6 +249,7 @@ namespace Privoria.ManagementConsole.SecRMM
             if (AllValuesCleared())
             {
                 UpdateSecRMMRMSProperties();
+                DialogResult = DialogResult.OK;
             }
             else
             {
@@ -266,13 +267,13 @@ namespace Privoria.ManagementConsole.SecRMM
                 else
                 {
 
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
             }
             else
             {
-                // buttonOK has DialogResult.OK set in the designer. Resetting it to None keeps the
-                // dialog open so the user can correct the field that failed validation.
+                // None keeps the dialog open so the user can correct the field that failed
+                // validation.
                 DialogResult = DialogResult.None;
             }
         }
@@ -1063,7 +1064,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(81, 347);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);

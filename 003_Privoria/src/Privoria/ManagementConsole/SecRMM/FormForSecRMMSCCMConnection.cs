@@ -88,7 +88,7 @@ namespace Privoria.ManagementConsole.SecRMM
         {
             if ((!AllValuesCleared()) && (textBoxServer.Text.Trim().Length == 0))
             {
-                // buttonOK carries DialogResult OK; None keeps the dialog open.
+                // None keeps the dialog open.
                 DialogResult = DialogResult.None;
                 textBoxServer.Focus();
                 MessageBox.Show("Please specify a value for the SCCM server.");
@@ -100,7 +100,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             else
             {
-                Close();
+                DialogResult = DialogResult.OK;
             }
         }
 
@@ -282,7 +282,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(34, 205);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);

@@ -367,18 +367,17 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 if (UpdateSecRMMSyslogProperties() == (uint)0) // success
                 {
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }
                 else
                 {
-                    // The OK button carries DialogResult.OK. Resetting it to None keeps the form
-                    // open after a failed save.
+                    // None keeps the form open after a failed save.
                     DialogResult = DialogResult.None;
                 }
             }
             else
             {
-                Close();
+                DialogResult = DialogResult.OK;
             }
         }
 
@@ -607,7 +606,6 @@ namespace Privoria.ManagementConsole.SecRMM
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(116, 294);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);

@@ -403,18 +403,17 @@ namespace Privoria.ManagementConsole.SecRMM
                 {
                 if(UpdateSecRMMTeamsProperties()!=0)
                     {
-                    // buttonOK's DialogResult is OK. Resetting it to None keeps the dialog open
-                    // after a failed save.
+                    // None keeps the dialog open after a failed save.
                     DialogResult=System.Windows.Forms.DialogResult.None;
                     return;
                     }
                 else
                     {
-                    Close();
+                    DialogResult=System.Windows.Forms.DialogResult.OK;
                     return;
                     }
                 }
-            Close();
+            DialogResult=System.Windows.Forms.DialogResult.OK;
         }
 
 		private void buttonCancel_Click(object sender, EventArgs e)
@@ -549,7 +548,6 @@ namespace Privoria.ManagementConsole.SecRMM
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(116, 195);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(75, 23);

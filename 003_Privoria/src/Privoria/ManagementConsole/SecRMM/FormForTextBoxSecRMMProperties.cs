@@ -191,8 +191,6 @@ namespace Privoria.ManagementConsole.SecRMM
                     this.textBoxSecRMMPropertyValue.HideSelection = false;
                     this.textBoxSecRMMPropertyValue.Select(num, 1);
                     boolAllGood = false;
-                    // buttonOK has DialogResult.OK, so without resetting to None the modal dialog
-                    // would close after this click.
                     this.DialogResult = DialogResult.None;
                     MessageBox.Show("Please replace the '?' with a property name.");
                     this.textBoxSecRMMPropertyValue.Focus();
@@ -255,7 +253,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 else
                 {
-                    this.Close();
+                    this.DialogResult = DialogResult.OK;
                 }
             }
         }

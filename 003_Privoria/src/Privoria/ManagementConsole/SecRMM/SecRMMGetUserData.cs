@@ -73,7 +73,7 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 // The interop assembly is loaded from the folder of this assembly, so it must be
                 // deployed alongside it.
-                string DLL_Path = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\secRMMMMCSnapInSelectUsersLib.Interop.dll");
+                string DLL_Path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "secRMMMMCSnapInSelectUsersLib.Interop.dll");
                 Assembly oAssembly = Assembly.LoadFrom(DLL_Path);
                 oSelectUsersAndGroupsTypeObject = oAssembly.GetType("secRMMMMCSnapInSelectUsersLib.Interop.SelectUsersAndGroupsClass");
                 olectUsersAndGroupsObject = oSelectUsersAndGroupsTypeObject.GetConstructor(Type.EmptyTypes).Invoke(null);
