@@ -41,9 +41,6 @@ namespace RemovableMediaChartsUserControl
         void TrimData(DateTime DateTimeTrimFrom_in);
         void ClearData();
 
-        SettingsDataSource GetSettingsDataSource();
-        int GetCalledGetSecRMMDataCount();
-
         bool Test();
 
         bool CMTrace(string Message_in, int intLevel_in);

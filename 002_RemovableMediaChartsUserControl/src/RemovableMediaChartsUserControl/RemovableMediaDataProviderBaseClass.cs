@@ -159,16 +159,6 @@ namespace RemovableMediaChartsUserControl
                 return _DictionaryOfSecRMMEvents;
             }
         }
-
-        public SettingsDataSource GetSettingsDataSource()
-        {
-            return _SettingsDataSource;
-        }
-
-        public int GetCalledGetSecRMMDataCount()
-        {
-            return (int)m_ulongCalledGetSecRMMDataCount;
-        }
 		//
 		// Main constructor
 		//

@@ -74,6 +74,12 @@ namespace draroTec
             m_WqlConnectionManager = WqlConnectionManager_in;
         }
 
+        // The connection is the console's own, so the base finalizer must leave it undisposed.
+        ~RemovableMediaDataProviderWQLSCCMInConsole()
+        {
+            m_WqlConnectionManager = null;
+        }
+
         public override bool CheckConnection(string stringChartName_in)
         {
             if (!m_boolConnected)

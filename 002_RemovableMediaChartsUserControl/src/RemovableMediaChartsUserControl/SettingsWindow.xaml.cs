@@ -22,8 +22,13 @@ namespace RemovableMediaChartsUserControl
         private readonly string m_stringSettingsFile;
         private readonly DataSet m_DataSetSettings;
         private readonly DataTable m_DataTableDataSources;
-        private readonly SettingsDataSource m_SettingsDataSourceActiveBefore;
         private readonly bool m_boolDebugFlagBefore;
+
+        /// <summary>
+        /// Set when another data source was made active, or an edit that
+        /// ConfigurationNavigationWindow found changed was saved.
+        /// </summary>
+        private bool m_boolConfigurationChanged = false;
 
         /// <summary>
         /// Global debug flag: traces every caller, not only the providers of a debugged data source.
@@ -52,7 +57,6 @@ namespace RemovableMediaChartsUserControl
             m_DataTableDataSources = m_DataSetSettings.Tables[SettingsDataSource.m_stringTableDataSources];
             m_boolDebugFlag = (bool)m_DataSetSettings.Tables[SettingsDataSource.m_stringTableSettings].Rows[0][SettingsDataSource.m_stringColumnDebugFlag];
             m_boolDebugFlagBefore = m_boolDebugFlag;
-            m_SettingsDataSourceActiveBefore = GetActiveDataSource();
 
             if (boolIsSCCM_in)
             {
@@ -79,18 +83,12 @@ namespace RemovableMediaChartsUserControl
         }
 
         /// <summary>
-        /// True when the active data source, its values or the debug flag changed between the
-        /// window's creation and its OK.
+        /// True when the active data source, a data source's values or the debug flag changed
+        /// between the window's creation and its OK.
         /// </summary>
         public bool ShouldReloadDataSource()
         {
-            if (m_SettingsDataSourceActiveBefore == null || m_SettingsDataSourceActiveAfter == null)
-            {
-                return m_SettingsDataSourceActiveBefore != m_SettingsDataSourceActiveAfter;
-            }
-
-            return (m_boolDebugFlag != m_boolDebugFlagBefore) ||
-                   typeof(SettingsDataSource).GetProperties().Any(property => !Equals(property.GetValue(m_SettingsDataSourceActiveBefore), property.GetValue(m_SettingsDataSourceActiveAfter)));
+            return m_boolConfigurationChanged || (m_boolDebugFlag != m_boolDebugFlagBefore);
         }
 
         /// <summary>
@@ -149,6 +147,7 @@ namespace RemovableMediaChartsUserControl
 
                 if (l_ConfigurationNavigationWindow.ShowDialog() == true && l_ConfigurationNavigationWindow.m_boolConfigurationChanged)
                 {
+                    m_boolConfigurationChanged = true;
                     // the page returns the password encrypted, as it is stored
                     foreach (PropertyInfo l_PropertyInfo in typeof(SettingsDataSource).GetProperties())
                     {
@@ -163,6 +162,7 @@ namespace RemovableMediaChartsUserControl
             DataRowView l_DataRowView = DataGridDataSources.SelectedItem as DataRowView;
             if (l_DataRowView != null)
             {
+                m_boolConfigurationChanged |= !Equals(l_DataRowView.Row["boolActive"], true);
                 foreach (DataRow l_DataRow in m_DataTableDataSources.Rows)
                 {
                     l_DataRow["boolActive"] = (l_DataRow == l_DataRowView.Row);

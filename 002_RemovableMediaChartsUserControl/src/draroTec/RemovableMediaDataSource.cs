@@ -30,6 +30,8 @@ namespace draroTec
         // Blocked writes (the authorization failures on a write) and completed writes.
         private static readonly HashSet<long> m_HashSetFailedWriteIds = new HashSet<long> { 500, 501, 502, 503, 504, 505, 506, 511, 513, 515, 3221225972 };
         private const long m_longSuccessfulWriteId = 402;
+        // Azure Log records carry id 0; they are matched by the Event names that those ids' classes write.
+        private static readonly HashSet<string> m_HashSetFailedWriteNames = new HashSet<string> { secRMMEventUserAuthorizationFailed.m_stringEventName, secRMMEventProgramAuthorizationFailed.m_stringEventName, secRMMEventSerialNumberAuthorizationFailedWrite.m_stringEventName, secRMMEventUnknownSourceFailed.m_stringEventName, secRMMEventSourceDirectoryAuthorizationFailed.m_stringEventName, secRMMEventSourceFileExtensionAuthorizationFailed.m_stringEventName, secRMMEventInternalIdAuthorizationFailed.m_stringEventName, secRMMEventBlockCdDvdWritesFailedWrite.m_stringEventName, secRMMEventAllowBitLockerOnlyAuthorizationFailedWrite.m_stringEventName, secRMMEventAllowRMSFilesOnly.m_stringEventName };
 
         public ulong m_ulongCalledGetSecRMMDataCount = 0;
         public DateTime m_DateTimeUniversalOldestRecordUsed = DateTime.UtcNow;
@@ -306,12 +308,13 @@ namespace draroTec
 
         private bool IsEventForChart(secRMMEventBaseClass secRMMEventBaseClass_in)
         {
+            string l_stringEventName = (secRMMEventBaseClass_in.longInstanceId == 0) ? secRMMEventBaseClass_in.ListColumValues[(int)secRMMEventBaseClass.FieldOffset.Event - 1] : null;
             switch (m_ConfigurationData.ChartName)
             {
                 case "FailedWrites":
-                    return m_HashSetFailedWriteIds.Contains(secRMMEventBaseClass_in.longInstanceId);
+                    return m_HashSetFailedWriteIds.Contains(secRMMEventBaseClass_in.longInstanceId) || (l_stringEventName != null && m_HashSetFailedWriteNames.Contains(l_stringEventName));
                 case "SuccessfulWrites":
-                    return secRMMEventBaseClass_in.longInstanceId == m_longSuccessfulWriteId;
+                    return secRMMEventBaseClass_in.longInstanceId == m_longSuccessfulWriteId || l_stringEventName == secRMMEventWriteCompleted.m_stringEventName;
                 default:
                     return true;
             }

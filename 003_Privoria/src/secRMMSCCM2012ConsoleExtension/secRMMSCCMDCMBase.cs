@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows;
@@ -81,9 +80,9 @@ namespace secRMMSCCM2012ConsoleExtension
         }
 
         /// <summary>
-        /// Saves the DCM XML as an SMS_ConfigurationItem of type m_UInt32CIType_ID and returns its
-        /// CI_ID, or 0 on failure. With boolReUseExisting_in, the latest item of that type with the
-        /// same display name gets the new XML instead of a new item being created.
+        /// Saves the DCM XML as a new SMS_ConfigurationItem of type m_UInt32CIType_ID and returns its
+        /// CI_ID, or 0 on failure. Every caller passes false for boolReUseExisting_in, so a new item
+        /// is always created.
         /// </summary>
         /// <param name="stringXML_in"></param>
         /// <param name="stringDisplayName_in"></param>
@@ -96,29 +95,8 @@ namespace secRMMSCCM2012ConsoleExtension
 
             try
             {
-                IResultObject l_SMS_ConfigurationItem = null;
-
-                if (boolReUseExisting_in)
-                {
-                    string l_stringQuery = string.Format(CultureInfo.InvariantCulture, "Select CI_ID from SMS_ConfigurationItem Where LocalizedDisplayName = '{0}' and CIType_ID = {1} and IsLatest = 1", stringDisplayName_in.Replace("\\", "\\\\").Replace("'", "\\'"), m_UInt32CIType_ID);
-                    IResultObject l_SMS_ConfigurationItemCollection = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.ExecuteQuery(l_stringQuery);
-
-                    if (l_SMS_ConfigurationItemCollection != null)
-                    {
-                        foreach (IResultObject l_SMS_ConfigurationItemFound in l_SMS_ConfigurationItemCollection)
-                        {
-                            l_SMS_ConfigurationItem = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.GetInstance(string.Format(CultureInfo.InvariantCulture, "SMS_ConfigurationItem.CI_ID={0}", l_SMS_ConfigurationItemFound["CI_ID"].IntegerValue));
-                            l_SMS_ConfigurationItemFound.Dispose();
-                            break;
-                        }
-                    }
-                }
-
-                if (l_SMS_ConfigurationItem == null)
-                {
-                    l_SMS_ConfigurationItem = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.CreateInstance("SMS_ConfigurationItem");
-                    l_SMS_ConfigurationItem["CIType_ID"].IntegerValue = Convert.ToInt32(m_UInt32CIType_ID);
-                }
+                IResultObject l_SMS_ConfigurationItem = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.CreateInstance("SMS_ConfigurationItem");
+                l_SMS_ConfigurationItem["CIType_ID"].IntegerValue = Convert.ToInt32(m_UInt32CIType_ID);
 
                 l_SMS_ConfigurationItem["SDMPackageXML"].StringValue = stringXML_in;
                 secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.Put(l_SMS_ConfigurationItem);

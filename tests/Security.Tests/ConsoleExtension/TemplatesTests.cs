@@ -27,7 +27,8 @@ namespace Security.Tests.ConsoleExtension
             return (Dictionary<string, string>)l_objectArguments[1];
         }
 
-        // Every placeholder the saving code replaces is in its template, and the filled template is well-formed.
+        // Every placeholder the saving code replaces is in its template, and the template filled with a name that
+        // validatePolicySetName lets through is well-formed and keeps that name.
         [Theory]
         [InlineData("secRMM DCM Configuration Item Parent Template.xml", new string[] { "{{PARENTGUID}}", "{{NAME}}", "{{DESCRIPTION}}", "{{TYPE}}", "{{POLICYSETTYPE}}", "{{POLICYSETNAME}}", "{{VERSION}}" })]
         [InlineData("secRMM DCM Configuration Item Child Template.xml", new string[] { "{{CHILDGUID}}", "{{PARENTGUID}}", "{{NAME}}", "{{DESCRIPTION}}", "{{TYPE}}", "{{PROPERTYNAME}}", "{{PROPERTYVALUE}}", "{{POLICYSETTYPE}}", "{{POLICYSETNAME}}", "{{VERSION}}", "var l_strSID = \"{{SID}}\";" })]
@@ -40,7 +41,9 @@ namespace Security.Tests.ConsoleExtension
             {
                 Assert.Contains(l_stringPlaceholder, l_stringXML);
             }
-            new XmlDocument().LoadXml(l_stringXML.Replace("{{APPLICATIONREFERENCES}}", "").Replace("{{PROPERTYVALUE}}", secRMMEncoderHelper.Encoder("P", "a\"<&", "test")));
+            XmlDocument l_XmlDocument = new XmlDocument();
+            l_XmlDocument.LoadXml(l_stringXML.Replace("{{APPLICATIONREFERENCES}}", "").Replace("{{PROPERTYVALUE}}", secRMMEncoderHelper.Encoder("P", "a\"<&", "test")).Replace("{{NAME}}", "Printer \"B\" USB").Replace("{{DESCRIPTION}}", "Printer \"B\" USB").Replace("{{POLICYSETNAME}}", "Printer \"B\" USB"));
+            Assert.StartsWith("Printer \"B\" USB", l_XmlDocument.SelectSingleNode("//*[local-name()='DisplayName']/@Text").Value);
         }
 
         // The folder walk reads each child's property back, and nothing from the parent, which it walks too.
@@ -79,6 +82,32 @@ namespace Security.Tests.ConsoleExtension
             Assert.Equal(stringExpected_in, l_stringDescription);
             Assert.Equal(stringType_in == "User", l_stringDescription.IndexOf("User - Removable Media Policy") != -1);
             Assert.Equal(l_stringDescription, Call("ProcessDescription1", "P1", stringType_in, l_stringDescription));
+        }
+
+        // Every node the console reads names a view class, and every right-click action a static method, of the extension.
+        [Fact]
+        public void ConsoleXmlNamesTheExtensionsViewsAndActions()
+        {
+            string l_stringExtensions = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(secRMMSCCMDCMFolderBase).Assembly.Location), "XmlStorage", "Extensions");
+            List<string> l_ListOfMethods = new List<string>();
+            foreach (string l_stringFile in System.IO.Directory.GetFiles(l_stringExtensions, "*.xml", System.IO.SearchOption.AllDirectories))
+            {
+                XmlDocument l_XmlDocument = new XmlDocument();
+                l_XmlDocument.Load(l_stringFile);
+                XmlElement l_XmlElement = l_XmlDocument.DocumentElement;
+                if (l_XmlElement.Name == "RootNodeDescription")
+                {
+                    Assert.NotNull(typeof(secRMMSCCMDCMFolderBase).Assembly.GetType(l_XmlElement["ViewAssemblyDescriptions"]["ViewAssemblyDescription"]["Type"].InnerText, true));
+                    Assert.True(System.IO.Directory.Exists(System.IO.Path.Combine(l_stringExtensions, "Actions", l_XmlElement.GetAttribute("NamespaceGuid"))));
+                }
+                else if (l_XmlElement.GetAttribute("Class") == "AssemblyType")
+                {
+                    Type l_Type = typeof(secRMMSCCMDCMFolderBase).Assembly.GetType(l_XmlElement["ActionAssembly"]["Type"].InnerText, true);
+                    Assert.NotNull(l_Type.GetMethod(l_XmlElement["ActionAssembly"]["Method"].InnerText, BindingFlags.Public | BindingFlags.Static));
+                    l_ListOfMethods.Add(l_XmlElement["ActionAssembly"]["Method"].InnerText);
+                }
+            }
+            Assert.Contains("RightClickDashboard", l_ListOfMethods);
         }
     }
 }
