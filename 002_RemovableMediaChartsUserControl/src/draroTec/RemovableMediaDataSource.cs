@@ -312,7 +312,7 @@ namespace draroTec
             switch (m_ConfigurationData.ChartName)
             {
                 case "FailedWrites":
-                    return m_HashSetFailedWriteIds.Contains(secRMMEventBaseClass_in.longInstanceId) || (l_stringEventName != null && m_HashSetFailedWriteNames.Contains(l_stringEventName));
+                    return m_HashSetFailedWriteIds.Contains(secRMMEventBaseClass_in.longInstanceId) || m_HashSetFailedWriteNames.Contains(l_stringEventName);
                 case "SuccessfulWrites":
                     return secRMMEventBaseClass_in.longInstanceId == m_longSuccessfulWriteId || l_stringEventName == secRMMEventWriteCompleted.m_stringEventName;
                 default:
