@@ -941,8 +941,8 @@ namespace secRMMSCCM2012ConsoleExtension
             //Force binding with this DataContext
             this.DataContext = this;
 
-            // VerifyBeforeSave checks the trimmed box text for emptiness and duplicates, not this
-            // stripped name.
+            // VerifyBeforeSave checks this stripped name, the one saved, for emptiness and
+            // duplicates.
             m_stringPolicySetName = textBoxName.Text.Trim();
             validatePolicySetName(ref m_stringPolicySetName);
 
@@ -996,7 +996,7 @@ namespace secRMMSCCM2012ConsoleExtension
             if (nItems > 0)
             {
                 //check if Name textbox has info
-                string stringName = textBoxName.Text.Trim();
+                string stringName = m_stringPolicySetName;
                 if ((string.IsNullOrEmpty(stringName) == false) && (string.IsNullOrWhiteSpace(stringName) == false))
                 {
                     // An existing set's name box is read-only, so only new and copied sets need
@@ -1090,8 +1090,9 @@ namespace secRMMSCCM2012ConsoleExtension
         }
 
         /// <summary>
-        /// Every completion closes the dialog with DialogResult true. Setting DialogResult is only
-        /// valid when the window was opened with ShowDialog.
+        /// A completed save closes the dialog with DialogResult true; a failed one is reported and
+        /// leaves the dialog open with its values. Setting DialogResult is only valid when the
+        /// window was opened with ShowDialog.
         /// </summary>
         private void backgroundWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -1101,6 +1102,12 @@ namespace secRMMSCCM2012ConsoleExtension
             backgroundWorker.DoWork -= new DoWorkEventHandler(backgroundWorkerDoWork);
             System.Windows.Input.Mouse.OverrideCursor = null;
 
+            if (e.Error != null)
+            {
+                System.Windows.MessageBox.Show("The 'Removable Media Policy' was not saved.\nError:\n" + e.Error.Message);
+                this.ChangelLabel1("Not saved. Please click OK to try again.");
+                return;
+            }
             this.DialogResult = true;
             this.Close();
         }

@@ -119,7 +119,9 @@ namespace secRMMSCCM2012ConsoleExtension
                 RemovableMediaPolicySet RemovableMediaPolicySetClicked = item.Content as RemovableMediaPolicySet;
                 if (RemovableMediaPolicySetClicked != null)
                 {
-                    m_boolRowClicked = true;
+                    // A left click is no right-click on a row, so it must not hold back the
+                    // whitespace menu of the next right-click.
+                    m_boolRowClicked = false;
                     m_RemovableMediaPolicySetCurrentlySelected = RemovableMediaPolicySetClicked;
                 }
             }
@@ -131,7 +133,7 @@ namespace secRMMSCCM2012ConsoleExtension
             // whitespace or the header has another DataContext and is ignored.
             if (((FrameworkElement)e.OriginalSource).DataContext is RemovableMediaPolicySet)
             {
-                m_boolRowClicked = true;
+                m_boolRowClicked = false;
                 // SelectedItems[0] assumes the double-click has already selected a row.
                 m_RemovableMediaPolicySetCurrentlySelected = (RemovableMediaPolicySet)ListViewRemovableMediaPolicySet.SelectedItems[0];
                 if (m_RemovableMediaPolicySetCurrentlySelected != null)
@@ -281,18 +283,24 @@ namespace secRMMSCCM2012ConsoleExtension
             {
                 Mouse.OverrideCursor = Cursors.Wait;
                 RemovableMediaPolicySetEditorUI _RemovableMediaPolicySetEditorUI = null;
-                if (object_in is string)
+                try
                 {
-                    _RemovableMediaPolicySetEditorUI = new RemovableMediaPolicySetEditorUI((string)object_in);
+                    if (object_in is string)
+                    {
+                        _RemovableMediaPolicySetEditorUI = new RemovableMediaPolicySetEditorUI((string)object_in);
+                    }
+                    else if (object_in is RemovableMediaPolicySet)
+                    {
+                        _RemovableMediaPolicySetEditorUI = new RemovableMediaPolicySetEditorUI((RemovableMediaPolicySet)object_in, boolIsCopy_in);
+                    }
+                    _RemovableMediaPolicySetEditorUI.Owner = Window.GetWindow(this);
                 }
-                else if (object_in is RemovableMediaPolicySet)
+                finally
                 {
-                    _RemovableMediaPolicySetEditorUI = new RemovableMediaPolicySetEditorUI((RemovableMediaPolicySet)object_in, boolIsCopy_in);
+                    // The wait cursor is removed before ShowDialog, because ShowDialog blocks until
+                    // the editor closes, and also when the editor fails to load.
+                    Mouse.OverrideCursor = null;
                 }
-                _RemovableMediaPolicySetEditorUI.Owner = Window.GetWindow(this);
-                // The wait cursor is removed before ShowDialog, because ShowDialog blocks until
-                // the editor closes.
-                Mouse.OverrideCursor = null;
                 _RemovableMediaPolicySetEditorUI.ShowDialog();
                 // The list is reloaded after the editor closes, whatever the outcome, so any saved
                 // change is shown.

@@ -65,15 +65,16 @@ namespace secRMMSCCM2012ConsoleExtension
 
         public static void RightClickRemovableMediaNodeCreateNewPolicy(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
         {
-            // Throws if the policy list view has not been opened yet, since the static control is
-            // still null then.
-            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl.MenuItemNewComputerPolicy_Click(null,null);
+            // Does nothing if the policy list view has not been opened yet, since the static control
+            // is still null then.
+            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl?.MenuItemNewComputerPolicy_Click(null,null);
         }
 
         public static void RightClickViewStatusMessagesInExcel(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
         {
-            // Falls back to a new control when the list view has never been opened, so this action
-            // works from the node menu alone.
+            // Opens the workbook directly when the list view has never been opened, so this action
+            // works from the node menu alone; a new control would need the site connection that
+            // only an opened view sets up.
             secRMMSCCM2012ConsoleExtensionUserControl _secRMMSCCM2012ConsoleExtensionUserControl = null;
             if (secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl != null)
             {
@@ -81,9 +82,9 @@ namespace secRMMSCCM2012ConsoleExtension
             }
             else
             {
-                _secRMMSCCM2012ConsoleExtensionUserControl = new secRMMSCCM2012ConsoleExtensionUserControl();
+                ExcelAddIn.CallSecRMMExcelAddIn();
             }
-            _secRMMSCCM2012ConsoleExtensionUserControl.MenuItemViewStatusMessagesInExcel_Click(null, null);
+            _secRMMSCCM2012ConsoleExtensionUserControl?.MenuItemViewStatusMessagesInExcel_Click(null, null);
         }
 
         public static void RightClickDashboard(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
@@ -124,14 +125,14 @@ namespace secRMMSCCM2012ConsoleExtension
 
         public static void RightClickAboutSCCMSecRMMConsoleExtension(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
         {
-            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl.MenuItemAboutSCCMSecRMMConsoleExtension_Click(sender,null);
+            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl?.MenuItemAboutSCCMSecRMMConsoleExtension_Click(sender,null);
         }
         
         public static void RightClickDeployment(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
         {
-            // Deploys the row picked in the policy list control; it throws if that control has not
-            // been created yet.
-            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl.MenuItemDeploy_Click(sender, scopeNode, action, resultObject, dataUpdatedDelegate, status);
+            // Deploys the row picked in the policy list control; it does nothing if that control has
+            // not been created yet.
+            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl?.MenuItemDeploy_Click(sender, scopeNode, action, resultObject, dataUpdatedDelegate, status);
         }
 
         #endregion //right-click static functions

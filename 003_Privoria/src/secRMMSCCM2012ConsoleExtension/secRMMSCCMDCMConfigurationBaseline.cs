@@ -344,6 +344,9 @@ namespace secRMMSCCM2012ConsoleExtension
             }
             catch (SmsException)
             {
+                // Rethrown, so the save stops before the earlier baseline is replaced instead of
+                // redeploying none or only some of its deployments.
+                throw;
             }
 
             return l_int_DeploymentsCount;
@@ -429,7 +432,7 @@ namespace secRMMSCCM2012ConsoleExtension
                     // CreationTime, SourceSite and AssignmentID from the recorded assignment are
                     // not passed on, so the server assigns new values to each recreated
                     // deployment.
-                    CreateDeployment(l_SMS_BaselineAssignment.ApplyToSubTargets,
+                    if (CreateDeployment(l_SMS_BaselineAssignment.ApplyToSubTargets,
                         l_SMS_BaselineAssignment.AssignmentAction,
                         l_SMS_BaselineAssignment.AssignmentName,
                         l_SMS_BaselineAssignment.AssignmentDescription,
@@ -443,11 +446,13 @@ namespace secRMMSCCM2012ConsoleExtension
                         l_SMS_BaselineAssignment.SuppressReboot,
                         l_SMS_BaselineAssignment.TargetCollectionID,
                         l_SMS_BaselineAssignment.UseGMTTimes,
-                        l_int_arrCI_ID);
+                        l_int_arrCI_ID))
+                    {
+                        l_int_DeploymentCount++;
+                    }
                 }
             }
 
-            // The count is never incremented, so this method always returns 0.
             return l_int_DeploymentCount;
         }
 

@@ -84,6 +84,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         // undisposed.
                         break;
                     }
+                    resultObjectCollection.Dispose();
                 }
             }
             catch (SmsException SmsException)
@@ -174,7 +175,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         {
                             objectContainerNode.Delete();
                         }
-
+                        objectContainerNode.Dispose();
                     }
                     // Re-queries by name so the result reflects what remains: after a successful
                     // delete this is normally 0, and after a get it is the folder's ID.

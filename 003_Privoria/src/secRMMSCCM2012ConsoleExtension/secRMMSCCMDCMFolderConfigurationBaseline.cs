@@ -56,6 +56,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         DictionaryID_to_CI_UniqueID.Add(intCI_ID, stringCI_UniqueID);
                         resultObject.Dispose();
                     }
+                    resultObjectCollection.Dispose();
                 }
 
 
@@ -84,6 +85,7 @@ namespace secRMMSCCM2012ConsoleExtension
                             resultObject.Dispose();
                             break;
                         }
+                        resultObjectReturned.Dispose();
                     }
 
                     if (!boolFound)
@@ -118,6 +120,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         {
                             objectCI.Delete();
                         }
+                        objectCI.Dispose();
 
                         intItemCount++;
                     }

@@ -63,6 +63,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         DictionaryID_to_CI_UniqueID.Add(intCI_ID, stringCI_UniqueID);
                         resultObject.Dispose();
                     }
+                    resultObjectCollection.Dispose();
                 }
 
 
@@ -89,6 +90,7 @@ namespace secRMMSCCM2012ConsoleExtension
                             resultObject.Dispose();
                             break;
                         }
+                        resultObjectReturned.Dispose();
                     }
 
                     if (!boolFound)
@@ -126,10 +128,10 @@ namespace secRMMSCCM2012ConsoleExtension
                         else
                         {
                             // Only one property per item is read. A second item with the same
-                            // property name makes Add throw an ArgumentException, which this
-                            // method does not catch.
+                            // property name replaces the value of the one read before it.
                             GetPropertyAndValueFromSDMPackageXML(objectCI["SDMPackageXML"].StringValue, ref DictionaryOfProperties_out);
                         }
+                        objectCI.Dispose();
 
                         intItemCount++;
                     }
@@ -191,7 +193,7 @@ namespace secRMMSCCM2012ConsoleExtension
                             // the stored value.
                             stringValue = secRMMEncoderHelper.Decoder(stringKey, stringValue, "secRMMSCCMDCMFolderConfigurationItem.GetPropertyAndValueFromSDMPackageXML(1)");
                             stringValue = secRMMEncoderHelper.Decoder(stringKey, stringValue, "secRMMSCCMDCMFolderConfigurationItem.GetPropertyAndValueFromSDMPackageXML(2)");
-                            DictionaryOfProperties_out.Add(stringKey, stringValue);
+                            DictionaryOfProperties_out[stringKey] = stringValue;
                         }
                     }
                 }

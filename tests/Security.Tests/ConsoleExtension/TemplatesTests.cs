@@ -20,11 +20,14 @@ namespace Security.Tests.ConsoleExtension
             return m_ConfigurationItem.GetType().GetMethod(stringMethod_in, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(m_ConfigurationItem, objectArguments_in);
         }
 
-        private static Dictionary<string, string> ReadBack(string stringXML_in)
+        private static Dictionary<string, string> ReadBack(params string[] stringXMLs_in)
         {
-            object[] l_objectArguments = new object[] { stringXML_in, new Dictionary<string, string>() };
-            typeof(secRMMSCCMDCMFolderConfigurationItem).GetMethod("GetPropertyAndValueFromSDMPackageXML", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, l_objectArguments);
-            return (Dictionary<string, string>)l_objectArguments[1];
+            Dictionary<string, string> l_Dictionary = new Dictionary<string, string>();
+            foreach (string l_stringXML in stringXMLs_in)
+            {
+                typeof(secRMMSCCMDCMFolderConfigurationItem).GetMethod("GetPropertyAndValueFromSDMPackageXML", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { l_stringXML, l_Dictionary });
+            }
+            return l_Dictionary;
         }
 
         // Every placeholder the saving code replaces is in its template, and the template filled with a name that
@@ -54,6 +57,16 @@ namespace Security.Tests.ConsoleExtension
 
             Assert.Equal("a@b.c; \"x\"", ReadBack(l_stringChild)["EmailAddress"]);
             Assert.Empty(ReadBack((string)Call("GetResourceFile", "secRMM DCM Configuration Item Parent Template.xml")));
+        }
+
+        // Two child items in the folder with the same property (an earlier version left there) are both read;
+        // the one read last gives the value.
+        [Fact]
+        public void TwoChildItemsWithTheSamePropertyAreReadBack()
+        {
+            string l_stringChild = ((string)Call("GetResourceFile", "secRMM DCM Configuration Item Child Template.xml")).Replace("{{PROPERTYNAME}}", "EmailAddress");
+
+            Assert.Equal("d@e.f", ReadBack(l_stringChild.Replace("{{PROPERTYVALUE}}", "a@b.c"), l_stringChild.Replace("{{PROPERTYVALUE}}", "d@e.f"))["EmailAddress"]);
         }
 
         // secRMMSCCMDCMConfigurationBaseline.GetVersion reads the version from the baseline's Version attribute.
