@@ -21,26 +21,28 @@ namespace RemovableMediaChartsUserControl
         }
 
         /// <summary>
-        /// The paste is cancelled unless its text parses as an Int32. With no text data, GetData
-        /// returns null, which converts to 0, so that paste is not cancelled.
+        /// The paste is cancelled unless the cell's text, with the pasted text in place of the
+        /// selection, parses as an Int32 in 0..1.
         /// </summary>
         private void OnPaste(object sender, DataObjectPastingEventArgs e)
         {
-            Object data = e.SourceDataObject.GetData(DataFormats.Text);
-            if (IsDataNumeric(data) == false)
+            string stringText = GetTextAfterInput(sender, e.SourceDataObject.GetData(DataFormats.Text));
+            if (IsDataNumeric(stringText) == false || System.Convert.ToInt32(stringText) < 0 || System.Convert.ToInt32(stringText) > 1)
                 e.CancelCommand();
         }
 
         /// <summary>
-        /// Handled true discards the typed text. Non-numeric text and numbers outside 0..1 set it.
+        /// Handled true discards the typed text. The cell's whole text after the input is checked:
+        /// non-numeric text and numbers outside 0..1 set it.
         /// </summary>
         private void Edit_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            Boolean boolTextIsNumeric = !IsDataNumeric(e.Text);
+            string stringText = GetTextAfterInput(sender, e.Text);
+            Boolean boolTextIsNumeric = !IsDataNumeric(stringText);
             if (boolTextIsNumeric == false)
             {
                 // check if this is a valid m_int room count
-                int intTextNumeric = System.Convert.ToInt32(e.Text);
+                int intTextNumeric = System.Convert.ToInt32(stringText);
                 if ((intTextNumeric < 0) || (intTextNumeric > 1))
                 {
                     MessageBox.Show("Row can be 0 or 1.", "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
@@ -48,6 +50,15 @@ namespace RemovableMediaChartsUserControl
                 }
             }
             e.Handled = boolTextIsNumeric;
+        }
+
+        /// <summary>
+        /// The text of the editing TextBox once the input replaces its selection at the caret.
+        /// </summary>
+        private string GetTextAfterInput(object sender, Object data)
+        {
+            TextBox TextBoxEditing = (TextBox)sender;
+            return (TextBoxEditing.Text.Remove(TextBoxEditing.SelectionStart, TextBoxEditing.SelectionLength).Insert(TextBoxEditing.SelectionStart, System.Convert.ToString(data)));
         }
 
         /// <summary>

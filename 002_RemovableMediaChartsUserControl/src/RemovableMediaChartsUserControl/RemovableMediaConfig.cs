@@ -36,7 +36,7 @@ namespace RemovableMediaChartsUserControl
             {
                 var uriBuilder = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase);
                 string assemblyAbsolutePath = Uri.UnescapeDataString(uriBuilder.Path);
-                m_stringConfigurationDataFileName = Path.GetDirectoryName(assemblyAbsolutePath) + "\\" + m_stringConfigurationDataFileName;
+                m_stringConfigurationDataFileName = Path.GetDirectoryName(assemblyAbsolutePath) + "\\" + Path.GetFileName(m_stringConfigurationDataFileName);
             }
 
             return m_stringConfigurationDataFileName;

@@ -150,12 +150,21 @@ namespace RemovableMediaChartsUserControl
         }
 
         /// <summary>
-        /// Tries the domain first; if the account is not found there, falls back to the local
-        /// machine store and leaves m_ContextType at Machine for Impersonate2.
+        /// Tries the domain first; if the account is not found there, or the computer has no
+        /// domain to look in, falls back to the local machine store and leaves m_ContextType at
+        /// Machine for Impersonate2.
         /// </summary>
         private bool FindIdentity()
         {
-            bool boolFound = FindIdentity2();
+            bool boolFound = false;
+            try
+            {
+                boolFound = FindIdentity2();
+            }
+            catch (Exception)
+            {
+                // The domain context cannot be built on a computer not joined to a domain.
+            }
             if (boolFound == false)
             {
                 m_ContextType = ContextType.Machine;
@@ -309,11 +318,12 @@ namespace RemovableMediaChartsUserControl
                 boolResult = true;
             }
 
-            // The handle field is not reset after closing, so a second call closes the same value
-            // again.
+            // The handle field is reset after closing, so a second call (e.g. the finalizer's)
+            // closes nothing.
             if (m_IntPtrImpersonationHandle != IntPtr.Zero)
             {
                 CloseHandle(m_IntPtrImpersonationHandle);
+                m_IntPtrImpersonationHandle = IntPtr.Zero;
             }
 
             String stringAfterUndo = WindowsIdentity.GetCurrent().Name;

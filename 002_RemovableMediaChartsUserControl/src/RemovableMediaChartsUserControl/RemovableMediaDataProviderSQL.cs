@@ -308,7 +308,7 @@ namespace RemovableMediaChartsUserControl
 
         /// <summary>
         /// Impersonation wraps the whole fetch so the integrated-security open runs as the
-        /// configured account; it stops even when the fetch is skipped.
+        /// configured account; it stops even when the fetch is skipped or throws.
         /// </summary>
         public void GetSecRMMData(String stringChartName_in, ulong ulongCalledGetSecRMMDataCount_in)
         {
@@ -319,14 +319,19 @@ namespace RemovableMediaChartsUserControl
                 boolContinue = ImpersonateStart(m_stringCurrentSecRMMDataSourceComputerUserId, m_stringCurrentSecRMMDataSourceComputerPassword);
             }
 
-            if (boolContinue == true)
+            try
             {
-                GetData(GetSecRMMDataInternal, stringChartName_in, ulongCalledGetSecRMMDataCount_in);
+                if (boolContinue == true)
+                {
+                    GetData(GetSecRMMDataInternal, stringChartName_in, ulongCalledGetSecRMMDataCount_in);
+                }
             }
-
-            if (m_boolUseImpersonation == true)
+            finally
             {
-                ImpersonateStop();
+                if (m_boolUseImpersonation == true)
+                {
+                    ImpersonateStop();
+                }
             }
         }
 
@@ -370,39 +375,47 @@ namespace RemovableMediaChartsUserControl
                     }
                     while (intSqlRetryCount-- > 0);
 
-                    // Short-circuit keeps HasRows off a null reader when the query failed.
-                    if (boolExecuteRetval == true && SqlDataReader.HasRows)
+                    // The reader is closed even when a row throws, since the shared connection takes
+                    // no further ExecuteReader while it is open.
+                    try
                     {
-                        const int intFieldOrdinalColumnEventId = 0;
-                        const int intFieldOrdinalColumnDateCreated = 1;
-                        const int intFieldOrdinalColumnComputerName = 2;
-                        const int intFieldOrdinalColumnMessage = 3;
-
-                        // EventID, TimeGenerated, ComputerName, Message
-
-                        m_intRecordsRetrievedCount = 0;
-                        while (SqlDataReader.Read())
+                        // Short-circuit keeps HasRows off a null reader when the query failed.
+                        if (boolExecuteRetval == true && SqlDataReader.HasRows)
                         {
-                            // GetInt32 and GetDateTime throw on a NULL id or time; GetSqlString
-                            // .Value also throws on a NULL name or message.
-                            SqlInt32 int32EventId = SqlDataReader.GetInt32(intFieldOrdinalColumnEventId);
-                            SqlDateTime SqlDateTimeDateCreated = SqlDataReader.GetDateTime(intFieldOrdinalColumnDateCreated);
-                            SqlString SqlStringComputerName = SqlDataReader.GetSqlString(intFieldOrdinalColumnComputerName);
-                            SqlString SqlStringMessage = SqlDataReader.GetSqlString(intFieldOrdinalColumnMessage);
+                            const int intFieldOrdinalColumnEventId = 0;
+                            const int intFieldOrdinalColumnDateCreated = 1;
+                            const int intFieldOrdinalColumnComputerName = 2;
+                            const int intFieldOrdinalColumnMessage = 3;
 
-                            // Times are passed as UTC, matching the UTC value bound to
-                            // @latestDateTime.
-                            intResult = ProcessEventRecord(stringChartName_in, int32EventId.Value, SqlDateTimeDateCreated.Value, SqlStringComputerName.Value, SqlStringMessage.Value, enumDateTimeFormat.UTC);
-                            if(intResult == (int)Err.ERROR_SUCCESS)
+                            // EventID, TimeGenerated, ComputerName, Message
+
+                            m_intRecordsRetrievedCount = 0;
+                            while (SqlDataReader.Read())
                             {
-                                m_intRecordsRetrievedCount++;
+                                // GetInt32 and GetDateTime throw on a NULL id or time; GetSqlString
+                                // .Value also throws on a NULL name or message.
+                                SqlInt32 int32EventId = SqlDataReader.GetInt32(intFieldOrdinalColumnEventId);
+                                SqlDateTime SqlDateTimeDateCreated = SqlDataReader.GetDateTime(intFieldOrdinalColumnDateCreated);
+                                SqlString SqlStringComputerName = SqlDataReader.GetSqlString(intFieldOrdinalColumnComputerName);
+                                SqlString SqlStringMessage = SqlDataReader.GetSqlString(intFieldOrdinalColumnMessage);
+
+                                // Times are passed as UTC, matching the UTC value bound to
+                                // @latestDateTime.
+                                intResult = ProcessEventRecord(stringChartName_in, int32EventId.Value, SqlDateTimeDateCreated.Value, SqlStringComputerName.Value, SqlStringMessage.Value, enumDateTimeFormat.UTC);
+                                if(intResult == (int)Err.ERROR_SUCCESS)
+                                {
+                                    m_intRecordsRetrievedCount++;
+                                }
                             }
+                            // Counted only when rows came back, so an empty result does not advance
+                            // the call count.
+                            m_ulongCalledGetSecRMMDataCount++;
                         }
-                        // Counted only when rows came back, so an empty result does not advance
-                        // the call count.
-                        m_ulongCalledGetSecRMMDataCount++;
                     }
-                    if (SqlDataReader != null) SqlDataReader.Close();
+                    finally
+                    {
+                        if (SqlDataReader != null) SqlDataReader.Close();
+                    }
                 }
             }
 
@@ -410,8 +423,8 @@ namespace RemovableMediaChartsUserControl
         }
 
         /// <summary>
-        /// Opens and closes once to prove reachability; a false return with no message means
-        /// impersonation failed or the connection was never built.
+        /// Opens and closes once to prove reachability, unless a fetch left the connection open; a
+        /// false return with no message means impersonation failed or the connection was never built.
         /// </summary>
         public bool Test()
         {
@@ -433,22 +446,33 @@ namespace RemovableMediaChartsUserControl
 
                         if (boolContinue == true)
                         {
-                            m_SqlConnection.Open();
+                            // A fetch keeps the shared connection open for the next one, so an open
+                            // connection counts as reachable and is left open.
                             if (m_SqlConnection.State == System.Data.ConnectionState.Open)
                             {
                                 boolResult = true;
-                                m_SqlConnection.Close();
                             }
-                        }
-
-                        if (m_boolUseImpersonation == true)
-                        {
-                            ImpersonateStop();
+                            else
+                            {
+                                m_SqlConnection.Open();
+                                if (m_SqlConnection.State == System.Data.ConnectionState.Open)
+                                {
+                                    boolResult = true;
+                                    m_SqlConnection.Close();
+                                }
+                            }
                         }
                     }
                     catch (Exception e)
                     {
                         ShowConnectionError(e, "Test Connect");
+                    }
+                    finally
+                    {
+                        if (m_boolUseImpersonation == true)
+                        {
+                            ImpersonateStop();
+                        }
                     }
                 }
             }

@@ -57,50 +57,54 @@ namespace RemovableMediaChartsUserControl
 
                     if (oResultObjectCollection != null)
                     {
-                        foreach (IResultObject r in oResultObjectCollection)
+                        // The results are disposed also when a row fails or the provider throws.
+                        using (oResultObjectCollection)
                         {
-                            var rB = (ManagementBaseObject)r["b"].ObjectValue;
-                            var rC = (ManagementBaseObject)r["c"].ObjectValue;
+                            foreach (IResultObject r in oResultObjectCollection)
+                            {
+                                using (r)
+                                {
+                                    var rB = (ManagementBaseObject)r["b"].ObjectValue;
+                                    var rC = (ManagementBaseObject)r["c"].ObjectValue;
                             
-                            try
-                            {
-                                var RecordID = Convert.ToUInt64(rC["RecordID"]);
+                                    try
+                                    {
+                                        var RecordID = Convert.ToUInt64(rC["RecordID"]);
 
-                                var MessageID = Convert.ToInt64(rB["MessageID"]);
-                                var DateTimeGenerated = ManagementDateTimeConverter.ToDateTime((string)rB["Time"]);                                
-                                var MachineName = (string)rB["MachineName"];
+                                        var MessageID = Convert.ToInt64(rB["MessageID"]);
+                                        var DateTimeGenerated = ManagementDateTimeConverter.ToDateTime((string)rB["Time"]);                                
+                                        var MachineName = (string)rB["MachineName"];
 
-                                var insstrvalue = (string)rC["insstrvalue"];
-                                var InsStrIndex = Convert.ToUInt32(rC["InsStrIndex"]);
+                                        var insstrvalue = (string)rC["insstrvalue"];
+                                        var InsStrIndex = Convert.ToUInt32(rC["InsStrIndex"]);
 
-                                SCCMStatusMessageClass SCCMStatusMessage = null;
+                                        SCCMStatusMessageClass SCCMStatusMessage = null;
 
-                                if (!dictionarySCCMStatusMessageClass.ContainsKey(RecordID))
-                                {
-                                    SCCMStatusMessage = new SCCMStatusMessageClass(MessageID, DateTimeGenerated, MachineName);
+                                        if (!dictionarySCCMStatusMessageClass.ContainsKey(RecordID))
+                                        {
+                                            SCCMStatusMessage = new SCCMStatusMessageClass(MessageID, DateTimeGenerated, MachineName);
 
-                                    dictionarySCCMStatusMessageClass.Add(RecordID, SCCMStatusMessage);
-                                }
-                                else
-                                {
-                                    SCCMStatusMessage = dictionarySCCMStatusMessageClass[RecordID];
-                                }
+                                            dictionarySCCMStatusMessageClass.Add(RecordID, SCCMStatusMessage);
+                                        }
+                                        else
+                                        {
+                                            SCCMStatusMessage = dictionarySCCMStatusMessageClass[RecordID];
+                                        }
 
-                                if (SCCMStatusMessage != null)
-                                {
-                                    SCCMStatusMessage.AppendToMessage(InsStrIndex, insstrvalue);
+                                        if (SCCMStatusMessage != null)
+                                        {
+                                            SCCMStatusMessage.AppendToMessage(InsStrIndex, insstrvalue);
+                                        }
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        m_stringExceptionMessage = "Failed to retrieve Removable Media data from SCCM.\nError:\n" + e.Message + "\n" + m_stringRemovableMediaDataProviderName + "GetSecRMMData(3)";
+                                        ShowError();
+                                        break;
+                                    }
                                 }
                             }
-                            catch (Exception e)
-                            {
-                                m_stringExceptionMessage = "Failed to retrieve Removable Media data from SCCM.\nError:\n" + e.Message + "\n" + m_stringRemovableMediaDataProviderName + "GetSecRMMData(3)";
-                                ShowError();
-                                break;
-                            }
-                            r.Dispose();
                         }
-
-                        oResultObjectCollection.Dispose();
                     }
                     else
                     {
@@ -148,7 +152,7 @@ namespace RemovableMediaChartsUserControl
 
             var dateTimeReference = GetTimeForQueryWhereClauseAsDateTime(enumDateTimeFormat.UTC);
 
-            var stringReferenceTime = dateTimeReference.ToString("yyyy-MM-dd HH:mm:ss:fff");
+            var stringReferenceTime = dateTimeReference.ToString("yyyy-MM-dd HH:mm:ss:fff", CultureInfo.InvariantCulture);
 
             return string.Format(CultureInfo.InvariantCulture, cs_stringQueryFormat, stringReferenceTime);
         }

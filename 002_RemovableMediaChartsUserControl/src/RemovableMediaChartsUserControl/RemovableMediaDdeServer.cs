@@ -47,7 +47,7 @@ namespace RemovableMediaChartsUserControl
                 // The data is held until OnAdvise picks it up; a second call before then
                 // overwrites the first.
                 this.m_stringSerializedData = stringSerializedDictionary_in;
-                this.Advise(this.m_stringDdeItem, "*");
+                this.Advise("*", this.m_stringDdeItem);
 
                 boolReturn = true;
             }

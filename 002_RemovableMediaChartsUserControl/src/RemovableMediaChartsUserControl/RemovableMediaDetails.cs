@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -42,7 +43,7 @@ namespace RemovableMediaChartsUserControl
 
         /// <summary>
         /// Does nothing and returns false if a spreadsheet process is already running for this
-        /// instance; on failure the partly started process and workbook copy are removed.
+        /// instance; on failure the partly started process, workbook copy and DDE server are removed.
         /// </summary>
         public bool Start(string stringChartName_in, string stringWindowTitle_in, Button Button_in)
         {
@@ -60,6 +61,7 @@ namespace RemovableMediaChartsUserControl
                 if (!boolReturn)
                 {
                     this.CleanupProcessExcel();
+                    this.CleanupDdeServer();
                 }
             }
 
@@ -324,19 +326,27 @@ namespace RemovableMediaChartsUserControl
             // The copy is named process id + chart name + "_DDE_" + original name, e.g.
             // 4120Devices_DDE_secRMMExcelWorkbook.xlsx, so concurrent charts do not share a file.
             stringReturn = stringWorkbookDirectory + @"\" + stringProcessId_in + stringChartName_in + "_DDE_" + stringWorkbookFileName;
-            if (System.IO.File.Exists(stringReturn))
+            try
             {
-                // A stale copy from an earlier run is removed so the current bundled workbook is
-                // always copied; a locked file makes Delete throw.
-                System.IO.File.Delete(stringReturn);
+                if (System.IO.File.Exists(stringReturn))
+                {
+                    // A stale copy from an earlier run is removed so the current bundled workbook is
+                    // always copied; a locked file makes Delete throw.
+                    System.IO.File.Delete(stringReturn);
+                }
+                if (!System.IO.File.Exists(stringReturn))
+                {
+                    System.IO.File.Copy(stringExcelWorkbook_in, stringReturn);
+                }
+                if (!System.IO.File.Exists(stringReturn))
+                {
+                    System.Windows.MessageBox.Show(string.Format(@"ERROR: Could not create file {0}", stringReturn));
+                    stringReturn = null;
+                }
             }
-            if (!System.IO.File.Exists(stringReturn))
+            catch (Exception exceptionCopy)
             {
-                System.IO.File.Copy(stringExcelWorkbook_in, stringReturn);
-            }
-            if (!System.IO.File.Exists(stringReturn))
-            {
-                System.Windows.MessageBox.Show(string.Format(@"ERROR: Could not create file {0}", stringReturn));
+                System.Windows.MessageBox.Show(string.Format(@"ERROR: Could not create file {0}: {1}", stringReturn, exceptionCopy.Message));
                 stringReturn = null;
             }
 
@@ -368,7 +378,8 @@ namespace RemovableMediaChartsUserControl
                     if (boolReturn)
                     {
                         this.m_stringSecRMMExcelWorkbookCopy = CopySecRMMExcelWorkbook(stringSecRMMExcelWorkbook, m_stringChartName, ProcessCurrent.Id.ToString());
-                        if (this.m_stringSecRMMExcelWorkbookCopy != null)
+                        boolReturn = (this.m_stringSecRMMExcelWorkbookCopy != null);
+                        if (boolReturn)
                         {
                             string stringExcelEnhanced = string.Format("\"{0}\"", stringCompletePathExcelExecutable);
                             string stringExcelWorkbook = string.Format("\"{0}\"", this.m_stringSecRMMExcelWorkbookCopy);
@@ -443,31 +454,33 @@ namespace RemovableMediaChartsUserControl
         private void CleanupProcessExcel()
         {
             // The button colour must be changed on the UI thread, hence BeginInvoke; the button
-            // reference is cleared so this runs only once.
-            if (m_Button != null && System.Windows.Application.Current != null)
+            // reference is taken and cleared at once, so Stop and the Exited handler queue it only once.
+            Button ButtonCurrent = Interlocked.Exchange(ref this.m_Button, null);
+            if (ButtonCurrent != null && System.Windows.Application.Current != null)
             {
                 Action action = () =>
                 {
-                    this.m_Button.Background = De.TorstenMandelkow.MetroChart.Themes.Generic.m_SolidColorBrush_ButtonIs_Off;
-                    this.m_Button = null;
+                    ButtonCurrent.Background = De.TorstenMandelkow.MetroChart.Themes.Generic.m_SolidColorBrush_ButtonIs_Off;
                 };
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(action);
             }
 
-            if (this.m_ProcessExcel != null)
+            // Taken and cleared at once as well, so only one of Stop and the Exited handler kills
+            // and disposes the process.
+            Process ProcessExcel = Interlocked.Exchange(ref this.m_ProcessExcel, null);
+            if (ProcessExcel != null)
             {
                 try
                 {
                     // Kill throws when the process has already exited, e.g. when called from the
                     // Exited handler, so errors are ignored.
-                    this.m_ProcessExcel.Kill();
+                    ProcessExcel.Kill();
                 }
                 catch (Exception)
                 {
                 }
 
-                this.m_ProcessExcel.Dispose();
-                this.m_ProcessExcel = null;
+                ProcessExcel.Dispose();
             }
 
             if (this.m_stringSecRMMExcelWorkbookCopy != null)
@@ -485,16 +498,17 @@ namespace RemovableMediaChartsUserControl
         }
 
         /// <summary>
-        /// Each teardown step is attempted even if an earlier one fails, and the field is cleared
-        /// so cleanup runs once.
+        /// Each teardown step is attempted even if an earlier one fails, and the field is taken and
+        /// cleared at once so cleanup runs once, also when Stop and the Exited handler overlap.
         /// </summary>
         private void CleanupDdeServer()
         {
-            if (this.m_RemovableMediaDdeServer != null)
+            RemovableMediaDdeServer RemovableMediaDdeServerCurrent = Interlocked.Exchange(ref this.m_RemovableMediaDdeServer, null);
+            if (RemovableMediaDdeServerCurrent != null)
             {
                 try
                 {
-                    this.m_RemovableMediaDdeServer.Disconnect();
+                    RemovableMediaDdeServerCurrent.Disconnect();
                 }
                 catch (Exception exceptionDisconnect)
                 {
@@ -503,7 +517,7 @@ namespace RemovableMediaChartsUserControl
 
                 try
                 {
-                    this.m_RemovableMediaDdeServer.Unregister();
+                    RemovableMediaDdeServerCurrent.Unregister();
                 }
                 catch (Exception exceptionUnregister)
                 {
@@ -512,14 +526,12 @@ namespace RemovableMediaChartsUserControl
 
                 try
                 {
-                    this.m_RemovableMediaDdeServer.Dispose();
+                    RemovableMediaDdeServerCurrent.Dispose();
                 }
                 catch (Exception exceptionDispose)
                 {
                     MessageBox.Show("Dispose of Dde Server failed: " + exceptionDispose.Message);
                 }
-
-                this.m_RemovableMediaDdeServer = null;
             }
         }
 

@@ -18,12 +18,14 @@ namespace RemovableMediaChartsUserControl
                 using (var memoryStreamSerializedObject = new MemoryStream())
                 {
                     var binaryFormatter = new BinaryFormatter();
+                    bool boolSerialized = false;
 
                     binaryFormatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Full;
 
                     try
                     {
                         binaryFormatter.Serialize(memoryStreamSerializedObject, Object_in);
+                        boolSerialized = true;
                     }
                     catch (ArgumentNullException eAN)
                     {
@@ -38,7 +40,8 @@ namespace RemovableMediaChartsUserControl
                         MessageBox.Show(eNS.Message);
                     }
 
-                    if (memoryStreamSerializedObject.Length != 0)
+                    // A failed Serialize may have written part of the stream; that part is not returned.
+                    if (boolSerialized && memoryStreamSerializedObject.Length != 0)
                     {
                         var byteArrayByteStreamSerializedObject = Compress(memoryStreamSerializedObject.ToArray());
 
