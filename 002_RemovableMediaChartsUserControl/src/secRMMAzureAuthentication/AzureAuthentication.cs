@@ -57,8 +57,7 @@ namespace secRMMAzureAuthentication
         public const string m_stringResourceGraphApiInternalId = "00000002-0000-0000-c000-000000000000";
 
         /// <summary>
-        /// Cached once by GetAzureAuthority and never reset, so a later call with a different
-        /// tenant id still uses the first tenant's authority.
+        /// Built by GetAzureAuthority from the tenant id of the latest RequestAccessUsing* call.
         /// </summary>
         static string m_stringAzureAuthority = null;
         static string m_stringClient_Assertion_TypeCertificate = "urn:ietf:params:oauth:client-assertion-type:jwt-bearer";
@@ -70,8 +69,8 @@ namespace secRMMAzureAuthentication
         public static AccessTokenForWebApp m_AccessTokenForWebApp = null;
         public static ClientCredential m_ClientCredential = null;
         /// <summary>
-        /// Keyed by resource id. SetAccessToken never replaces an entry, so the first token stored
-        /// for a resource is the one GetAccessToken returns for the life of the process.
+        /// Keyed by resource id. SetAccessToken replaces an entry, so GetAccessToken returns the
+        /// token stored last for a resource.
         /// </summary>
         public static Dictionary<string, string> m_DictionaryAccessTokens = new Dictionary<string, string>();
 
@@ -223,19 +222,15 @@ namespace secRMMAzureAuthentication
         }
 
         /// <summary>
-        /// Returns false and keeps the existing token when the resource id is already present, so a
-        /// fresh token is never stored over an old one.
+        /// Stores the token over any earlier one for the resource id, which may have expired.
         /// </summary>
         public static bool SetAccessToken(string stringResourceId_in, string stringAccessToken_in)
         {
             bool l_boolResult = false;
 
-            if (false == AzureAuthentication.m_DictionaryAccessTokens.ContainsKey(stringResourceId_in))
-            {
-                AzureAuthentication.m_DictionaryAccessTokens.Add(stringResourceId_in, stringAccessToken_in);
-                AzureAuthentication.Log(String.Format(@"SetAccessToken enter for {0}: {1}.", stringResourceId_in, stringAccessToken_in));
-                l_boolResult = true;
-            }
+            AzureAuthentication.m_DictionaryAccessTokens[stringResourceId_in] = stringAccessToken_in;
+            AzureAuthentication.Log(String.Format(@"SetAccessToken enter for {0}: {1}.", stringResourceId_in, stringAccessToken_in));
+            l_boolResult = true;
             return l_boolResult;
         }
         #endregion
@@ -340,15 +335,12 @@ namespace secRMMAzureAuthentication
         }
 
         /// <summary>
-        /// Builds the authority from the tenant id on first use and then keeps returning that
-        /// value.
+        /// Builds the authority from the tenant id on every call, so each request goes to the
+        /// tenant that was set last.
         /// </summary>
         public static string GetAzureAuthority()
         {
-            if (AzureAuthentication.m_stringAzureAuthority == null)
-            {
-                AzureAuthentication.m_stringAzureAuthority = String.Format(CultureInfo.InvariantCulture, AzureAuthentication.m_stringUrlOAuth1, AzureAuthentication.m_stringAzureTenantId);
-            }
+            AzureAuthentication.m_stringAzureAuthority = String.Format(CultureInfo.InvariantCulture, AzureAuthentication.m_stringUrlOAuth1, AzureAuthentication.m_stringAzureTenantId);
             return AzureAuthentication.m_stringAzureAuthority;
         }
 
@@ -486,40 +478,40 @@ namespace secRMMAzureAuthentication
         }
 
         /// <summary>
-        /// Posts the token as an authorization code to the v2.0 token endpoint and caches the
-        /// access_token from the JSON reply. Returns false on any HTTP or parse failure.
+        /// Posts the user id and password stored by RequestAccessUsingUserIdPassword as a password
+        /// grant to the v2.0 token endpoint, with the token as bearer, and caches the access_token
+        /// from the JSON reply. Returns false on any HTTP or parse failure.
         /// </summary>
         public static bool GetAccessTokenForResourceUsingUserIdPasswordV2(string stringResourceId_in, string stringAccessToken_in)
         {
             bool l_boolResult = false;
             AzureAuthentication.Log("GetAccessTokenForResourceUsingUserIdPasswordV2 enter.");
 
-            string l_stringUriTemplate = @"&grant_type=authorization_code&client_id={0}&resource={1}&code={2}";
+            string l_stringUriTemplate = @"grant_type=password&client_id={0}&scope={1}&username={2}&password={3}";
             string l_stringUri = AzureAuthentication.GetAzureAuthority();
             l_stringUri += AzureAuthentication.m_stringOAuth2TokenSuffix;
 
-            // The resource is URL-encoded because resource ids are URIs containing ':' and '/'.
-            string l_stringEncodedResourceId = HttpUtility.UrlEncode(stringResourceId_in);
+            // The v2.0 endpoint takes the resource as its default scope, URL-encoded because resource
+            // ids are URIs containing ':' and '/'.
+            string l_stringEncodedResourceId = HttpUtility.UrlEncode(stringResourceId_in.TrimEnd('/') + "/.default");
 
-            string l_stringRequestContent = string.Format(l_stringUriTemplate, AzureAuthentication.m_stringAzureApplicationId, l_stringEncodedResourceId, stringAccessToken_in);
+            string l_stringRequestContent = string.Format(l_stringUriTemplate, AzureAuthentication.m_stringAzureApplicationId, l_stringEncodedResourceId, HttpUtility.UrlEncode(AzureAuthentication.m_stringUserId), HttpUtility.UrlEncode(AzureAuthentication.m_stringPassword));
             string l_stringRequestResult = string.Empty;
 
             HttpWebRequest l_webRequest = (HttpWebRequest)WebRequest.Create(l_stringUri);
             l_webRequest.Method = "POST";
             l_webRequest.Headers.Add("Authorization", string.Format(CultureInfo.InvariantCulture, "Bearer {0}", stringAccessToken_in));
-            // ASCII encoding is used, so non-ASCII characters in the values become '?'.
+            // The values are URL-encoded, so ASCII encoding keeps them whole.
             byte[] byte1 = Encoding.ASCII.GetBytes(l_stringRequestContent);
             l_webRequest.ContentType = "application/x-www-form-urlencoded";
             l_webRequest.ContentLength = byte1.Length;
 
-            // The request body is written before the try block, so connection failures while
-            // sending are thrown to the caller rather than caught below.
-            Stream newStream = l_webRequest.GetRequestStream();
-            newStream.Write(byte1, 0, byte1.Length);
-            newStream.Close();
-
             try
             {
+                Stream newStream = l_webRequest.GetRequestStream();
+                newStream.Write(byte1, 0, byte1.Length);
+                newStream.Close();
+
                 HttpWebResponse webResponse = (HttpWebResponse)l_webRequest.GetResponse();
 
                 using (StreamReader sr = new StreamReader(webResponse.GetResponseStream()))
@@ -536,10 +528,10 @@ namespace secRMMAzureAuthentication
                 webResponse.Close();
                 webResponse.Dispose();
             }
-            catch (WebException webException)
+            catch (WebException webException) when (webException.Response != null)
             {
                 // Only errors that carry an HTTP response are caught here and their body recorded;
-                // a WebException with no response has a null Response.
+                // one with no response (a timeout, a name that does not resolve) is caught below.
                 using (Stream str = webException.Response.GetResponseStream())
                 {
                     using (StreamReader sr = new StreamReader(str))
@@ -741,12 +733,12 @@ namespace secRMMAzureAuthentication
             l_webRequest.ContentType = "application/x-www-form-urlencoded";
             l_webRequest.ContentLength = byte1.Length;
 
-            Stream newStream = l_webRequest.GetRequestStream();
-            newStream.Write(byte1, 0, byte1.Length);
-            newStream.Close();
-
             try
             {
+                Stream newStream = l_webRequest.GetRequestStream();
+                newStream.Write(byte1, 0, byte1.Length);
+                newStream.Close();
+
                 HttpWebResponse webResponse = (HttpWebResponse)l_webRequest.GetResponse();
 
                 using (StreamReader sr = new StreamReader(webResponse.GetResponseStream()))
@@ -762,7 +754,7 @@ namespace secRMMAzureAuthentication
                 webResponse.Close();
                 webResponse.Dispose();
             }
-            catch (WebException webException)
+            catch (WebException webException) when (webException.Response != null)
             {
                 using (Stream str = webException.Response.GetResponseStream())
                 {
@@ -895,12 +887,12 @@ namespace secRMMAzureAuthentication
             l_webRequest.ContentType = "application/x-www-form-urlencoded";
             l_webRequest.ContentLength = byte1.Length;
 
-            Stream newStream = l_webRequest.GetRequestStream();
-            newStream.Write(byte1, 0, byte1.Length);
-            newStream.Close();
-
             try
             {
+                Stream newStream = l_webRequest.GetRequestStream();
+                newStream.Write(byte1, 0, byte1.Length);
+                newStream.Close();
+
                 HttpWebResponse webResponse = (HttpWebResponse)l_webRequest.GetResponse();
 
                 using (StreamReader sr = new StreamReader(webResponse.GetResponseStream()))
@@ -916,7 +908,7 @@ namespace secRMMAzureAuthentication
                 webResponse.Close();
                 webResponse.Dispose();
             }
-            catch (WebException webException)
+            catch (WebException webException) when (webException.Response != null)
             {
                 using (Stream str = webException.Response.GetResponseStream())
                 {
@@ -937,8 +929,7 @@ namespace secRMMAzureAuthentication
 
         #region Set Access Token Helper Methods
         /// <summary>
-        /// Moves the ADAL token into the dictionary and clears the result field. Returns false if
-        /// the resource already had a token, because SetAccessToken does not overwrite.
+        /// Moves the ADAL token into the dictionary and clears the result field.
         /// </summary>
         private static bool SetAccessTokenFromAuthenticationResult(string stringResourceId_in)
         {

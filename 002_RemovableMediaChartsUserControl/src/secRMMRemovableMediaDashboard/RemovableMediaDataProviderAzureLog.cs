@@ -164,12 +164,10 @@ namespace secRMMRemovableMediaDashboard
                     // Deserialize JSON
                     MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(m_stringJSONAzureLogAnalyticsData));
                     DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(AzureLogAnalyticsData));
-                    // The rows arrive as JSON arrays, not objects, so the serializer creates one
-                    // RowsData per row but leaves its named members unset. ParseRowData then fills
-                    // them.
+                    // The rows arrive as JSON arrays, not objects, so the serializer reads each one
+                    // into rowValues. ParseRowData then makes a RowsData of each.
                     m_AzureLogAnalyticsData = (AzureLogAnalyticsData)(ser.ReadObject(m));
-                    // The deserialized data is complete here, so the memory stream is closed
-                    // before the raw text is parsed again.
+                    // The deserialized data is complete here, so the memory stream is closed.
                     m.Close();
 
                     // Parse the row data into Azure Log Analytics Data fields
@@ -199,6 +197,8 @@ namespace secRMMRemovableMediaDashboard
             }
             catch (Exception ex)
             {
+                // A response whose rows could not all be parsed is not processed either.
+                m_AzureLogAnalyticsData = null;
                 m_stringErrorMessage = ex.Message;
             }
         }
@@ -206,9 +206,9 @@ namespace secRMMRemovableMediaDashboard
         private string GetQuery()
         {
             // The "newer than" bound is the latest record already obtained, formatted as
-            // month/day/year with a 24-hour clock in invariant digits. This avoids fetching the
-            // same records again.
-            System.String stringRemovableMediaDateTimeUniversalLatestRecordObtained = m_DateTimeUniversalLatestRecordObtained.ToString("MM/dd/yyyy HH:mm:ss");
+            // month/day/year with a 24-hour clock in the invariant culture, so '/' and ':' stay
+            // whatever the user's culture. This avoids fetching the same records again.
+            System.String stringRemovableMediaDateTimeUniversalLatestRecordObtained = m_DateTimeUniversalLatestRecordObtained.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
             // Query the Azure Log
             return string.Format(@"{0}{1}/workspaces/{2}/query?query={3} | where TimeGenerated > datetime(""{4}"")",
@@ -221,99 +221,60 @@ namespace secRMMRemovableMediaDashboard
 
         private void ParseRowData()
         {
-            // Find the Rows member
-            int intRowsIndex = m_stringJSONAzureLogAnalyticsData.IndexOf(@"""rows"":");
-
-            if (intRowsIndex != -1)
+            // Loop through the tables and their rows.
+            foreach (AzureLogAnalyticsTablesData azureLogAnalyticsTablesData in m_AzureLogAnalyticsData.tables)
             {
-                // Advance beyond the member string
-                intRowsIndex += @"""rows"":".Length;
-
-                // Find the start of the Rows index
-                intRowsIndex = m_stringJSONAzureLogAnalyticsData.IndexOf(@"[", intRowsIndex);
-
-                // Advance to the possible start of the first Rows array
-                intRowsIndex++;
-
-                // Loop through the tables and their rows.
-                foreach (AzureLogAnalyticsTablesData azureLogAnalyticsTablesData in m_AzureLogAnalyticsData.tables)
+                // The count is reset for each table, so after the loop it holds only the last
+                // table's row count.
+                m_intRecordsRetrievedCount = 0;
+                azureLogAnalyticsTablesData.rows = new List<RowsData>();
+                // Each row arrives as a JSON array of the column values, which the serializer has
+                // read into rowValues with their commas, brackets, quotes and escapes intact.
+                foreach (string[] stringaRowData in azureLogAnalyticsTablesData.rowValues)
                 {
-                    // The count is reset for each table, so after the loop it holds only the last
-                    // table's row count.
-                    m_intRecordsRetrievedCount = 0;
-                    // Starting within the the rows, for each row, parse the row data (which is not exposed directly because of quotes inside)
-                    foreach (RowsData rowsData in azureLogAnalyticsTablesData.rows)
-                    {
-                        // Find the start of the next record
-                        intRowsIndex = m_stringJSONAzureLogAnalyticsData.IndexOf(@"[", intRowsIndex);
+                    RowsData rowsData = new RowsData();
+                    azureLogAnalyticsTablesData.rows.Add(rowsData);
 
-                        if (intRowsIndex != -1)
-                        {
-                            // Compute the end of the next record
-                            int intRowsIndexEnd = m_stringJSONAzureLogAnalyticsData.IndexOf(@"]", intRowsIndex);
+                    int intRowDataParseIndex = 0;
 
-                            if (intRowsIndexEnd != -1)
-                            {
-                                // Get the row data within the brackets
-                                string stringRowData = m_stringJSONAzureLogAnalyticsData.Substring(intRowsIndex + 1, (intRowsIndexEnd - intRowsIndex) - 1);
-
-                                // Split the data by commas
-                                string[] stringaRowData = stringRowData.Split(',');
-
-                                int intRowDataParseIndex = 0;
-
-                                // Remove the quotes around the values
-                                for (int i = 0; i < stringaRowData.Length; i++)
-                                {
-                                    // Every double quote is stripped, including any inside a
-                                    // value, so the stored strings never contain quote characters.
-                                    stringaRowData[i] = stringaRowData[i].Replace(@"""", "");
-                                }
-
-                                // Save the row data in the appropriate member properties
-                                rowsData.TenantId = stringaRowData[intRowDataParseIndex++];
-                                rowsData.SourceSystem = stringaRowData[intRowDataParseIndex++];
-                                rowsData.MG = stringaRowData[intRowDataParseIndex++];
-                                rowsData.ManagementGroupName = stringaRowData[intRowDataParseIndex++];
-                                rowsData.TimeGenerated = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Computer = stringaRowData[intRowDataParseIndex++];
-                                rowsData.RawData = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Event_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Time_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.User_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.UserSID_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Drive_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Volume_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.DeviceDescription_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.SerialNumber_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Model_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.InternalID_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.TargetFile_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.SourceFile_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.SourceFileSize_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.SourceFileLastWrite_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.ProgramName_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.ProgramPID_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Message = stringaRowData[intRowDataParseIndex++];
-                                rowsData.PropertyName_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.PropertyAction_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.PropertyValue_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.PreviousPropertyValue_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.ConfigurationTarget_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.PropertyOperationStatus_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.AdditionalProgramInfo_s = stringaRowData[intRowDataParseIndex++];
-                                rowsData.Type = stringaRowData[intRowDataParseIndex++];
-                                rowsData._ResourceId = stringaRowData[intRowDataParseIndex++];
-                            }
-                            // The next search for "[" starts at this row's closing bracket, so
-                            // each RowsData object takes the following bracketed row in the text.
-                            intRowsIndex = intRowsIndexEnd;
-                        }
-                        m_intRecordsRetrievedCount++;
-                    }
-                    // This counter advances once per table parsed, not once per call.
-                    m_ulongCalledGetSecRMMDataCount++;
+                    // Save the row data in the appropriate member properties
+                    rowsData.TenantId = stringaRowData[intRowDataParseIndex++];
+                    rowsData.SourceSystem = stringaRowData[intRowDataParseIndex++];
+                    rowsData.MG = stringaRowData[intRowDataParseIndex++];
+                    rowsData.ManagementGroupName = stringaRowData[intRowDataParseIndex++];
+                    rowsData.TimeGenerated = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Computer = stringaRowData[intRowDataParseIndex++];
+                    rowsData.RawData = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Event_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Time_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.User_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.UserSID_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Drive_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Volume_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.DeviceDescription_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.SerialNumber_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Model_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.InternalID_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.TargetFile_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.SourceFile_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.SourceFileSize_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.SourceFileLastWrite_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.ProgramName_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.ProgramPID_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Message = stringaRowData[intRowDataParseIndex++];
+                    rowsData.PropertyName_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.PropertyAction_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.PropertyValue_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.PreviousPropertyValue_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.ConfigurationTarget_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.PropertyOperationStatus_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.AdditionalProgramInfo_s = stringaRowData[intRowDataParseIndex++];
+                    rowsData.Type = stringaRowData[intRowDataParseIndex++];
+                    rowsData._ResourceId = stringaRowData[intRowDataParseIndex++];
+                    m_intRecordsRetrievedCount++;
                 }
+                // This counter advances once per table parsed, not once per call.
+                m_ulongCalledGetSecRMMDataCount++;
             }
         }
 
@@ -426,7 +387,8 @@ namespace secRMMRemovableMediaDashboard
 
         /// <summary>
         /// This mirrors one entry of the response "tables" array; only rows are used for the
-        /// events.
+        /// events. The response's "rows" are arrays of values, read into rowValues; ParseRowData
+        /// fills rows from them.
         /// </summary>
         [DataContract]
         public class AzureLogAnalyticsTablesData
@@ -435,7 +397,8 @@ namespace secRMMRemovableMediaDashboard
             public string name { get; set; }
             [DataMember]
             public List<ColumnsData> columns;
-            [DataMember]
+            [DataMember(Name = "rows")]
+            public List<string[]> rowValues;
             public List<RowsData> rows;
         }
 
