@@ -126,8 +126,10 @@ namespace secRMMRemovableMediaDashboard
             // When no connection exists, no read is attempted and nothing is processed.
             if (m_boolConnected)
             {
-                // get the events
+                // get the events; those processed are the ones added to the collection
+                intRecordsProcessed = _DictionaryOfSecRMMEvents.Count;
                 GetSecRMMEventLog(stringChartName_in, true, false);
+                intRecordsProcessed = _DictionaryOfSecRMMEvents.Count - intRecordsProcessed;
             }
 
             // return the number of records processed to caller
@@ -325,7 +327,7 @@ namespace secRMMRemovableMediaDashboard
                 }
                 else // single secRMM log will not archive, but for other logs there will multiple files
                 {
-                    GetSecRMMEventMultipleArchives(stringChartName_in, boolProcessData_in, boolSuppressErrors_in);
+                    boolEvents = GetSecRMMEventMultipleArchives(stringChartName_in, boolProcessData_in, boolSuppressErrors_in);
                 }
             }
             catch (EventLogNotFoundException EventLogNotFoundException_in)
@@ -497,10 +499,10 @@ namespace secRMMRemovableMediaDashboard
                 }
                 else
                 {
-                    // Entries are filtered on TimeGenerated after the last record obtained. The
-                    // query runs lazily inside the foreach below.
+                    // Entries are filtered on TimeGenerated, a local time, after the last record
+                    // obtained, held in UTC. The query runs lazily inside the foreach below.
                     var query = from EventLogEntry l_EventLogEntry in (EventLog_in.Entries).Cast<EventLogEntry>()
-                                where l_EventLogEntry.TimeGenerated > RemovableMediaDataProviderBaseClass.m_DateTimeUniversalLatestRecordObtained
+                                where l_EventLogEntry.TimeGenerated.ToUniversalTime() > RemovableMediaDataProviderBaseClass.m_DateTimeUniversalLatestRecordObtained
                                 select new { l_EventLogEntry.InstanceId, l_EventLogEntry.TimeGenerated, l_EventLogEntry.MachineName, l_EventLogEntry.Message };
 
                     // cancel previous thread since we found a record that is newer than what we need to get
