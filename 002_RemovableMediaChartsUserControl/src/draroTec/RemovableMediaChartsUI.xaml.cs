@@ -414,10 +414,10 @@ namespace draroTec
 
                 SetTextBlockHeader1Connecting(stringDataSourceName_intm);
 
-                // Blocks with an infinite timeout (-1) until the provider signals its
-                // ManualResetEvent; there is no await before this, so the wait runs on the calling
-                // thread and the header text set just above is not repainted until it returns.
-                int intReturnValue_intm = WaitHandle.WaitAny(new ManualResetEvent[] { TaskForThread_intm.m_ManualResetEvent }, -1);
+                // Waits with an infinite timeout (-1) until the provider signals its
+                // ManualResetEvent. The wait runs on a pool thread and is awaited, so the UI thread
+                // stays free and shows the header text set just above meanwhile.
+                int intReturnValue_intm = await Task.Run(() => WaitHandle.WaitAny(new ManualResetEvent[] { TaskForThread_intm.m_ManualResetEvent }, -1));
 
                 // Read only after the event is signalled, so m_boolConnected reflects the finished
                 // connect attempt rather than its starting state.
@@ -712,7 +712,7 @@ namespace draroTec
             // Bind the main data source of the charts and update when either value changes.
             Binding SelectedItemBinding_intm = new Binding("SelectedItem");
             SelectedItemBinding_intm.Mode = BindingMode.TwoWay;
-            SelectedItemBinding_intm.Source = RemovableMediaViewModel_intm.SelectedItem;
+            SelectedItemBinding_intm.Source = RemovableMediaViewModel_intm;
             ChartBase_in.SetBinding(ChartBase.SelectedItemProperty, SelectedItemBinding_intm);
             #endregion Set Up Binding to RemovableMediaViewModel.SelectedItem Templates
 

@@ -448,11 +448,13 @@ namespace draroTec {
             DateTime l_DateTimeCutoffDate = DateTime.Now;   // cutoff is now if none of the data source queries have been executed yet.
             DateTime l_DateTimeMinimumCutoffDate = l_DateTimeCutoffDate;
             bool l_boolAllDataSourceHaveRun = false;
-            if (m_MapOfRemovableMediaDataSource.Count > 0) {
+            // The UI thread starts and stops the data sources, so the map is copied there and the copy is read here.
+            Dictionary<string, RemovableMediaDataSource> l_MapOfRemovableMediaDataSource = Dispatcher.Invoke(() => new Dictionary<string, RemovableMediaDataSource>(m_MapOfRemovableMediaDataSource));
+            if (l_MapOfRemovableMediaDataSource.Count > 0) {
                 // If all of the data sources have run, then only should we consider trimming the data.
                 // For example, not all of the queries will have been executed if a data retrieval query has not finished and there was a call to trim the data.
                 int intCountOfNotNullHandlesRun = 0;
-                foreach (KeyValuePair<string, RemovableMediaDataSource> handler in m_MapOfRemovableMediaDataSource) {
+                foreach (KeyValuePair<string, RemovableMediaDataSource> handler in l_MapOfRemovableMediaDataSource) {
                     // A count of at least two is required; a source at zero or one call blocks the
                     // whole trim for this tick, and the next tick checks again.
                     if (handler.Value.m_ulongCalledGetSecRMMDataCount > 1) {
@@ -460,12 +462,12 @@ namespace draroTec {
                     }
                 }
 
-                if (intCountOfNotNullHandlesRun == m_MapOfRemovableMediaDataSource.Count) {
+                if (intCountOfNotNullHandlesRun == l_MapOfRemovableMediaDataSource.Count) {
                     l_boolAllDataSourceHaveRun = true;
                 }
 
                 if (l_boolAllDataSourceHaveRun) {
-                    foreach (KeyValuePair<string, RemovableMediaDataSource> handler in m_MapOfRemovableMediaDataSource) {
+                    foreach (KeyValuePair<string, RemovableMediaDataSource> handler in l_MapOfRemovableMediaDataSource) {
                         if (handler.Value.m_DateTimeUniversalOldestRecordUsed < l_DateTimeMinimumCutoffDate) {
                             l_DateTimeMinimumCutoffDate = handler.Value.m_DateTimeUniversalOldestRecordUsed;
                         }

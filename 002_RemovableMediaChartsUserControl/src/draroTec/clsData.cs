@@ -22,7 +22,7 @@ namespace draroTec
 				if (_boolDisplay != value)
 				{
 					_boolDisplay = value;
-					NotifyPropertyChanged("_boolDisplay");
+					NotifyPropertyChanged("boolDisplay");
 				}
 			}
 		}
@@ -94,7 +94,7 @@ namespace draroTec
 				if (_intRow != value)
 				{
 					_intRow = value;
-					NotifyPropertyChanged("Row");
+					NotifyPropertyChanged("intRow");
 				}
 			}
 		}
@@ -112,7 +112,7 @@ namespace draroTec
 				if (_intColumn != value)
 				{
 					_intColumn = value;
-					NotifyPropertyChanged("Column");
+					NotifyPropertyChanged("intColumn");
 				}
 			}
 		}
@@ -148,7 +148,7 @@ namespace draroTec
 				if (_intDataAmountValue != value)
 				{
 					_intDataAmountValue = value;
-					NotifyPropertyChanged("DataAmountValue");
+					NotifyPropertyChanged("intDataAmountValue");
 				}
 			}
 		}
@@ -184,7 +184,7 @@ namespace draroTec
 				if (_intRefreshValue != value)
 				{
 					_intRefreshValue = value;
-					NotifyPropertyChanged("RefreshValue");
+					NotifyPropertyChanged("intRefreshValue");
 				}
 			}
 		}

@@ -6,7 +6,8 @@ using Xunit;
 namespace Security.Tests.Dashboard
 {
     /// <summary>
-    /// The chart data classes of clsData, as RemovableMediaViewModel.AddData2 and the charts use them.
+    /// The chart data classes of clsData, as RemovableMediaViewModel.AddData2, the charts and the settings
+    /// grid use them.
     /// </summary>
     public class ChartsDataTests
     {
@@ -29,6 +30,22 @@ namespace Security.Tests.Dashboard
             Assert.True(l_RemovableMediaDataClass.CompareTo(new RemovableMediaDataClass { Category = "a", Number = 9 }) > 0);
             Assert.True(l_RemovableMediaDataClass.CompareTo("c") < 0);
             Assert.True(l_RemovableMediaDataClass.CompareTo(null) > 0);
+        }
+
+        [Fact]
+        public void ChartSettingsAnnounceChangesUnderTheNamesTheSettingsGridBinds()
+        {
+            ConfigurationData l_ConfigurationData = new ConfigurationData();
+            List<string> l_ListOfNames = new List<string>();
+            l_ConfigurationData.PropertyChanged += (sender, e) => l_ListOfNames.Add(e.PropertyName);
+
+            l_ConfigurationData.boolDisplay = true;
+            l_ConfigurationData.intRow = 1;
+            l_ConfigurationData.intColumn = 2;
+            l_ConfigurationData.intDataAmountValue = 3;
+            l_ConfigurationData.intRefreshValue = 4;
+
+            Assert.Equal(new[] { "boolDisplay", "intRow", "intColumn", "intDataAmountValue", "intRefreshValue" }, l_ListOfNames);
         }
     }
 }
