@@ -129,11 +129,13 @@ namespace CryptographyDll {
 					}
 					stringDllFullPath += m_DllName;
 
-					if (m_IntPtrDllHandle == IntPtr.Zero) {
-						m_IntPtrDllHandle = DynamicDllLoad.LoadLibrary(m_DllName);
-					}
+					// Loaded by full path only (the installation folder, then the system folder), so
+					// that a library of the same name in the current folder or on the PATH is not used.
 					if (m_IntPtrDllHandle == IntPtr.Zero) {
 						m_IntPtrDllHandle = DynamicDllLoad.LoadLibrary(stringDllFullPath);
+					}
+					if (m_IntPtrDllHandle == IntPtr.Zero) {
+						m_IntPtrDllHandle = DynamicDllLoad.LoadLibrary(Path.Combine(Environment.SystemDirectory, m_DllName));
 					}
 					if ((m_IntPtrDllHandle == IntPtr.Zero) && (AppDomain.CurrentDomain.FriendlyName == "secRMMExcelWorkbook.xlsx")) {
 						string stringExecutingAssemblyDirectoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -164,11 +166,11 @@ namespace CryptographyDll {
 						m_IntPtrAddressOfCryptographyDllReleaseUnManagedMemory = DynamicDllLoad.GetProcAddress(m_IntPtrDllHandle, m_stringReleaseUnManagedMemoryFunctionName);
 						m_pCryptographyDllReleaseUnManagedMemory = (CryptographyDllReleaseUnManagedMemory)Marshal.GetDelegateForFunctionPointer(m_IntPtrAddressOfCryptographyDllReleaseUnManagedMemory, typeof(CryptographyDllReleaseUnManagedMemory));
 						#endregion
+						m_boolDllIsLoaded = true;
 					}
 					else {
 						MessageBox.Show("DynamicallyLoadDll: Could not load dll " + stringDllFullPath);
 					}
-					m_boolDllIsLoaded = true;
 				}
 				catch (Exception) {
 				}
