@@ -35,7 +35,7 @@ namespace secRMMParsing
             // Line 4 is optional; without it or its tag the additional info stays empty.
             if ((m_ArrayOfMessageLines.Length >= (m_intLineForAdditionalEventInfo + 1)) && (m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].IndexOf(m_stringAdditionalEventInfoTag, StringComparison.CurrentCultureIgnoreCase) != -1))
             {
-                stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].Replace(m_stringAdditionalEventInfoTag, "");
+                stringAdditionalInfo = RemoveTag(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo], m_stringAdditionalEventInfoTag);
             }
             ProcessAdditionalInfoData(stringAdditionalInfo);
         }

@@ -71,6 +71,7 @@ namespace secRMMParsing
                     case FieldOffset.SourceFileFullPath:
                     case FieldOffset.ProgramName:
                     case FieldOffset.ProgramFullPath:
+                    case FieldOffset.Message:
                     case FieldOffset.AdditionalProgramInfo:
                         boolResult = true;
                         break;

@@ -644,11 +644,10 @@ namespace secRMMParsing
             // non-empty line is appended even if the tag was not found.
             if (intLineForAdditionalEventInfo_in < this.m_ArrayOfMessageLines.Length)
             {
-                // The tag is found without regard to case, but Replace below is case-sensitive. A
-                // tag in different casing is therefore kept in the text.
+                // The tag is found and removed without regard to case.
                 if (this.m_ArrayOfMessageLines[intLineForAdditionalEventInfo_in].IndexOf(stringAdditionalEventInfoTag_in, System.StringComparison.CurrentCultureIgnoreCase) != -1)
                 {
-                    stringAdditionalInfo = this.m_ArrayOfMessageLines[intLineForAdditionalEventInfo_in].Replace(stringAdditionalEventInfoTag_in, "");
+                    stringAdditionalInfo = RemoveTag(this.m_ArrayOfMessageLines[intLineForAdditionalEventInfo_in], stringAdditionalEventInfoTag_in);
                 }
                 for (int intLineIndex = intLineForAdditionalEventInfo_in + 1; intLineIndex < this.m_ArrayOfMessageLines.Length; intLineIndex++)
                 {
@@ -663,6 +662,12 @@ namespace secRMMParsing
             }
 
             return stringAdditionalInfo;
+        }
+
+        // Removes every occurrence of a tag from a line without regard to case, as the tag is found.
+        protected static string RemoveTag(string stringLine_in, string stringTag_in)
+        {
+            return Regex.Replace(stringLine_in, Regex.Escape(stringTag_in), "", RegexOptions.IgnoreCase);
         }
 
         protected void ProcessAdditionalInfoData(string stringData_in)
@@ -812,7 +817,11 @@ namespace secRMMParsing
             {
                 this.m_StringBuilder.Append(",");
             }        
-           // Values are written as they are, with no quoting or escaping.
+           // A value holding a comma, a quote or a line break is quoted, its quotes doubled (RFC 4180).
+           if (stringColumnValue_in != null && stringColumnValue_in.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) != -1)
+           {
+               stringColumnValue_in = "\"" + stringColumnValue_in.Replace("\"", "\"\"") + "\"";
+           }
            this.m_StringBuilder.AppendFormat("{0}", stringColumnValue_in);
         }
 
@@ -841,20 +850,42 @@ namespace secRMMParsing
             if (!stringElementName.Equals("Time",StringComparison.OrdinalIgnoreCase))
             {
                 // ESCAPE THE SPECIAL CHARACTERS!
-                this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, SecurityElement.Escape(stringColumnValue_in).Replace("\\","\\\\"));
+                this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, EscapeJson(stringColumnValue_in));
             }
             else
             {
                 string stringUtcTime = ConvertLocalDateTimeToUTCDateTime(stringColumnValue_in);
                 if (stringUtcTime != null)
                 {
-                    this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, SecurityElement.Escape(stringUtcTime).Replace("\\", "\\\\"));
+                    this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, EscapeJson(stringUtcTime));
                 }
                 else
                 {
-                    this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, SecurityElement.Escape(stringColumnValue_in).Replace("\\", "\\\\"));
+                    this.m_StringBuilder.AppendFormat("\"{0}\":\"{1}\",", stringElementName, EscapeJson(stringColumnValue_in));
                 }
             }
+        }
+
+        // Escapes a value as a JSON string (RFC 8259): quote, backslash and control characters.
+        private static string EscapeJson(string stringValue_in)
+        {
+            StringBuilder l_StringBuilder = new StringBuilder();
+            foreach (char l_char in stringValue_in)
+            {
+                if (l_char == '"' || l_char == '\\')
+                {
+                    l_StringBuilder.Append('\\').Append(l_char);
+                }
+                else if (l_char < ' ')
+                {
+                    l_StringBuilder.AppendFormat("\\u{0:x4}", (int)l_char);
+                }
+                else
+                {
+                    l_StringBuilder.Append(l_char);
+                }
+            }
+            return l_StringBuilder.ToString();
         }
 
         private string ConvertLocalDateTimeToUTCDateTime(string stringLocalTime_in)
@@ -862,9 +893,9 @@ namespace secRMMParsing
             string stringResult = null;
             try
             {
-                // DateTime.Parse reads the text with the current culture and treats it as local
-                // time. The result of ToString also follows the current culture.
-                DateTime utcDateTime = DateTime.Parse(stringLocalTime_in);
+                // The text is read in the month-first form that AddCommonData wrote with the current
+                // culture, as local time. The result of ToString also follows the current culture.
+                DateTime utcDateTime = DateTime.ParseExact(stringLocalTime_in, "MM/dd/yyyy HH:mm:ss", null);
                 stringResult = utcDateTime.ToUniversalTime().ToString();
             }
             catch (FormatException)
@@ -1089,12 +1120,10 @@ namespace secRMMParsing
                         }
                         else if ((bBitLocker == true))
                         {
-                            // Red requires both strings to be absent, but this branch is entered
-                            // only when "BitLocker" is present, so intKeywordIndex3 is never -1
-                            // here.
+                            // BitLocker info without a success note turns the row red.
                             int intKeywordIndex2 = stringEntries.IndexOf("succeeded. ", System.StringComparison.CurrentCultureIgnoreCase);
                             int intKeywordIndex3 = stringEntries.IndexOf("BitLocker", System.StringComparison.CurrentCultureIgnoreCase);
-                            if (intKeywordIndex2 == -1 && intKeywordIndex3 == -1)
+                            if (intKeywordIndex2 == -1 && intKeywordIndex3 != -1)
                             {
                                 strColor = Color.Red;
                             }

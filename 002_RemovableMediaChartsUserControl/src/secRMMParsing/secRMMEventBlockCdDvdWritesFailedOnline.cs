@@ -40,11 +40,10 @@ namespace secRMMParsing
 			// no line 4 the info stays empty.
 			if (m_ArrayOfMessageLines.Length >= (m_intLineForAdditionalEventInfo + 1))
 			{
-				// The tag is matched ignoring case, but Replace below is case-sensitive, so a tag
-				// in different case stays in the text.
+				// The tag is matched and removed ignoring case.
 				if(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].IndexOf(m_stringAdditionalEventInfoTag, StringComparison.CurrentCultureIgnoreCase) != -1)
 				{
-					stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].Replace(m_stringAdditionalEventInfoTag,"");
+					stringAdditionalInfo = RemoveTag(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo], m_stringAdditionalEventInfoTag);
 				}
 			}
 			ProcessAdditionalInfoData(stringAdditionalInfo);

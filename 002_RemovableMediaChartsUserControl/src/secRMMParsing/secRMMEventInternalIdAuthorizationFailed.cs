@@ -57,6 +57,7 @@ namespace secRMMParsing
 					case FieldOffset.SourceFileLastWrite:
 					case FieldOffset.ProgramName:
 					case FieldOffset.ProgramPID:
+					case FieldOffset.Message:
 					case FieldOffset.Drive:
 					case FieldOffset.Volume:
 					case FieldOffset.DeviceDescription:

@@ -38,8 +38,8 @@ namespace secRMMParsing
 			{
 				if (m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].IndexOf(m_stringAdditionalEventInfoTag, StringComparison.CurrentCultureIgnoreCase) != -1)
 				{
-					// The Replace is case-sensitive, while the tag check above ignores case.
-					stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].Replace(m_stringAdditionalEventInfoTag, "");
+					// Like the tag check above, the removal ignores case.
+					stringAdditionalInfo = RemoveTag(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo], m_stringAdditionalEventInfoTag);
 				}
 			}
 			ProcessAdditionalInfoData(stringAdditionalInfo);

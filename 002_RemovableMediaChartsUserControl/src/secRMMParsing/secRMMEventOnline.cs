@@ -171,7 +171,8 @@ namespace secRMMParsing
 					{
 						stringInfo = stringAdditionalEventDataAcrossAllLines.Substring(intPrefixPositionsFromDictionary[intPrefixCount]);
 					}
-					// The result of Replace is discarded, so each section keeps its tag text.
+					// The result of Replace is discarded, so each section keeps its tag text, which
+					// GetHTMLColor reads to tell phone, mobile device and BitLocker sections.
 					stringInfo.Replace(stringAdditionalInfoTag[intPrefixCount], "");
 					dictAdditionalInfo.Add(stringAdditionalInfoTag[intPrefixCount], stringInfo);
 				}

@@ -30,10 +30,9 @@ namespace secRMMParsing {
 			ProcessMessageData("");
 			ProcessPropertyAndConfigurationData("", "", "", "", "", "");
 			// Additional info is used only when a fifth line exists and contains the tag, matched
-			// in any case. The tag is then removed with a case-sensitive Replace, so a tag written
-			// in other casing stays in the text.
+			// and then removed in any case.
 			if ((m_ArrayOfMessageLines.Length >= 5) && (m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].IndexOf(m_stringAdditionalEventInfoTag, StringComparison.CurrentCultureIgnoreCase) != -1)) {
-				stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].Replace(m_stringAdditionalEventInfoTag, "");
+				stringAdditionalInfo = RemoveTag(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo], m_stringAdditionalEventInfoTag);
 			}
 			ProcessAdditionalInfoData(stringAdditionalInfo);
 		}

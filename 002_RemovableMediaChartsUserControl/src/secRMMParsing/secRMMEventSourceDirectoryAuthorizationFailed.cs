@@ -34,8 +34,8 @@ namespace secRMMParsing {
 		}
 
 		/// <summary>
-		/// Source file, user and additional program info columns are added to the common set.
-		/// Target file and message are not among them.
+		/// Source file, user, message and additional program info columns are added to the common
+		/// set. Target file is not among them.
 		/// </summary>
 		public override bool SupportsColumn(int intColumnNumber_in) {
 			bool boolReturnValue = true;
@@ -43,6 +43,7 @@ namespace secRMMParsing {
 				FieldOffset enumColumn = (FieldOffset)intColumnNumber_in;
 				switch (enumColumn) {
 					case FieldOffset.AdditionalProgramInfo:
+					case FieldOffset.Message:
 
 					case FieldOffset.SourceFile:
 					case FieldOffset.SourceFileDeviceType:

@@ -41,6 +41,7 @@ namespace secRMMParsing {
 				FieldOffset enumColumn = (FieldOffset)intColumnNumber_in;
 				switch (enumColumn) {
 					case FieldOffset.AdditionalProgramInfo:
+					case FieldOffset.Message:
 
 					case FieldOffset.SourceFile:
 					case FieldOffset.SourceFileDeviceType:

@@ -28,10 +28,10 @@ namespace secRMMParsing {
 			ProcessProgramData("");
 			ProcessMessageData("");
 			ProcessPropertyAndConfigurationData("", "", "", "", "", "");
-			// The tag is found in any case but removed case-sensitively. A line without the tag
-			// leaves the additional info empty.
+			// The tag is found and removed in any case. A line without the tag leaves the
+			// additional info empty.
 			if ((m_ArrayOfMessageLines.Length >= 5) && (m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].IndexOf(m_stringAdditionalEventInfoTag, StringComparison.CurrentCultureIgnoreCase) != -1)) {
-				stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo].Replace(m_stringAdditionalEventInfoTag, "");
+				stringAdditionalInfo = RemoveTag(m_ArrayOfMessageLines[m_intLineForAdditionalEventInfo], m_stringAdditionalEventInfoTag);
 			}
 			ProcessAdditionalInfoData(stringAdditionalInfo);
 		}

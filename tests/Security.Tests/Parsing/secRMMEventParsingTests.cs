@@ -122,8 +122,55 @@ namespace Security.Tests.Parsing
             Assert.EndsWith("<tr><td>Message</td><td>Licence &lt;ends&gt; C:\\x</td></tr>\n", html);
             string json = e.Output("OnlyRelevantColumns", "json");
             Assert.StartsWith("{\"Event\":\"LICENSING\",\"Time\":\"", json);
-            Assert.EndsWith("\",\"Computer\":\"PC1\",\"Message\":\"Licence &lt;ends&gt; C:\\\\x\"}", json);
+            Assert.EndsWith("\",\"Computer\":\"PC1\",\"Message\":\"Licence <ends> C:\\\\x\"}", json);
             Assert.Equal("", e.Output("AllColumns", "txt"));
+        }
+
+        [Fact]
+        public void Output_QuotesCsvValuesAndEscapesJsonStrings()
+        {
+            var e = Create(402, "Write completed", Device, "Status: ok", "Target File: E:\\a, b.txt", "Source File(s): C:\\a, b.txt",
+                "User: DOMAIN\\alice, SID: S-1", "Program: C:\\x.exe, PID: 42", "Zip Contents: R&D \"1\".txt", "b.txt");
+
+            string csv = e.Output("AllColumns", "csv");
+            Assert.Contains(",\"E:\\a, b.txt\",\"C:\\a, b.txt\",", csv);
+            Assert.EndsWith(",\"\nZip Contents: R&D \"\"1\"\".txt\nb.txt\"", csv);
+            Assert.EndsWith("\"AdditionalProgramInfo\":\"\\u000aZip Contents: R&D \\\"1\\\".txt\\u000ab.txt\"}", e.Output("AllColumns", "json"));
+        }
+
+        [Fact]
+        public void Json_ConvertsTimeWrittenMonthFirstOnDayFirstCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+                var time = new DateTime(2024, 1, 13, 10, 0, 0);
+                var e = secRMMEventBaseClass.CreateEventRecord(600, time, "PC1", "License expires in 10 days");
+
+                Assert.Contains("\"Time\":\"" + time.ToUniversalTime().ToString() + "\"", e.Output("AllColumns", "json"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Theory]
+        [InlineData(500L)]
+        [InlineData(501L)]
+        [InlineData(502L)]
+        [InlineData(504L)]
+        [InlineData(505L)]
+        [InlineData(506L)]
+        [InlineData(511L)]
+        [InlineData(515L)]
+        public void AuthorizationFailure_ShowsAuthorizedListAsRelevantColumn(long id)
+        {
+            var e = Create(id, "Access denied", Device, "Status: denied", "Target File: E:\\a.txt", "Source File(s): C:\\a.txt",
+                "User: DOMAIN\\eve, SID: S-2", "Program: C:\\x.exe, PID: 7", "Authorized List: C:\\ok.exe");
+
+            Assert.Contains("<Message>Authorized List: C:\\ok.exe</Message>", e.Output("OnlyRelevantColumns", "xml"));
         }
 
         [Fact]
