@@ -23,6 +23,25 @@ namespace Security.Tests.PropertyDialogs
         }
 
         [Fact]
+        public void EmailUseSslAloneAfterApplyIsStored()
+        {
+            MemoryDataSource data = new MemoryDataSource();
+            var result = DialogHarness.ConfirmWithOK(() =>
+            {
+                FormForSecRMMEmail form = new FormForSecRMMEmail(data);
+                form.Initialize("SendEmail", "to@example.com\nfrom@example.com\nsmtp.example.com\n25\nuser\nfalse\nONLINE\n");
+                return form;
+            }, form =>
+            {
+                DialogHarness.Control<Button>(form, "buttonApply").PerformClick();
+                DialogHarness.Control<CheckBox>(form, "checkBoxSMTPUseSSL").Checked = true;
+            });
+
+            Assert.True(result.Item1);
+            Assert.Equal("to@example.com\nfrom@example.com\nsmtp.example.com\n25\nuser\ntrue\nONLINE\n\n", data.GetSecRMMProperty("SendEmail"));
+        }
+
+        [Fact]
         public void SyslogStoresEditedSettings()
         {
             MemoryDataSource data = new MemoryDataSource();
@@ -68,7 +87,7 @@ namespace Security.Tests.PropertyDialogs
                 FormForSecRMMSyslog form = new FormForSecRMMSyslog(data);
                 form.Initialize("Syslog", "h\nUDP\n514\n1024\n");
                 return form;
-            });
+            }, form => DialogHarness.Control<TextBox>(form, "textBoxSyslogServer").Text = "h2");
 
             Assert.Null(result.Item1);
             Assert.Empty(data.Sets);

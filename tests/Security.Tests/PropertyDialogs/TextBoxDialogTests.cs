@@ -75,6 +75,21 @@ namespace Security.Tests.PropertyDialogs
         }
 
         [Fact]
+        public void SingleUserPickStopsAfterALeadingLocalGroup()
+        {
+            string users = null;
+            Confirm(new MemoryDataSource(), "AllowedUsers", "", edit: form =>
+            {
+                System.Type type = typeof(FormForTextBoxSecRMMProperties).Assembly.GetType("Privoria.ManagementConsole.SecRMM.SecRMMGetUserData");
+                object getUserData = System.Activator.CreateInstance(type, System.Enum.ToObject(type.GetNestedType("_enumPurpose"), 0));
+                users = (string)type.GetMethod("ParseUsers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(getUserData, new object[] { @"Everyone;DOM\bob", "<Local:Group:Everyone>;", true });
+            });
+
+            Assert.Equal("<Local:Group:Everyone>", users);
+        }
+
+        [Fact]
         public void EnforcePrefixIsKeptAsTextForOtherProperties()
         {
             MemoryDataSource data = new MemoryDataSource();

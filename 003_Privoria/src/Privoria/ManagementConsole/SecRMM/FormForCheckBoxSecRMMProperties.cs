@@ -155,7 +155,9 @@ namespace Privoria.ManagementConsole.SecRMM
             // Any nonzero return code counts as failure.
             if (uiReturnCode != 0)
             {
-                // Failed to Set property.
+                // Failed to Set property. buttonOK carries DialogResult OK; None keeps the form
+                // open.
+                this.DialogResult = DialogResult.None;
                 MessageBox.Show("Failed.");
             }
             else

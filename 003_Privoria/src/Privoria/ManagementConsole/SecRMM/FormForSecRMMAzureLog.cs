@@ -351,23 +351,25 @@ namespace Privoria.ManagementConsole.SecRMM
                                 processStartInfoPowerShell.FileName = "cmd.exe";
                                 processStartInfoPowerShell.WindowStyle = ProcessWindowStyle.Hidden;
                                 processStartInfoPowerShell.Arguments = stringCmdArguments;
-                                Process process = new Process();
-                                process.StartInfo = processStartInfoPowerShell;
-
-                                labelStatusMessage.Text = "Test in progress, please wait...";
-                                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-
-                                process.Start();
-                                // There is no overall time limit: the loop repeats 20-second waits
-                                // until the script exits, and all of it runs on the UI thread.
-                                do
+                                using (Process process = new Process())
                                 {
-                                    if (!process.HasExited)
+                                    process.StartInfo = processStartInfoPowerShell;
+
+                                    labelStatusMessage.Text = "Test in progress, please wait...";
+                                    System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+
+                                    process.Start();
+                                    // There is no overall time limit: the loop repeats 20-second waits
+                                    // until the script exits, and all of it runs on the UI thread.
+                                    do
                                     {
-                                        // Refreshes the properties of the associated process component, allowing HasExited check.
-                                        process.Refresh();
-                                    }
-                                } while (!process.WaitForExit(20000));
+                                        if (!process.HasExited)
+                                        {
+                                            // Refreshes the properties of the associated process component, allowing HasExited check.
+                                            process.Refresh();
+                                        }
+                                    } while (!process.WaitForExit(20000));
+                                }
 
                                 // Check the test results
                                 string stringTestResults = null;

@@ -905,6 +905,9 @@ namespace Privoria.ManagementConsole.SecRMM
                                 {
                                     outputWaitHandle.WaitOne(timeout);
                                 }
+                                // A helper still running, or its output not yet at its end, would
+                                // call the handler after the wait handle is disposed below.
+                                oProcess.CancelOutputRead();
 
                                 // If the process has not exited, reading ExitCode throws
                                 // InvalidOperationException. The catch below turns that into an

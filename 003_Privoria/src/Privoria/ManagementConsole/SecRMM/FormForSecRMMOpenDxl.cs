@@ -295,11 +295,12 @@ namespace Privoria.ManagementConsole.SecRMM
                 // Sending a test OpenDxl message.
                 if (boolProceed == true)
                 {
-                    // Write current settings out as required by the exe
-                    UpdateSecRMMOpenDxlProperties();
-                    // The result of the save above is not checked, so the test starts even if
-                    // saving showed a validation message.
-                    SendTestOpenDxlEvent();
+                    // Write current settings out as required by the exe; the test starts only
+                    // when that save succeeded.
+                    if (UpdateSecRMMOpenDxlProperties() == (uint)SecRMMPropertiesBaseDataSource.Result.SUCCESS)
+                    {
+                        SendTestOpenDxlEvent();
+                    }
                 }
             }
         }
@@ -346,27 +347,29 @@ namespace Privoria.ManagementConsole.SecRMM
                                 processStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                                 processStartInfo.Arguments = stringArguments;
 
-                                System.Diagnostics.Process processPolShell = new System.Diagnostics.Process();
-                                processPolShell.StartInfo = processStartInfo;
-
-                                // This runs on the UI thread, which stays blocked until the script
-                                // exits, so the label may not repaint before the wait.
-                                labelStatusMessage.Text = "Test in progress, please wait...";
-                                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                                // start the test
-                                processPolShell.Start();
-
-                                // There is no overall timeout: the loop repeats 20-second waits
-                                // until the process exits, however long that takes.
-                                do
+                                using (System.Diagnostics.Process processPolShell = new System.Diagnostics.Process())
                                 {
-                                    if (!processPolShell.HasExited)
+                                    processPolShell.StartInfo = processStartInfo;
+
+                                    // This runs on the UI thread, which stays blocked until the script
+                                    // exits, so the label may not repaint before the wait.
+                                    labelStatusMessage.Text = "Test in progress, please wait...";
+                                    System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                                    // start the test
+                                    processPolShell.Start();
+
+                                    // There is no overall timeout: the loop repeats 20-second waits
+                                    // until the process exits, however long that takes.
+                                    do
                                     {
-                                        processPolShell.Refresh();
+                                        if (!processPolShell.HasExited)
+                                        {
+                                            processPolShell.Refresh();
+                                        }
                                     }
+                                    // wait in steps of 20 seconds until it completes
+                                    while (processPolShell.WaitForExit(20000) == false);
                                 }
-                                // wait in steps of 20 seconds until it completes
-                                while (processPolShell.WaitForExit(20000) == false);
 
                                 // and retreive some results
                                 String stringExceptionMessage = null;

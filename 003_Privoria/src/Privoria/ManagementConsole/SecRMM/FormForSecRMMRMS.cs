@@ -194,8 +194,8 @@ namespace Privoria.ManagementConsole.SecRMM
                 Cursor.Current = Cursors.WaitCursor;
 
                 // "N/A" is always the first entry, so a no-template choice exists even when
-                // retrieval fails. The dictionary is cleared as well because Add throws on a name
-                // that is already present.
+                // retrieval fails. The dictionary is cleared as well, so no id is left from an
+                // earlier list.
                 comboBoxRMSTemplates.Items.Clear();
                 comboBoxRMSTemplates.Items.Add(m_stringN_A);
 
@@ -280,9 +280,9 @@ namespace Privoria.ManagementConsole.SecRMM
                         foreach (TemplateInfo templateInfo in listOfRMSTemplates)
                         {
                             comboBoxRMSTemplates.Items.Add(templateInfo.Name);
-                            // Template names key the dictionary, so two templates sharing a name
-                            // make Add throw.
-                            m_DictionaryOfRMSTemplates.Add(templateInfo.Name, templateInfo.TemplateId);
+                            // Template names key the dictionary, so of two templates sharing a
+                            // name the later one's id is kept.
+                            m_DictionaryOfRMSTemplates[templateInfo.Name] = templateInfo.TemplateId;
                         }
                     }
                 }
@@ -432,7 +432,7 @@ namespace Privoria.ManagementConsole.SecRMM
                             if (arrayKeyAndValue.Length == 2)
                             {
                                 comboBoxRMSTemplates.Items.Add(arrayKeyAndValue[0]);
-                                m_DictionaryOfRMSTemplates.Add(arrayKeyAndValue[0].Trim(), arrayKeyAndValue[1].Trim());
+                                m_DictionaryOfRMSTemplates[arrayKeyAndValue[0].Trim()] = arrayKeyAndValue[1].Trim();
                             }
                         }
                     }

@@ -614,6 +614,26 @@ namespace Privoria.ManagementConsole.SecRMM
 
                                 myProcess.StartInfo = myProcessStartInfo;
                                 myProcess.Start();
+                                myProcess.BeginOutputReadLine();
+
+                                // Up to 30 seconds for the exit, then up to 30 more for the end of
+                                // the output; the read is stopped before the wait handle is
+                                // disposed. ExitCode throws while the tool still runs, and the
+                                // catch below turns that into the error message.
+                                int timeout = 30000;
+                                if (myProcess.WaitForExit(timeout))
+                                {
+                                    outputWaitHandle.WaitOne(timeout);
+                                }
+                                myProcess.CancelOutputRead();
+                                if (myProcess.ExitCode == 0)
+                                {
+                                    m_stringTestConnectionSucceededMessage = l_StringBuilderOutput.ToString().Trim();
+                                }
+                                else
+                                {
+                                    m_stringTestConnectionErrorMessage = l_StringBuilderOutput.ToString().Trim();
+                                }
                             }
 
                             

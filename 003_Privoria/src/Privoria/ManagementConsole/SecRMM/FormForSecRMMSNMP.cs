@@ -217,6 +217,8 @@ public class FormForSecRMMSNMP : SecRMMFormBaseClass
       uint uint_result = UpdateSecRMMSNMPProperties();
       if (uint_result != (uint)0)
       {
+        // buttonOK carries DialogResult OK; None keeps the form open after the failed save.
+        this.DialogResult = DialogResult.None;
         MessageBox.Show("Failed.");
         return;
       }
@@ -240,7 +242,8 @@ public class FormForSecRMMSNMP : SecRMMFormBaseClass
     // into the destination box, and that box's TextChanged handler enables Apply and disables the
     // test button again.
     buttonApply.Enabled = false;
-    buttonSendTestTrap.Enabled = !AllValuesCleared();
+    buttonSendTestTrap.Enabled = !AllValuesCleared() &&
+      (m_SecRMMPropertiesBaseDataSource.DataSource != SecRMMPropertiesBaseDataSource.enumDataSource.GPO);
   }
 
   /// <summary>

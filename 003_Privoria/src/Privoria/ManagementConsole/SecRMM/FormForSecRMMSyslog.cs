@@ -108,6 +108,8 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
             }
 
+            // Loading alone is no edit, so Apply starts disabled and OK closes without saving.
+            buttonApply.Enabled = false;
             CheckTestButton();
         }
 
@@ -289,9 +291,12 @@ namespace Privoria.ManagementConsole.SecRMM
 
                 if (ok)
                 {
-                    // Current values are applied before the script is started.
-                    UpdateSecRMMSyslogProperties();
-                    SendTestSyslog();
+                    // Current values are applied before the script is started, which only
+                    // starts when they were saved.
+                    if (UpdateSecRMMSyslogProperties() == (uint)0)
+                    {
+                        SendTestSyslog();
+                    }
                 }
             }
         }

@@ -295,21 +295,23 @@ namespace Privoria.ManagementConsole.SecRMM
 							processStartInfo.FileName = "cmd.exe";
 							processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 							processStartInfo.Arguments=stringArguments;						
-							Process process=new Process();
-							process.StartInfo=processStartInfo;
-							labelStatusMessage.Text="Test in progress, please wait...";
-							Cursor.Current = Cursors.WaitCursor;
-							process.Start();
-							// Waits in 20-second slices until the script exits, with no overall
-							// limit. The dialog does not respond meanwhile.
-							do
+							using(Process process=new Process())
 								{
-								if(!process.HasExited)
+								process.StartInfo=processStartInfo;
+								labelStatusMessage.Text="Test in progress, please wait...";
+								Cursor.Current = Cursors.WaitCursor;
+								process.Start();
+								// Waits in 20-second slices until the script exits, with no overall
+								// limit. The dialog does not respond meanwhile.
+								do
 									{
-									process.Refresh();
+									if(!process.HasExited)
+										{
+										process.Refresh();
+										}
 									}
+								while(process.WaitForExit(20000)==false);
 								}
-							while(process.WaitForExit(20000)==false);
 							string stringResults=null;
 							if(System.IO.File.Exists(stringOutputFileName))
 								{

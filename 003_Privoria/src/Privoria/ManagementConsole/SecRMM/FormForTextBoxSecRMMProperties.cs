@@ -309,9 +309,8 @@ namespace Privoria.ManagementConsole.SecRMM
                     if (this.textBoxSecRMMPropertyValue.SelectionLength != 0)
                     {
                         string stringSelection = this.textBoxSecRMMPropertyValue.Text.Substring(this.textBoxSecRMMPropertyValue.SelectionStart, this.textBoxSecRMMPropertyValue.SelectionLength);
-                        // String.Replace swaps every occurrence of the selected text, not only the
-                        // selected span.
-                        this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Replace(stringSelection, stringUserName);
+                        // Only the selected span is replaced, not other occurrences of its text.
+                        this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Remove(this.textBoxSecRMMPropertyValue.SelectionStart, stringSelection.Length).Insert(this.textBoxSecRMMPropertyValue.SelectionStart, stringUserName);
                     }
                     else
                     {
@@ -337,7 +336,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     if (this.textBoxSecRMMPropertyValue.SelectionLength != 0)
                     {
                         string stringSelection = this.textBoxSecRMMPropertyValue.Text.Substring(this.textBoxSecRMMPropertyValue.SelectionStart, this.textBoxSecRMMPropertyValue.SelectionLength);
-                        this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Replace(stringSelection, this.openFileDialog1.FileName);
+                        this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Remove(this.textBoxSecRMMPropertyValue.SelectionStart, stringSelection.Length).Insert(this.textBoxSecRMMPropertyValue.SelectionStart, this.openFileDialog1.FileName);
                     }
                     else
                     {
@@ -430,7 +429,7 @@ namespace Privoria.ManagementConsole.SecRMM
                         if (this.textBoxSecRMMPropertyValue.SelectionLength != 0)
                         {
                             string stringSelection = this.textBoxSecRMMPropertyValue.Text.Substring(this.textBoxSecRMMPropertyValue.SelectionStart, this.textBoxSecRMMPropertyValue.SelectionLength);
-                            this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Replace(stringSelection, stringPath);
+                            this.textBoxSecRMMPropertyValue.Text = this.textBoxSecRMMPropertyValue.Text.Remove(this.textBoxSecRMMPropertyValue.SelectionStart, stringSelection.Length).Insert(this.textBoxSecRMMPropertyValue.SelectionStart, stringPath);
                         }
                         else
                         {
@@ -515,8 +514,8 @@ namespace Privoria.ManagementConsole.SecRMM
 
         private void buttonInsertVariable_Click(object sender, EventArgs e) {
 
-            // This filters out the designer's empty item.
-            if (comboBoxVariables.SelectedItem != null && comboBoxVariables.SelectedItem.ToString().Length != 0) {
+            // This filters out the designer's empty item and the blank " " item.
+            if (comboBoxVariables.SelectedItem != null && comboBoxVariables.SelectedItem.ToString().Trim().Length != 0) {
 
                 string stringText = null;
 

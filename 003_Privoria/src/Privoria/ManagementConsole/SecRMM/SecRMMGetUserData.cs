@@ -166,9 +166,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     {
                         //Use built-in group name such as Administrators, Everyone, Network (includes NetworkService and LocalService), etc.
                         sbUsers.Append(stringUserLDAPPath);
-                        // Skipping the rest of the loop also skips the single-user break below, so
-                        // a leading local group does not stop the loop in single-user mode.
-                        continue;
+                        boolUsingBuiltInGroupLDAPPath = true;
                     }
                     else
                     {
@@ -233,27 +231,32 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 try
                 {
-                    DirectoryEntry wellKnowSecurityPrincipalEntry = new DirectoryEntry(stringPath_in);
-                    DirectorySearcher mySearcher = new DirectorySearcher(wellKnowSecurityPrincipalEntry);
-                    mySearcher.Filter = "(ObjectCategory=user)";
-                    SearchResult myResult = mySearcher.FindOne();
-
-                    if (myResult != null)
+                    using (DirectoryEntry wellKnowSecurityPrincipalEntry = new DirectoryEntry(stringPath_in))
+                    using (DirectorySearcher mySearcher = new DirectorySearcher(wellKnowSecurityPrincipalEntry))
                     {
-                        try
+                        mySearcher.Filter = "(ObjectCategory=user)";
+                        SearchResult myResult = mySearcher.FindOne();
+
+                        if (myResult != null)
                         {
-                            // The SID is first turned into a readable account name; if translation
-                            // fails, the SamAccountName read below is used instead.
-                            SecurityIdentifier mySID = new SecurityIdentifier((byte[])myResult.Properties["objectsid"][0], 0);
-                            NTAccount myLocalUserName = (NTAccount)mySID.Translate(typeof(NTAccount));
-                            stringUser = myLocalUserName.ToString();
-                        }
-                        catch (Exception)
-                        {
-                        }
-                        if (stringUser == null)
-                        {
-                            stringUser = myResult.GetDirectoryEntry().Properties["SamAccountName"].Value.ToString();
+                            try
+                            {
+                                // The SID is first turned into a readable account name; if translation
+                                // fails, the SamAccountName read below is used instead.
+                                SecurityIdentifier mySID = new SecurityIdentifier((byte[])myResult.Properties["objectsid"][0], 0);
+                                NTAccount myLocalUserName = (NTAccount)mySID.Translate(typeof(NTAccount));
+                                stringUser = myLocalUserName.ToString();
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            if (stringUser == null)
+                            {
+                                using (DirectoryEntry myResultEntry = myResult.GetDirectoryEntry())
+                                {
+                                    stringUser = myResultEntry.Properties["SamAccountName"].Value.ToString();
+                                }
+                            }
                         }
                     }
                 }

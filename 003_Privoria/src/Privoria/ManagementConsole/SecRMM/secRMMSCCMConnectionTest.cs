@@ -23,6 +23,7 @@ namespace Privoria.ManagementConsole.SecRMM
         private string m_stringMachine;
         private string m_stringSiteCode;
         private string m_stringWMISCCMSiteNamespace;
+        private string m_stringSiteNamespaceErrorMessage;
         private ManagementScope m_ManagementScope;
         public object m_SWbemServices;
 
@@ -53,7 +54,8 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 if (!ConnectToSCCMServerWMISCCMSiteNamespace())
                 {
-                    throw new Exception("Could not connect to SCCM site WMI namespace (" + m_stringWMISCCMSiteNamespace + ") on the server named " + m_stringServer);
+                    throw new Exception("Could not connect to SCCM site WMI namespace (" + m_stringWMISCCMSiteNamespace + ") on the server named " + m_stringServer +
+                        ((m_stringSiteNamespaceErrorMessage != null) ? ("\n" + m_stringSiteNamespaceErrorMessage) : ""));
                 }
             }
             else
@@ -70,7 +72,7 @@ namespace Privoria.ManagementConsole.SecRMM
         private bool ConnectToSCCMServerWMISCCMRootNamespace()
         {
             // A remote attempt with credentials always comes first; local mode is used only when
-            // it fails and the server name starts with this machine's name.
+            // it fails and the server name names this machine.
             bool boolConnectResult = ConnectToSCCMServerWMISCCMRootNamespaceRemote();
             if (!boolConnectResult)
             {
@@ -138,7 +140,9 @@ namespace Privoria.ManagementConsole.SecRMM
                 string stringTemp = m_stringServer.ToUpper();
                 string stringTemp2 = Environment.MachineName.ToUpper();
 
-                if (stringTemp.StartsWith(stringTemp2))
+                // The host part must be this machine's name, e.g. "PC1" or "PC1.corp.com" but
+                // not "PC10".
+                if ((stringTemp == stringTemp2) || stringTemp.StartsWith(stringTemp2 + "."))
                 {
                     try
                     {
@@ -206,11 +210,11 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             catch (ManagementException e)
             {
-                string stringErrorMessage = e.Message;
+                m_stringSiteNamespaceErrorMessage = e.Message;
             }
             catch (Exception e)
             {
-                string stringErrorMessage = e.Message;
+                m_stringSiteNamespaceErrorMessage = e.Message;
             }
             return boolConnectResult;
         }
