@@ -871,6 +871,7 @@ namespace Privoria.ManagementConsole.SecRMM
 
                             StringBuilder l_StringBuilderOutput = new StringBuilder();
 
+                            using (oProcess)
                             using (AutoResetEvent outputWaitHandle = new AutoResetEvent(false))
                             {
                                 // Data arrives on a worker thread. A null Data marks the end of
@@ -912,15 +913,26 @@ namespace Privoria.ManagementConsole.SecRMM
                                 // If the process has not exited, reading ExitCode throws
                                 // InvalidOperationException. The catch below turns that into an
                                 // error message.
-                                if (oProcess.ExitCode == 0)
+                                try
                                 {
-                                    // No error.
-                                    m_stringTestConnectionSucceededMessage = l_StringBuilderOutput.ToString().Trim();
+                                    if (oProcess.ExitCode == 0)
+                                    {
+                                        // No error.
+                                        m_stringTestConnectionSucceededMessage = l_StringBuilderOutput.ToString().Trim();
+                                    }
+                                    else
+                                    {
+                                        // Error.
+                                        m_stringTestConnectionErrorMessage = l_StringBuilderOutput.ToString().Trim();
+                                    }
                                 }
-                                else
+                                finally
                                 {
-                                    // Error.
-                                    m_stringTestConnectionErrorMessage = l_StringBuilderOutput.ToString().Trim();
+                                    // A helper that has not exited within the waits is stopped.
+                                    if (!oProcess.HasExited)
+                                    {
+                                        oProcess.Kill();
+                                    }
                                 }
                             }
                         }

@@ -599,6 +599,7 @@ namespace Privoria.ManagementConsole.SecRMM
 
                             myProcessStartInfo.Arguments = stringArguments_in;
                             StringBuilder l_StringBuilderOutput = new StringBuilder();
+                            using (myProcess)
                             using (AutoResetEvent outputWaitHandle = new AutoResetEvent(false))
                             {
                                 myProcess.OutputDataReceived += (sender, e) => {
@@ -626,13 +627,24 @@ namespace Privoria.ManagementConsole.SecRMM
                                     outputWaitHandle.WaitOne(timeout);
                                 }
                                 myProcess.CancelOutputRead();
-                                if (myProcess.ExitCode == 0)
+                                try
                                 {
-                                    m_stringTestConnectionSucceededMessage = l_StringBuilderOutput.ToString().Trim();
+                                    if (myProcess.ExitCode == 0)
+                                    {
+                                        m_stringTestConnectionSucceededMessage = l_StringBuilderOutput.ToString().Trim();
+                                    }
+                                    else
+                                    {
+                                        m_stringTestConnectionErrorMessage = l_StringBuilderOutput.ToString().Trim();
+                                    }
                                 }
-                                else
+                                finally
                                 {
-                                    m_stringTestConnectionErrorMessage = l_StringBuilderOutput.ToString().Trim();
+                                    // A helper that has not exited within the waits is stopped.
+                                    if (!myProcess.HasExited)
+                                    {
+                                        myProcess.Kill();
+                                    }
                                 }
                             }
 
