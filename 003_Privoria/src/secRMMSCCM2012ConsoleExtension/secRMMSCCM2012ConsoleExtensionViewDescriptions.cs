@@ -125,7 +125,16 @@ namespace secRMMSCCM2012ConsoleExtension
 
         public static void RightClickAboutSCCMSecRMMConsoleExtension(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
         {
-            secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl?.MenuItemAboutSCCMSecRMMConsoleExtension_Click(sender,null);
+            // Before the policy list view has been opened there is no control to own the About
+            // box, so it opens on its own.
+            if (secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl != null)
+            {
+                secRMMSCCM2012ConsoleExtensionViewController.m_secRMMSCCM2012ConsoleExtensionUserControl.MenuItemAboutSCCMSecRMMConsoleExtension_Click(sender,null);
+            }
+            else
+            {
+                new AboutBox(null).ShowDialog();
+            }
         }
         
         public static void RightClickDeployment(object sender, ScopeNode scopeNode, ActionDescription action, IResultObject resultObject, PropertyDataUpdated dataUpdatedDelegate, Status status)
