@@ -8,10 +8,8 @@ namespace secRMMMMCSnapInSelectUsersLib.Interop
 
         private void Init()
         {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp;
-            System.Guid eventsGuid = new System.Guid(new byte[] { 255, 156, 238, 169, 181, 92, 18, 66, 186, 179, 35, 84, 68, 80, 35, 41 });
-            m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out tmp);
-            m_ConnectionPoint = tmp;
+            System.Guid eventsGuid = typeof(_ISelectUsersAndGroupsEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -28,11 +26,9 @@ namespace secRMMMMCSnapInSelectUsersLib.Interop
                         Init();
                     }
                     _ISelectUsersAndGroupsEvents_SinkHelper sinkHelper = new _ISelectUsersAndGroupsEvents_SinkHelper();
-                    int pdwCookie = 0;
                     // Each handler gets its own sink and Advise cookie, so adding the same
                     // delegate twice registers two listeners.
-                    m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
-                    sinkHelper.m_dwCookie = pdwCookie;
+                    m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                     sinkHelper.m_OnSelectionDelegate = value;
                     m_aEventSinkHelpers.Add(sinkHelper);
                 }
@@ -51,13 +47,13 @@ namespace secRMMMMCSnapInSelectUsersLib.Interop
                         {
                             while (true)
                             {
-                                _ISelectUsersAndGroupsEvents_SinkHelper obj = (_ISelectUsersAndGroupsEvents_SinkHelper)m_aEventSinkHelpers[index];
-                                if (obj.m_OnSelectionDelegate != null && obj.m_OnSelectionDelegate.Equals(value))
+                                _ISelectUsersAndGroupsEvents_SinkHelper sinkHelper = (_ISelectUsersAndGroupsEvents_SinkHelper)m_aEventSinkHelpers[index];
+                                if (sinkHelper.m_OnSelectionDelegate != null && sinkHelper.m_OnSelectionDelegate.Equals(value))
                                 {
                                     // Only the first sink whose delegate equals the removed one is
                                     // dropped, so a handler added twice must be removed twice.
                                     m_aEventSinkHelpers.RemoveAt(index);
-                                    m_ConnectionPoint.Unadvise(obj.m_dwCookie);
+                                    m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                                     // count was read before RemoveAt, so 1 means the list is now
                                     // empty. The connection point is then released, and the next
                                     // add calls Init again.
