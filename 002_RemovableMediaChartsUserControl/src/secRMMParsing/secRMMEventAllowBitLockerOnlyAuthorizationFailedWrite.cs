@@ -34,7 +34,7 @@ namespace secRMMParsing
             ProcessUserData(m_ArrayOfMessageLines[m_intLineForUser]);
             // Device data always comes from line 1; target and source files are lines 3 and 4, in
             // that order.
-            ProcessDeviceData(m_ArrayOfMessageLines[1]);
+            ProcessDeviceData(m_ArrayOfMessageLines[m_intLineForDevice]);
             ProcessFilesData(m_ArrayOfMessageLines[m_intLineForTargetFile], m_ArrayOfMessageLines[m_intLineForSourceFile]);
             ProcessProgramData(m_ArrayOfMessageLines[m_intLineForProgram]);
             ProcessMessageData(m_ArrayOfMessageLines[m_intLineForMessageData]);

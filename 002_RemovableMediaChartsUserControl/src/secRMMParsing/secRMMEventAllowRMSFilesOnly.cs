@@ -33,9 +33,7 @@ namespace secRMMParsing
             // Indexes 1 and 3 to 7 are read directly, so the message must split into at least
             // eight lines or this throws IndexOutOfRangeException.
             ProcessUserData(m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForUser]);
-            // The device line is derived from the target-file line: 3 - 2 gives index 1, so moving
-            // the target line also moves the device line.
-            ProcessDeviceData(m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForTargetFile - 2]);
+            ProcessDeviceData(m_ArrayOfMessageLines[m_intLineForDevice]);
             ProcessFilesData(m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForTargetFile], m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForSourceFile]);
             ProcessProgramData(m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForProgram]);
             ProcessMessageData(m_ArrayOfMessageLines[secRMMEventAllowRMSFilesOnly.m_intLineForMessageData]);

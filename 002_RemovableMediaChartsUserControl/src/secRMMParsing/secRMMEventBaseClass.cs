@@ -230,12 +230,11 @@ namespace secRMMParsing
                 // and null is returned, so the caller must handle a null record. The fields are
                 // separated by '~', and the message may itself contain line breaks.
                 EventRecord = null;
-                using (StreamWriter writer2 = File.AppendText(m_stringParsingErrorLogFile))
+                using (StreamWriter writer = File.AppendText(m_stringParsingErrorLogFile))
                 {
-                    string line = string.Format("{0}~{1}~{2}~{3}", longId_in, DateTimeCreated_in, stringMachineName_in, stringMessage_in);
-                    writer2.WriteLine(line);
-                    writer2.WriteLine(ex.Message);
-                    writer2.Write("\r\n");
+                    writer.WriteLine(string.Format("{0}~{1}~{2}~{3}", longId_in, DateTimeCreated_in, stringMachineName_in, stringMessage_in));
+                    writer.WriteLine(ex.Message);
+                    writer.Write("\r\n");
                 }
             }
             return EventRecord;
@@ -895,8 +894,8 @@ namespace secRMMParsing
             {
                 // The text is read in the month-first form that AddCommonData wrote with the current
                 // culture, as local time. The result of ToString also follows the current culture.
-                DateTime utcDateTime = DateTime.ParseExact(stringLocalTime_in, "MM/dd/yyyy HH:mm:ss", null);
-                stringResult = utcDateTime.ToUniversalTime().ToString();
+                DateTime DateTimeLocal = DateTime.ParseExact(stringLocalTime_in, "MM/dd/yyyy HH:mm:ss", null);
+                stringResult = DateTimeLocal.ToUniversalTime().ToString();
             }
             catch (FormatException)
             {
@@ -934,7 +933,7 @@ namespace secRMMParsing
       // Must keep this list of items in sync with all the fields parsed by this instance.
       protected string GetColumnName(int intColumnNumber_in)
       {
-          string stringSupportsColumn = null;
+          string stringColumnName = null;
 
           // This must cover every FieldOffset value. Any other number gives "ERROR" as the element
           // name.
@@ -942,88 +941,88 @@ namespace secRMMParsing
           switch (enumColumnEnum)
           {
               case FieldOffset.Event:
-                  stringSupportsColumn = "Event";
+                  stringColumnName = "Event";
                   break;
               case FieldOffset.Time:
-                  stringSupportsColumn = "Time";
+                  stringColumnName = "Time";
                   break;
               case FieldOffset.Computer:
-                  stringSupportsColumn = "Computer";
+                  stringColumnName = "Computer";
                   break;
               case FieldOffset.User:
-                  stringSupportsColumn = "User";
+                  stringColumnName = "User";
                   break;
               case FieldOffset.UserSID:
-                  stringSupportsColumn = "UserSID";
+                  stringColumnName = "UserSID";
                   break;
               case FieldOffset.Drive:
                   // The Drive, Volume, SerialNumber, Model and InternalID names are the same
                   // keyword constants used in the device message format.
-                  stringSupportsColumn = m_stringDriveKeyword;
+                  stringColumnName = m_stringDriveKeyword;
                   break;
               case FieldOffset.Volume:
-                  stringSupportsColumn = m_stringVolumeKeyword;
+                  stringColumnName = m_stringVolumeKeyword;
                   break;
               case FieldOffset.DeviceDescription:
-                  stringSupportsColumn = "DeviceDescription";
+                  stringColumnName = "DeviceDescription";
                   break;
               case FieldOffset.SerialNumber:
-                  stringSupportsColumn = m_stringSerialNumberKeyword;
+                  stringColumnName = m_stringSerialNumberKeyword;
                   break;
               case FieldOffset.Model:
-                  stringSupportsColumn = m_stringModelKeyword;
+                  stringColumnName = m_stringModelKeyword;
                   break;
               case FieldOffset.InternalID:
-                  stringSupportsColumn = m_stringInternalIDKeyword;
+                  stringColumnName = m_stringInternalIDKeyword;
                   break;
               case FieldOffset.TargetFile:
-                  stringSupportsColumn = "TargetFile";
+                  stringColumnName = "TargetFile";
                   break;
               case FieldOffset.SourceFile:
-                  stringSupportsColumn = "SourceFile";
+                  stringColumnName = "SourceFile";
                   break;
               case FieldOffset.SourceFileSize:
-                  stringSupportsColumn = "SourceFileSize";
+                  stringColumnName = "SourceFileSize";
                   break;
               case FieldOffset.SourceFileLastWrite:
-                  stringSupportsColumn = "SourceFileLastWrite";
+                  stringColumnName = "SourceFileLastWrite";
                   break;
               case FieldOffset.ProgramName:
-                  stringSupportsColumn = "ProgramName";
+                  stringColumnName = "ProgramName";
                   break;
               case FieldOffset.ProgramPID:
-                  stringSupportsColumn = "ProgramPID";
+                  stringColumnName = "ProgramPID";
                   break;
               case FieldOffset.Message:
-                  stringSupportsColumn = "Message";
+                  stringColumnName = "Message";
                   break;
               case FieldOffset.PropertyName:
-                  stringSupportsColumn ="PropertyName";
+                  stringColumnName ="PropertyName";
                   break;
               case FieldOffset.PropertyAction:
-                  stringSupportsColumn ="PropertyAction";
+                  stringColumnName ="PropertyAction";
                   break;
               case FieldOffset.PropertyValue:
-                  stringSupportsColumn ="PropertyValue";
+                  stringColumnName ="PropertyValue";
                   break;
               case FieldOffset.PreviousPropertyValue:
-                  stringSupportsColumn ="PreviousPropertyValue";
+                  stringColumnName ="PreviousPropertyValue";
                   break;
               case FieldOffset.ConfigurationTarget:
-                  stringSupportsColumn = "ConfigurationTarget";
+                  stringColumnName = "ConfigurationTarget";
                   break;
               case FieldOffset.PropertyOperationStatus:
-                  stringSupportsColumn = "PropertyOperationStatus";
+                  stringColumnName = "PropertyOperationStatus";
                   break;
               case FieldOffset.AdditionalProgramInfo:
-                  stringSupportsColumn = "AdditionalProgramInfo";
+                  stringColumnName = "AdditionalProgramInfo";
                   break;
               default:
-                  stringSupportsColumn = "ERROR";
+                  stringColumnName = "ERROR";
                   break;
           }
               
-          return stringSupportsColumn;
+          return stringColumnName;
       }
 
       // Returns the name of the class instance at run-time
@@ -1036,7 +1035,7 @@ namespace secRMMParsing
 
         protected string GetHTMLColor()
         {
-            Color strColor = Color.White;
+            Color ColorRow = Color.White;
 
             // The color reflects severity. Authorization failures and some SafeCopy IDs are red,
             // warnings are yellow, online events are green and offline events are blue. IDs not
@@ -1053,7 +1052,7 @@ namespace secRMMParsing
                 case 307:
                 case 308:
                 case 309:
-                    strColor = Color.Yellow;
+                    ColorRow = Color.Yellow;
                     break;
                 case 3221225972:
                 case 500:
@@ -1072,16 +1071,16 @@ namespace secRMMParsing
                 case 513:
                 case 514:
                 case 515:
-                    strColor = Color.Red;
+                    ColorRow = Color.Red;
                     break;
                 case 600:
-                    strColor = Color.Yellow;
+                    ColorRow = Color.Yellow;
                     break;
                 // An online event is green unless the additional info points to a phone or mobile
                 // device problem, or to a BitLocker problem.
                 case 400:
 
-                    strColor = Color.Green;
+                    ColorRow = Color.Green;
 
                     // if the additional information reports a problem with a phone or mobile device, highlight the event in Red
                     string stringEntries = this.ListColumValues[24];
@@ -1115,29 +1114,29 @@ namespace secRMMParsing
 
                             if (bKeywordFound == true)
                             {
-                                strColor = Color.Red;
+                                ColorRow = Color.Red;
                             }
                         }
                         else if ((bBitLocker == true))
                         {
                             // BitLocker info without a success note turns the row red.
-                            int intKeywordIndex2 = stringEntries.IndexOf("succeeded. ", System.StringComparison.CurrentCultureIgnoreCase);
-                            int intKeywordIndex3 = stringEntries.IndexOf("BitLocker", System.StringComparison.CurrentCultureIgnoreCase);
-                            if (intKeywordIndex2 == -1 && intKeywordIndex3 != -1)
+                            int intIndexOfSucceeded = stringEntries.IndexOf("succeeded. ", System.StringComparison.CurrentCultureIgnoreCase);
+                            int intIndexOfBitLocker = stringEntries.IndexOf("BitLocker", System.StringComparison.CurrentCultureIgnoreCase);
+                            if (intIndexOfSucceeded == -1 && intIndexOfBitLocker != -1)
                             {
-                                strColor = Color.Red;
+                                ColorRow = Color.Red;
                             }
                         }
                     }
                     break;
                 case 403:
-                    strColor = Color.Blue;
+                    ColorRow = Color.Blue;
                     break;
                 case 401:
-                    strColor = Color.White;
+                    ColorRow = Color.White;
                     break;
                 case 402:
-                    strColor = Color.White;
+                    ColorRow = Color.White;
                     break;
                 case 800:
                 case 801:
@@ -1155,21 +1154,21 @@ namespace secRMMParsing
                     // others in orange-red. IDs 812 to 814 are not listed and stay white.
                     if ((this.m_longInstanceId == 803) || (this.m_longInstanceId == 804) || (this.m_longInstanceId == 809) || (this.m_longInstanceId == 810) || (this.m_longInstanceId == 811))
                     {
-                        strColor = Color.Red;
+                        ColorRow = Color.Red;
                     }
                     else
                     {
-                        strColor = Color.OrangeRed;
+                        ColorRow = Color.OrangeRed;
                     }
                     break;
                 case 700:
-                    strColor = Color.Yellow;
+                    ColorRow = Color.Yellow;
                     break;
                 case 701:
-                    strColor = Color.Yellow;
+                    ColorRow = Color.Yellow;
                     break;
                 case 601:
-                    strColor = Color.Red;
+                    ColorRow = Color.Red;
                     break;
                 default:
                     break;
@@ -1177,7 +1176,7 @@ namespace secRMMParsing
 
             // This returns a color name such as "Red", or "#RRGGBB" when the color has no name,
             // for use in the HTML bgcolor attribute.
-            return System.Drawing.ColorTranslator.ToHtml(strColor);
+            return System.Drawing.ColorTranslator.ToHtml(ColorRow);
         }
 
         #endregion

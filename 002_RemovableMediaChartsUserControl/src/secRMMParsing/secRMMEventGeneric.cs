@@ -48,7 +48,7 @@ namespace secRMMParsing
 						 string stringSourceFileLastWrite_in,
 						 string stringProgramName_in,
 						 string stringProgramPID_in,
-						 string stringMessage,
+						 string stringMessage_in,
 						 //Information exposed in aggregated columns
 						 string stringPropertyName_in,
 						 string stringPropertyAction_in,
@@ -80,7 +80,7 @@ namespace secRMMParsing
 			AddValue(stringSourceFileLastWrite_in, FieldOffset.SourceFileLastWrite);
 			AddValue(stringProgramName_in, FieldOffset.ProgramName);
 			AddValue(stringProgramPID_in, FieldOffset.ProgramPID);
-			AddValue(stringMessage, FieldOffset.Message);
+			AddValue(stringMessage_in, FieldOffset.Message);
 			AddValue(stringPropertyName_in, FieldOffset.PropertyName);
 			AddValue(stringPropertyAction_in, FieldOffset.PropertyAction);
 			AddValue(stringPropertyValue_in, FieldOffset.PropertyValue);

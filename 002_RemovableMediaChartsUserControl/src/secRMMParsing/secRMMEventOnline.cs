@@ -93,7 +93,7 @@ namespace secRMMParsing
 			
 			{
 				//Read all the lines of the message to eliminate the effect of event info field being 
-				//split across multiple lines - eg <\n> characters appearing const the <Additional Event Info:> tag.
+				//split across multiple lines - eg <\n> characters appearing before the <Additional Event Info:> tag.
 				string stringAdditionalEventDataAcrossAllLines = "";
 				// Lines are joined with no separator, so a section split across lines becomes
 				// continuous text; with fewer than five lines the result is empty.
@@ -205,15 +205,15 @@ namespace secRMMParsing
 						// The Intune section is split at commas so each property shows on its own
 						// line; a comma inside a value such as "iPhone17,2" splits it too.
 						string[] intuneInfo = kvp.Value.Split(',');
-						foreach (string i in intuneInfo)
+						foreach (string stringIntuneProperty in intuneInfo)
 						{
-							if (i.Length != 0)
+							if (stringIntuneProperty.Length != 0)
 							{
 								if (stringAdditionalInfo.Length != 0 && !stringAdditionalInfo.EndsWith("\n"))
 								{
 									stringAdditionalInfo += "\n";
 								}
-								stringAdditionalInfo += i;
+								stringAdditionalInfo += stringIntuneProperty;
 							}
 						}
 					}
@@ -222,10 +222,10 @@ namespace secRMMParsing
 			}
 			
 			//additionalBitlockerInfo split bit of code
-			int bitlockerIndex = m_ArrayOfMessageLines[3].IndexOf(m_stringAdditionalBitLockerInfo, StringComparison.CurrentCultureIgnoreCase);
+			int bitlockerIndex = m_ArrayOfMessageLines[m_intLineForUser].IndexOf(m_stringAdditionalBitLockerInfo, StringComparison.CurrentCultureIgnoreCase);
 			if (bitlockerIndex != -1)
 			{
-				stringAdditionalInfo = m_ArrayOfMessageLines[3].Substring(bitlockerIndex);
+				stringAdditionalInfo = m_ArrayOfMessageLines[m_intLineForUser].Substring(bitlockerIndex);
 			}
 			
 			// The message must have at least four lines, since line 3 is read without a check.
