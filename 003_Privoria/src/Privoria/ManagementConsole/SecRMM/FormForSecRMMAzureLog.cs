@@ -147,7 +147,7 @@ namespace Privoria.ManagementConsole.SecRMM
 
         private uint UpdateSecRMMAzureLogProperties()
         {
-            uint iReturnCode_out = 0;
+            uint uiReturnCode = 0;
             string stringValue = null;
             bool boolSaveThis = true;
 
@@ -182,15 +182,15 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             if (boolSaveThis)
             {
-                iReturnCode_out = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, stringValue);
+                uiReturnCode = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, stringValue);
             }
             else
             {
                 // A validation failure returns 1. Otherwise the return value is whatever
                 // SetSecRMMProperty returns, and both callers treat 0 as success.
-                iReturnCode_out = 1;
+                uiReturnCode = 1;
             }
-            return iReturnCode_out;
+            return uiReturnCode;
         }
 
         /// <summary>

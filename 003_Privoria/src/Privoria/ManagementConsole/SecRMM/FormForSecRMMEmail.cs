@@ -111,8 +111,7 @@ namespace Privoria.ManagementConsole.SecRMM
                         string stringSMTPPassword = stringArraySecRMMPropertyValue[index++];
                         if (!string.IsNullOrEmpty(stringSMTPPassword))
                         {
-                            string stringDecryptedText = Decrypt(stringSMTPPassword);
-                            textBoxSMTPPassword.Text = stringDecryptedText;
+                            textBoxSMTPPassword.Text = Decrypt(stringSMTPPassword);
                         }
                     }
                 }

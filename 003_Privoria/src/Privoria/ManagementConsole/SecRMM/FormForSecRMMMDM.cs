@@ -134,7 +134,7 @@ namespace Privoria.ManagementConsole.SecRMM
             // Set Intune or SCCM.
             if (!string.IsNullOrEmpty(stringMDMDataSource))
             {
-                // Compared ignoring case, so the "Intune" written by UpdateSecRMMRMSProperties
+                // Compared ignoring case, so the "Intune" written by UpdateSecRMMMDMProperties
                 // matches. Any other value leaves both checkboxes as the designer set them.
                 if (string.Compare(stringMDMDataSource, "InTune", true) == 0)
                 {
@@ -228,7 +228,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 // tenant ID, 5 application ID, 6 user ID, 7 encrypted password, 8 cache. For
                 // example
                 // "[EnforceWhenPluggedIn]on\nCompliant\nIntune\nAppSecret\nT\nA\nNA\nE\nC". Only
-                // "\n" splits, matching what UpdateSecRMMRMSProperties writes. Missing trailing
+                // "\n" splits, matching what UpdateSecRMMMDMProperties writes. Missing trailing
                 // lines and empty lines leave their outputs null.
                 int i = 0;
 
@@ -313,9 +313,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     // Only this field is stored encrypted. Decrypt must return exactly what
                     // Encrypt was given, because UIValuesEqualWMIValues compares the result with
                     // the typed password.
-                    string stringPassword = Decrypt(stringEncryptedPassword);
-
-                    stringPassword_out = stringPassword;
+                    stringPassword_out = Decrypt(stringEncryptedPassword);
                     rVal++;
                 }
                 i++;
@@ -329,7 +327,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
 
             // Counts the non-empty fields after the first line, so the range is 0 to 8. The
-            // callers shown ignore it.
+            // callers ignore it.
             return rVal;
         }
 
@@ -366,7 +364,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 // empty, which clears it. Otherwise nothing is saved.
                 if (AllValuesCleared())
                 {
-                    UpdateSecRMMRMSProperties();
+                    UpdateSecRMMMDMProperties();
                 }
                 DialogResult = DialogResult.OK;
             }
@@ -379,7 +377,7 @@ namespace Privoria.ManagementConsole.SecRMM
         {
             if (ValidateIntuneValues(false))
             {
-                if (UpdateSecRMMRMSProperties() != 0)
+                if (UpdateSecRMMMDMProperties() != 0)
                 {
                     MessageBox.Show("Failed.");
                 }
@@ -402,7 +400,7 @@ namespace Privoria.ManagementConsole.SecRMM
         {
             if (ValidateSCCMValues(false))
             {
-                if (UpdateSecRMMRMSProperties() != 0)
+                if (UpdateSecRMMMDMProperties() != 0)
                 {
                     MessageBox.Show("Failed.");
                 }
@@ -473,9 +471,9 @@ namespace Privoria.ManagementConsole.SecRMM
         }
 
         // -----------------------------------------------
-        // UpdateSecRMMRMSProperties.
+        // UpdateSecRMMMDMProperties.
         // -----------------------------------------------
-        private uint UpdateSecRMMRMSProperties()
+        private uint UpdateSecRMMMDMProperties()
         {
             // Returns 0 without writing when the form matches the stored value. Otherwise it
             // returns the code from SetSecRMMProperty, and callers treat non-zero as failure.
@@ -617,7 +615,7 @@ namespace Privoria.ManagementConsole.SecRMM
             if (stringUIAuthorizationMethod != m_stringAuthorizationUserIdPassword)
             {
                // Applied for every method other than UserIdPassword, whatever the data source, to
-               // mirror the "NA" written by UpdateSecRMMRMSProperties.
+               // mirror the "NA" written by UpdateSecRMMMDMProperties.
                stringUIUserId = "NA";
             }
 

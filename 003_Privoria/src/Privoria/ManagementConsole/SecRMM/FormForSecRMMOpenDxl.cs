@@ -53,7 +53,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     {
                         String[] stringSelectedEventType = stringArray[value_index++]
                             .Split(new String[] { "," }, StringSplitOptions.None);
-                        for (int slected_index = 0; slected_index < stringSelectedEventType.Length; slected_index++)
+                        for (int selected_index = 0; selected_index < stringSelectedEventType.Length; selected_index++)
                         {
                             for (int event_index = 0; event_index < checkedListBoxSecRMMEvents.Items.Count; event_index++)
                             {
@@ -61,7 +61,7 @@ namespace Privoria.ManagementConsole.SecRMM
                                 // online" still checks ONLINE; names that match no item are
                                 // skipped.
                                 if (checkedListBoxSecRMMEvents.Items[event_index].ToString()
-                                    .Equals(stringSelectedEventType[slected_index].Trim(), StringComparison.CurrentCultureIgnoreCase))
+                                    .Equals(stringSelectedEventType[selected_index].Trim(), StringComparison.CurrentCultureIgnoreCase))
                                 {
                                     checkedListBoxSecRMMEvents.SetItemChecked(event_index, true);
                                 }
@@ -125,7 +125,7 @@ namespace Privoria.ManagementConsole.SecRMM
         private uint UpdateSecRMMOpenDxlProperties()
         {
             uint uintResult = (uint)SecRMMPropertiesBaseDataSource.Result.SUCCESS;
-            String stringSSecRMMOpenDxlValue = null;
+            String stringSecRMMOpenDxlValue = null;
             bool boolOK = true;
             // When every field is empty, the value stays null and null is passed to
             // SetSecRMMProperty.
@@ -138,12 +138,12 @@ namespace Privoria.ManagementConsole.SecRMM
                 {
                     // Appending to a null string in C# yields just the appended text. Each field
                     // ends with "\n" to match the split in Initialize.
-                    stringSSecRMMOpenDxlValue += stringDxlConfigValue;
-                    stringSSecRMMOpenDxlValue += "\n";
-                    stringSSecRMMOpenDxlValue += stringFormatValue;
-                    stringSSecRMMOpenDxlValue += "\n";
-                    stringSSecRMMOpenDxlValue += stringEventTypes;
-                    stringSSecRMMOpenDxlValue += "\n";
+                    stringSecRMMOpenDxlValue += stringDxlConfigValue;
+                    stringSecRMMOpenDxlValue += "\n";
+                    stringSecRMMOpenDxlValue += stringFormatValue;
+                    stringSecRMMOpenDxlValue += "\n";
+                    stringSecRMMOpenDxlValue += stringEventTypes;
+                    stringSecRMMOpenDxlValue += "\n";
                 }
                 else
                 {
@@ -152,7 +152,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             if (boolOK == true)
             {
-                uintResult = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, stringSSecRMMOpenDxlValue);
+                uintResult = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, stringSecRMMOpenDxlValue);
             }
             else
             {
@@ -347,51 +347,51 @@ namespace Privoria.ManagementConsole.SecRMM
                                 processStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                                 processStartInfo.Arguments = stringArguments;
 
-                                using (System.Diagnostics.Process processPolShell = new System.Diagnostics.Process())
+                                using (System.Diagnostics.Process process = new System.Diagnostics.Process())
                                 {
-                                    processPolShell.StartInfo = processStartInfo;
+                                    process.StartInfo = processStartInfo;
 
                                     // This runs on the UI thread, which stays blocked until the script
                                     // exits, so the label may not repaint before the wait.
                                     labelStatusMessage.Text = "Test in progress, please wait...";
                                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                                     // start the test
-                                    processPolShell.Start();
+                                    process.Start();
 
                                     // There is no overall timeout: the loop repeats 20-second waits
                                     // until the process exits, however long that takes.
                                     do
                                     {
-                                        if (!processPolShell.HasExited)
+                                        if (!process.HasExited)
                                         {
-                                            processPolShell.Refresh();
+                                            process.Refresh();
                                         }
                                     }
                                     // wait in steps of 20 seconds until it completes
-                                    while (processPolShell.WaitForExit(20000) == false);
+                                    while (process.WaitForExit(20000) == false);
                                 }
 
                                 // and retreive some results
-                                String stringExceptionMessage = null;
+                                String stringTestResults = null;
                                 // Standard output is not redirected, so this file is the only way
                                 // the test reports its outcome. If it is missing, the error
                                 // message below is shown.
                                 if (System.IO.File.Exists(stringTestResultsFile))
                                 {
-                                    stringExceptionMessage = System.IO.File.ReadAllText(stringTestResultsFile);
+                                    stringTestResults = System.IO.File.ReadAllText(stringTestResultsFile);
                                     System.IO.File.Delete(stringTestResultsFile);
                                 }
 
-                                if (stringExceptionMessage != null)
+                                if (stringTestResults != null)
                                 {
                                     MessageBoxIcon messageBoxIcon = MessageBoxIcon.Asterisk;
                                     // The case-sensitive substring "succeeded!" picks the icon:
                                     // Asterisk when present, Hand otherwise.
-                                    if (stringExceptionMessage.IndexOf("succeeded!") == -1)
+                                    if (stringTestResults.IndexOf("succeeded!") == -1)
                                     {
                                         messageBoxIcon = MessageBoxIcon.Hand;
                                     }
-                                    MessageBox.Show(stringExceptionMessage,
+                                    MessageBox.Show(stringTestResults,
                                         stringWindowTitle,
                                         MessageBoxButtons.OK,
                                         messageBoxIcon,

@@ -102,8 +102,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     {
                         // Only a non-empty password field goes through Decrypt, so an empty stored
                         // password stays null.
-                        String stringDecryptedPassword = Decrypt(arrayValues[i]);
-                        stringPassword_out = stringDecryptedPassword;
+                        stringPassword_out = Decrypt(arrayValues[i]);
                         iReturn++;
                     }
                 }
@@ -299,7 +298,7 @@ namespace Privoria.ManagementConsole.SecRMM
             // Redirection is turned off for this thread so that System32 paths opened by this
             // 32-bit process are not redirected to SysWOW64. It is reverted in finally, and only
             // when the disable call succeeded.
-            bool isWow64 = Wow64DisableWow64FsRedirection(ref ptr);
+            bool boolRedirectionDisabled = Wow64DisableWow64FsRedirection(ref ptr);
 
             try
             {
@@ -317,7 +316,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             finally
             {
-                if (isWow64)
+                if (boolRedirectionDisabled)
                 {
                     Wow64RevertWow64FsRedirection(ptr);
                 }

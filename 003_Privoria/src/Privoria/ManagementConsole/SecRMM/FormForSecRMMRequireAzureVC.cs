@@ -58,7 +58,7 @@ namespace Privoria.ManagementConsole.SecRMM
        
 
         /// <summary>
-        /// Keeps the data source that UpdateSecRMMRMSProperties and UIValuesEqualWMIValues use to
+        /// Keeps the data source that UpdateSecRMMAzureVCProperties and UIValuesEqualWMIValues use to
         /// write and read the property.
         /// </summary>
         public FormForSecRMMRequireAzureVC(SecRMMPropertiesBaseDataSource SecRMMPropertiesBaseDataSource_in)
@@ -239,7 +239,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             return intValueParsed;
         }
-        private void FormForSecRMMMDM_SizeChanged(object sender, EventArgs e)
+        private void FormForSecRMMRequireAzureVC_SizeChanged(object sender, EventArgs e)
         {
         }
         private void buttonOK_Click(object sender, EventArgs e)
@@ -248,7 +248,7 @@ namespace Privoria.ManagementConsole.SecRMM
             // property is cleared without validation or the ON checkbox check.
             if (AllValuesCleared())
             {
-                UpdateSecRMMRMSProperties();
+                UpdateSecRMMAzureVCProperties();
                 DialogResult = DialogResult.OK;
             }
             else
@@ -260,7 +260,7 @@ namespace Privoria.ManagementConsole.SecRMM
         {
             if (ValidateValues(false) == true)
             {
-                if (UpdateSecRMMRMSProperties() != 0)
+                if (UpdateSecRMMAzureVCProperties() != 0)
                 {
                     MessageBox.Show("Failed.");
                 }
@@ -312,9 +312,9 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             return true;
         }
-        private uint UpdateSecRMMRMSProperties()
+        private uint UpdateSecRMMAzureVCProperties()
         {
-            uint longReturn = 0;
+            uint uintReturn = 0;
 
             // Nothing is written when the form matches the stored value. The method then returns
             // 0, which buttonOK_SetValue treats as success.
@@ -370,9 +370,9 @@ namespace Privoria.ManagementConsole.SecRMM
             }
 
             // A nonzero result is treated as failure by buttonOK_SetValue.
-            longReturn = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, l_stringValue);
+            uintReturn = m_SecRMMPropertiesBaseDataSource.SetSecRMMProperty(m_stringPropertyName, l_stringValue);
             }
-            return longReturn;
+            return uintReturn;
         }
 
 
@@ -403,13 +403,13 @@ namespace Privoria.ManagementConsole.SecRMM
             }
 
             // Get WMI values
-            string l_stringSecRMMDATSValue = m_SecRMMPropertiesBaseDataSource.GetSecRMMProperty(m_stringPropertyName );
+            string l_stringWMIValue = m_SecRMMPropertiesBaseDataSource.GetSecRMMProperty(m_stringPropertyName );
 
-            if (!string.IsNullOrEmpty(l_stringSecRMMDATSValue))
+            if (!string.IsNullOrEmpty(l_stringWMIValue))
             {
                
-                bool boolRequireTLSValue2 = false;
-                string l_stringRequireTLSDataSourceValue2 = null;
+                bool boolRequireAzureVCValue2 = false;
+                string l_stringRequireAzureVCDataSourceValue2 = null;
                 string l_stringAuthorizationMethodValue2 = null;
                 string l_stringTenantIdValue2 = null;
                 string l_stringApplicationIdValue2 = null;
@@ -418,9 +418,9 @@ namespace Privoria.ManagementConsole.SecRMM
                 string l_stringUserIdValue2 = null;
                 string l_stringPasswordValue2 = null;
 
-                ParsePropertyValue(l_stringSecRMMDATSValue, out boolRequireTLSValue2, out l_stringRequireTLSDataSourceValue2, out l_stringAuthorizationMethodValue2, out l_stringTenantIdValue2, out l_stringApplicationIdValue2, out l_stringDIDValue2, out l_stringManifestValue2, out l_stringUserIdValue2, out l_stringPasswordValue2);
+                ParsePropertyValue(l_stringWMIValue, out boolRequireAzureVCValue2, out l_stringRequireAzureVCDataSourceValue2, out l_stringAuthorizationMethodValue2, out l_stringTenantIdValue2, out l_stringApplicationIdValue2, out l_stringDIDValue2, out l_stringManifestValue2, out l_stringUserIdValue2, out l_stringPasswordValue2);
                 // If the UI and WMI values match then return true and don't push again to WMI
-                if ((bCheckBoxChecked == boolRequireTLSValue2) && l_stringDataSourceAzure.Equals(l_stringRequireTLSDataSourceValue2, StringComparison.InvariantCultureIgnoreCase) && l_stringAuthorizationMethodValue.Equals(l_stringAuthorizationMethodValue2, StringComparison.InvariantCultureIgnoreCase) &&
+                if ((bCheckBoxChecked == boolRequireAzureVCValue2) && l_stringDataSourceAzure.Equals(l_stringRequireAzureVCDataSourceValue2, StringComparison.InvariantCultureIgnoreCase) && l_stringAuthorizationMethodValue.Equals(l_stringAuthorizationMethodValue2, StringComparison.InvariantCultureIgnoreCase) &&
                     l_stringTenantIdValue.Equals(l_stringTenantIdValue2, StringComparison.InvariantCultureIgnoreCase) && l_stringApplicationIdValue.Equals(l_stringApplicationIdValue2, StringComparison.InvariantCultureIgnoreCase) &&
                     l_stringDIDValue.Equals(l_stringDIDValue2, StringComparison.InvariantCultureIgnoreCase) && l_stringManifestValue.Equals(l_stringManifestValue2, StringComparison.InvariantCultureIgnoreCase) &&
                     l_stringUserIdValue.Equals(l_stringUserIdValue2, StringComparison.InvariantCultureIgnoreCase) && l_stringPasswordValue.Equals(l_stringPasswordValue2))
@@ -650,10 +650,10 @@ namespace Privoria.ManagementConsole.SecRMM
 
                             
                         }
-                        catch (Exception exception1)
+                        catch (Exception exception)
                         {
                             // Prefixing the tool path shows which file failed to start.
-                            m_stringTestConnectionErrorMessage = stringSecRMMGetAzureVCExePath + " " + exception1.Message;
+                            m_stringTestConnectionErrorMessage = stringSecRMMGetAzureVCExePath + " " + exception.Message;
                         }
                     }
                     else
@@ -773,7 +773,7 @@ namespace Privoria.ManagementConsole.SecRMM
             else
             {
                 // Writing "NA" into the hidden user ID box is a side effect of validation.
-                // UpdateSecRMMRMSProperties then stores it in the user ID line, and it matches the
+                // UpdateSecRMMAzureVCProperties then stores it in the user ID line, and it matches the
                 // "NA" substituted in UIValuesEqualWMIValues and CallSecRMMGetAzureVC.
                 textBoxUserID.Text = "NA";
                 if ((comboBoxAuthorizationMethod.Text.Trim().Length > 0) && (textBoxTenantID.Text.Trim().Length > 0) 
@@ -1136,7 +1136,7 @@ namespace Privoria.ManagementConsole.SecRMM
             this.Icon = ((System.Drawing.Icon)(l_resources.GetObject("$this.Icon")));
             this.Name = "FormForSecRMMRequireAzureVC";
             this.Text = "SecRMM - Require Azure VC";
-            this.SizeChanged += new System.EventHandler(this.FormForSecRMMMDM_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.FormForSecRMMRequireAzureVC_SizeChanged);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
             this.ResumeLayout(false);

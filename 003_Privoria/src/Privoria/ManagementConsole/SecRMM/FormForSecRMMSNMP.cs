@@ -215,7 +215,7 @@ public class FormForSecRMMSNMP : SecRMMFormBaseClass
     if (buttonApply.Enabled)
     {
       uint uint_result = UpdateSecRMMSNMPProperties();
-      if (uint_result != (uint)0)
+      if (uint_result != 0)
       {
         // buttonOK carries DialogResult OK; None keeps the form open after the failed save.
         this.DialogResult = DialogResult.None;
@@ -233,7 +233,7 @@ public class FormForSecRMMSNMP : SecRMMFormBaseClass
   void buttonApply_Click(object sender, EventArgs e)
   {
     uint uint_result = UpdateSecRMMSNMPProperties();
-    if(uint_result != (uint)0)
+    if(uint_result != 0)
     {
       MessageBox.Show("Failed.");
       return;

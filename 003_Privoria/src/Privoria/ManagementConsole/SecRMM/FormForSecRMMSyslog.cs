@@ -115,7 +115,7 @@ namespace Privoria.ManagementConsole.SecRMM
 
         private void buttonApply_Click(object sender, EventArgs e)
         {
-            if (UpdateSecRMMSyslogProperties() == (uint) 0) // success
+            if (UpdateSecRMMSyslogProperties() == 0) // success
             {
                 buttonApply.Enabled = false;
             }
@@ -185,7 +185,7 @@ namespace Privoria.ManagementConsole.SecRMM
             }
             else
             {
-                ureturnValue = (uint)1; // not success
+                ureturnValue = 1; // not success
             }
 
             return ureturnValue;
@@ -293,7 +293,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 {
                     // Current values are applied before the script is started, which only
                     // starts when they were saved.
-                    if (UpdateSecRMMSyslogProperties() == (uint)0)
+                    if (UpdateSecRMMSyslogProperties() == 0)
                     {
                         SendTestSyslog();
                     }
@@ -370,7 +370,7 @@ namespace Privoria.ManagementConsole.SecRMM
             // form closes without saving.
             if (buttonApply.Enabled)
             {
-                if (UpdateSecRMMSyslogProperties() == (uint)0) // success
+                if (UpdateSecRMMSyslogProperties() == 0) // success
                 {
                     DialogResult = DialogResult.OK;
                 }
@@ -454,10 +454,10 @@ namespace Privoria.ManagementConsole.SecRMM
 
             if (stringMaxLength.Length > 0)
             {
-                int nPort = 0;
+                int nMaxLength = 0;
                 // Same rule as the port: any Int32 is accepted, and a non-number shows the message
                 // on each change.
-                if (Int32.TryParse(stringMaxLength, out nPort))
+                if (Int32.TryParse(stringMaxLength, out nMaxLength))
                 {
                     buttonApply.Enabled = true;
                 }

@@ -423,7 +423,7 @@ namespace Privoria.ManagementConsole.SecRMM
 			Close();
         }
 
-		private void textBoxWorkspaceId_TextChanged(object sender, EventArgs e)
+		private void textBoxWebhookURL_TextChanged(object sender, EventArgs e)
 			{
 			buttonApply.Enabled=true;
 			CheckTestButton();
@@ -573,7 +573,7 @@ namespace Privoria.ManagementConsole.SecRMM
 			this.textBoxWebhookURL.Name = "textBoxWebhookURL";
 			this.textBoxWebhookURL.Size = new System.Drawing.Size(275, 20);
 			this.textBoxWebhookURL.TabIndex = 2;
-			this.textBoxWebhookURL.TextChanged += new System.EventHandler(this.textBoxWorkspaceId_TextChanged);
+			this.textBoxWebhookURL.TextChanged += new System.EventHandler(this.textBoxWebhookURL_TextChanged);
 			this.textBoxWebhookURL.Leave += new System.EventHandler(this.textBoxWebhook_Leave);
 			// 
 			// labelStatusMessage

@@ -183,13 +183,13 @@ namespace Privoria.ManagementConsole.SecRMM
                 // This searches the untrimmed Text so the index matches the text box's own
                 // positions. "<AD:User:?>" finds ":?>" at 8, and the increment moves to 9, which
                 // selects just the '?'.
-                int num = this.textBoxSecRMMPropertyValue.Text.IndexOf(":?>");
-                if (num != -1)
+                int intIndexOfPlaceholder = this.textBoxSecRMMPropertyValue.Text.IndexOf(":?>");
+                if (intIndexOfPlaceholder != -1)
                 {
-                    num++;
+                    intIndexOfPlaceholder++;
 
                     this.textBoxSecRMMPropertyValue.HideSelection = false;
-                    this.textBoxSecRMMPropertyValue.Select(num, 1);
+                    this.textBoxSecRMMPropertyValue.Select(intIndexOfPlaceholder, 1);
                     boolAllGood = false;
                     this.DialogResult = DialogResult.None;
                     MessageBox.Show("Please replace the '?' with a property name.");
@@ -238,7 +238,7 @@ namespace Privoria.ManagementConsole.SecRMM
                         this.DialogResult = DialogResult.None;
                         MessageBox.Show("Please specify one of: MD5, SHA256 or SHA384");
                         this.textBoxSecRMMPropertyValue.Focus();
-                        boolAllGood = false; ;
+                        boolAllGood = false;
                     }
                 }
             }
@@ -584,8 +584,8 @@ namespace Privoria.ManagementConsole.SecRMM
                 this.textBoxSecRMMPropertyValue.Text = "";
             }
 
-            int num = this.textBoxSecRMMPropertyValue.Text.IndexOf(stringText_in);
-            if (num == -1)
+            int intIndexOfText = this.textBoxSecRMMPropertyValue.Text.IndexOf(stringText_in);
+            if (intIndexOfText == -1)
             {
                 int selectionStart = this.textBoxSecRMMPropertyValue.SelectionStart;
                 bool boolNeedSemicolonUpFront = false;
@@ -615,17 +615,17 @@ namespace Privoria.ManagementConsole.SecRMM
             else
             {
                 this.textBoxSecRMMPropertyValue.HideSelection = false;
-                this.textBoxSecRMMPropertyValue.Select(num, stringText_in.Length);
+                this.textBoxSecRMMPropertyValue.Select(intIndexOfText, stringText_in.Length);
             }
         }
 
         private void buttonAdvancedEditor_Click(object sender, EventArgs e) {
             // dialog inputs
-            string stringCategory = this.labelEditMode.Text.ToString();
-            string stringPropertyName = this.labelSecRMMPropertyName.Text.ToString();
+            string stringCategory = this.labelEditMode.Text;
+            string stringPropertyName = this.labelSecRMMPropertyName.Text;
             string stringPropertyValueInput = null;
 
-            if (this.textBoxSecRMMPropertyValue.Text.ToString().Trim().Length != 0) {
+            if (this.textBoxSecRMMPropertyValue.Text.Trim().Length != 0) {
                 stringPropertyValueInput = this.textBoxSecRMMPropertyValue.Text.Trim();
             }
             else {

@@ -67,7 +67,7 @@ namespace Privoria.ManagementConsole.SecRMM
         {
             string stringAllowedUsers = null;
             MethodInfo myMethodInfo = null;
-            object olectUsersAndGroupsObject = null;
+            object oSelectUsersAndGroupsObject = null;
             Type oSelectUsersAndGroupsTypeObject = null;
             try
             {
@@ -76,7 +76,7 @@ namespace Privoria.ManagementConsole.SecRMM
                 string DLL_Path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "secRMMMMCSnapInSelectUsersLib.Interop.dll");
                 Assembly oAssembly = Assembly.LoadFrom(DLL_Path);
                 oSelectUsersAndGroupsTypeObject = oAssembly.GetType("secRMMMMCSnapInSelectUsersLib.Interop.SelectUsersAndGroupsClass");
-                olectUsersAndGroupsObject = oSelectUsersAndGroupsTypeObject.GetConstructor(Type.EmptyTypes).Invoke(null);
+                oSelectUsersAndGroupsObject = oSelectUsersAndGroupsTypeObject.GetConstructor(Type.EmptyTypes).Invoke(null);
 
                 IntPtr intptrParentHWND = Process.GetCurrentProcess().MainWindowHandle;
                 var aobjectParms = new object[] { intptrParentHWND, m_enumPurpose };
@@ -88,11 +88,11 @@ namespace Privoria.ManagementConsole.SecRMM
                 {
                     myMethodInfo = oSelectUsersAndGroupsTypeObject.GetMethod("SelectUsersAndGroups");
                 }
-                myMethodInfo.Invoke(olectUsersAndGroupsObject, aobjectParms);
+                myMethodInfo.Invoke(oSelectUsersAndGroupsObject, aobjectParms);
 
                 // The picker reports cancel as a short equal to -1, so any other value, 0
                 // included, counts as not cancelled.
-                short sUserPressedCancelButton = (short)oSelectUsersAndGroupsTypeObject.GetProperty("UserPressedCancelButton").GetGetMethod().Invoke(olectUsersAndGroupsObject, null);
+                short sUserPressedCancelButton = (short)oSelectUsersAndGroupsTypeObject.GetProperty("UserPressedCancelButton").GetGetMethod().Invoke(oSelectUsersAndGroupsObject, null);
                 if (sUserPressedCancelButton == -1)
                 {
                     boolUserPressedCancelButton = true;
@@ -103,10 +103,10 @@ namespace Privoria.ManagementConsole.SecRMM
                 }
                 if (!boolUserPressedCancelButton)
                 {
-                    string stringNames = (string)oSelectUsersAndGroupsTypeObject.GetProperty("SelectedObject").GetGetMethod().Invoke(olectUsersAndGroupsObject, null);
+                    string stringNames = (string)oSelectUsersAndGroupsTypeObject.GetProperty("SelectedObject").GetGetMethod().Invoke(oSelectUsersAndGroupsObject, null);
                     // Names and paths come back as two parallel ';'-separated lists, so entry i of
                     // each describes the same object.
-                    string stringLDAPPaths = (string)oSelectUsersAndGroupsTypeObject.GetProperty("SelectedObjectADSPath").GetGetMethod().Invoke(olectUsersAndGroupsObject, null);
+                    string stringLDAPPaths = (string)oSelectUsersAndGroupsTypeObject.GetProperty("SelectedObjectADSPath").GetGetMethod().Invoke(oSelectUsersAndGroupsObject, null);
 
                     // Only the names are null-checked; a null path list with non-null names would
                     // throw inside ParseUsers and end up in the message box.
@@ -123,7 +123,7 @@ namespace Privoria.ManagementConsole.SecRMM
             finally
             {
                 myMethodInfo = null;
-                olectUsersAndGroupsObject = null;
+                oSelectUsersAndGroupsObject = null;
                 oSelectUsersAndGroupsTypeObject = null;
             }
             return stringAllowedUsers;
@@ -149,7 +149,7 @@ namespace Privoria.ManagementConsole.SecRMM
 
             for (int iIndex = 0; iIndex < aUsers.Length; iIndex++)
             {
-                string stringUserSID = aUsers[iIndex].Trim();
+                string stringUserName = aUsers[iIndex].Trim();
                 string stringUserLDAPPath = aUserLDAPPath[iIndex].Trim();
                 bool boolUsingBuiltInGroupLDAPPath = false;
 
@@ -170,10 +170,10 @@ namespace Privoria.ManagementConsole.SecRMM
                     }
                     else
                     {
-                        string stringTemp = ParseUserByPath(stringUserLDAPPath);
-                        if (stringTemp != null)
+                        string stringUserByPath = ParseUserByPath(stringUserLDAPPath);
+                        if (stringUserByPath != null)
                         {
-                            sbUsers.Append(stringTemp);
+                            sbUsers.Append(stringUserByPath);
                             // Set for any path that resolved to a value, not only built-in groups;
                             // it stops the account name from being appended a second time.
                             boolUsingBuiltInGroupLDAPPath = true;
@@ -189,7 +189,7 @@ namespace Privoria.ManagementConsole.SecRMM
                     }
                 }
 
-                if (stringUserSID.Length != 0 && !boolUsingBuiltInGroupLDAPPath)
+                if (stringUserName.Length != 0 && !boolUsingBuiltInGroupLDAPPath)
                 {
                     //use the samAccountName returned...
                     int iIndexAt = aUsers[iIndex].IndexOf("@");
@@ -231,8 +231,8 @@ namespace Privoria.ManagementConsole.SecRMM
             {
                 try
                 {
-                    using (DirectoryEntry wellKnowSecurityPrincipalEntry = new DirectoryEntry(stringPath_in))
-                    using (DirectorySearcher mySearcher = new DirectorySearcher(wellKnowSecurityPrincipalEntry))
+                    using (DirectoryEntry wellKnownSecurityPrincipalEntry = new DirectoryEntry(stringPath_in))
+                    using (DirectorySearcher mySearcher = new DirectorySearcher(wellKnownSecurityPrincipalEntry))
                     {
                         mySearcher.Filter = "(ObjectCategory=user)";
                         SearchResult myResult = mySearcher.FindOne();

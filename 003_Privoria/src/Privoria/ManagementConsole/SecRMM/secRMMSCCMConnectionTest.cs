@@ -137,12 +137,12 @@ namespace Privoria.ManagementConsole.SecRMM
             //only run for local connection...
             if (m_stringServer.IndexOf(Environment.MachineName, StringComparison.CurrentCultureIgnoreCase) != -1)
             {
-                string stringTemp = m_stringServer.ToUpper();
-                string stringTemp2 = Environment.MachineName.ToUpper();
+                string stringServerUpper = m_stringServer.ToUpper();
+                string stringMachineNameUpper = Environment.MachineName.ToUpper();
 
                 // The host part must be this machine's name, e.g. "PC1" or "PC1.corp.com" but
                 // not "PC10".
-                if ((stringTemp == stringTemp2) || stringTemp.StartsWith(stringTemp2 + "."))
+                if ((stringServerUpper == stringMachineNameUpper) || stringServerUpper.StartsWith(stringMachineNameUpper + "."))
                 {
                     try
                     {
@@ -192,9 +192,9 @@ namespace Privoria.ManagementConsole.SecRMM
                 // site code build the site namespace, e.g. site code ABC gives
                 // "root\sms\site_ABC".
                 WqlObjectQuery myWqlObjectQuery = new WqlObjectQuery("SELECT * from SMS_ProviderLocation WHERE ProviderForLocalSite='TRUE'");
-                ManagementObjectSearcher myManagementObjectSerarcher = new ManagementObjectSearcher(m_ManagementScope, myWqlObjectQuery);
+                ManagementObjectSearcher myManagementObjectSearcher = new ManagementObjectSearcher(m_ManagementScope, myWqlObjectQuery);
                 bool boolFoundSMSProviderLocation = false;
-                foreach (ManagementObject myManagementObject in myManagementObjectSerarcher.Get())
+                foreach (ManagementObject myManagementObject in myManagementObjectSearcher.Get())
                 {
                     m_stringMachine = myManagementObject.GetPropertyValue("Machine").ToString();
                     m_stringSiteCode = myManagementObject.GetPropertyValue("SiteCode").ToString();
@@ -230,7 +230,7 @@ namespace Privoria.ManagementConsole.SecRMM
             object objectSWbemLocator = System.Activator.CreateInstance(tSWbemLocator);
             object objectSecurity_ = tSWbemLocator.InvokeMember("Security_", BindingFlags.GetProperty, null, objectSWbemLocator, null);
             Type tSWbemSecurity = objectSecurity_.GetType();
-            object[] objectParms = { 6 };
+            object[] objectParms = { (int)AuthenticationLevel.PacketPrivacy };
             tSWbemSecurity.InvokeMember("AuthenticationLevel", BindingFlags.SetProperty, null, objectSecurity_, objectParms); //6 is PacketPrivacy
 
             object[] aobjectConnectServerParms = null;
