@@ -53,14 +53,14 @@ namespace CryptographyDll {
 			if (m_boolDllIsLoaded) {
 				try {
 					IntPtr ptrDataToEncrypt = Marshal.StringToHGlobalUni(stringToEncrypt_in);
-					IntPtr tmpObj = m_pCryptographyDllEncrypt(ptrDataToEncrypt, stringToEncrypt_in.Length);
-					stringEncryptedData = Marshal.PtrToStringAnsi(tmpObj);
+					IntPtr ptrEncryptedData = m_pCryptographyDllEncrypt(ptrDataToEncrypt, stringToEncrypt_in.Length);
+					stringEncryptedData = Marshal.PtrToStringAnsi(ptrEncryptedData);
 					System.Text.Encoding unicode = System.Text.Encoding.UTF8;
 
 					byte[] bytArrUtf8Coded = unicode.GetBytes(stringEncryptedData);
 
 					Marshal.FreeHGlobal(ptrDataToEncrypt);
-					m_pCryptographyDllReleaseUnManagedMemory(tmpObj);
+					m_pCryptographyDllReleaseUnManagedMemory(ptrEncryptedData);
 				}
 				catch (Exception) {
 				}
@@ -76,12 +76,12 @@ namespace CryptographyDll {
 			}
 			if (m_boolDllIsLoaded) {
 				try {
-					IntPtr ptrDataToEncrypt = Marshal.StringToHGlobalUni(stringToDecrypt_in);
-					IntPtr tmpObj = m_pCryptographyDllDecrypt(ptrDataToEncrypt, stringToDecrypt_in.Length);
-					stringDecryptedData = Marshal.PtrToStringUni(tmpObj);
+					IntPtr ptrDataToDecrypt = Marshal.StringToHGlobalUni(stringToDecrypt_in);
+					IntPtr ptrDecryptedData = m_pCryptographyDllDecrypt(ptrDataToDecrypt, stringToDecrypt_in.Length);
+					stringDecryptedData = Marshal.PtrToStringUni(ptrDecryptedData);
 
-					Marshal.FreeHGlobal(ptrDataToEncrypt);
-					m_pCryptographyDllReleaseUnManagedMemory(tmpObj);
+					Marshal.FreeHGlobal(ptrDataToDecrypt);
+					m_pCryptographyDllReleaseUnManagedMemory(ptrDecryptedData);
 				}
 				catch (Exception exception_in) {
 					string stringTmp = exception_in.Message;
@@ -98,9 +98,9 @@ namespace CryptographyDll {
 					//SCCMConsoleExtension Execution Path
 					try {
 						string stringKeyHKEY_LOCAL_MACHINE = "SOFTWARE\\Microsoft\\MMC\\SnapIns\\FX:{4bbd4ebc-d808-4efc-b0a6-83c62e4ac931}";
-						string stringKeyXPath = "ApplicationBase";
+						string stringValueName = "ApplicationBase";
 
-						stringDllDir = (String)RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey(stringKeyHKEY_LOCAL_MACHINE).GetValue(stringKeyXPath);
+						stringDllDir = (String)RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey(stringKeyHKEY_LOCAL_MACHINE).GetValue(stringValueName);
 					}
 					catch (Exception exception_in) {
 						string stringTmp = exception_in.Message;

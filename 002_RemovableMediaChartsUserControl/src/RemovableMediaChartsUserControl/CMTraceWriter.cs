@@ -165,11 +165,11 @@ namespace RemovableMediaChartsUserControl
                 // The offset is the fixed literal "+000", not the local bias; a stamp looks like
                 // 13:05:09.042+000. The type field carries intLevel_in, and callers here pass 1
                 // for information and 3 for error.
-                String stringMilliseconds = time.ToString("HH:mm:ss.fff+000", System.Globalization.CultureInfo.InvariantCulture); // bias was '-000' west for the bias??
+                String stringTime = time.ToString("HH:mm:ss.fff+000", System.Globalization.CultureInfo.InvariantCulture); // bias was '-000' west for the bias??
                 String stringDate = time.ToString("MM-dd-yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 // CM log format
-                String stringRawLogData = String.Format(@"<![LOG[{0}]LOG]!><time=""{1}"" date=""{2}"" component=""{3}"" context="""" type=""{4}"" thread="""" file="""">", Message_in, stringMilliseconds, stringDate, m_stringTraceComponent, intLevel_in);
+                String stringRawLogData = String.Format(@"<![LOG[{0}]LOG]!><time=""{1}"" date=""{2}"" component=""{3}"" context="""" type=""{4}"" thread="""" file="""">", Message_in, stringTime, stringDate, m_stringTraceComponent, intLevel_in);
 
                 // The lock spans open, append and close, so concurrent writes cannot interleave
                 // within a line.

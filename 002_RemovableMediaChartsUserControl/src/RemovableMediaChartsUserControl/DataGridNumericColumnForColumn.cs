@@ -34,18 +34,18 @@ namespace RemovableMediaChartsUserControl
         private void Edit_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             string stringText = GetTextAfterInput(sender, e.Text);
-            Boolean boolTextIsNumeric = !IsDataNumeric(stringText);
-            if (boolTextIsNumeric == false)
+            Boolean boolTextIsInvalid = !IsDataNumeric(stringText);
+            if (boolTextIsInvalid == false)
             {
                 // check if this is a valid m_int room count
                 int intTextNumeric = System.Convert.ToInt32(stringText);
                 if ((intTextNumeric < 0) || (intTextNumeric > 2))
                 {
                     MessageBox.Show("Column can be 0, 1 or 2.", "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
-                    boolTextIsNumeric = true;
+                    boolTextIsInvalid = true;
                 }
             }
-            e.Handled = boolTextIsNumeric;
+            e.Handled = boolTextIsInvalid;
         }
 
         /// <summary>

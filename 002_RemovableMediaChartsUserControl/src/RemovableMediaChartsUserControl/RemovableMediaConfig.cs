@@ -8,7 +8,7 @@ namespace RemovableMediaChartsUserControl
     public sealed class RemovableMediaConfig
     {
         private static RemovableMediaConfig instance = null;
-        private static readonly object m_object = new object();
+        private static readonly object m_objectLock = new object();
 
         private static string m_stringConfigExternal = null;
         private static string m_stringConfigurationDataFileName = @"secRMMRemovableMediaDashboardConfig.xml.config";
@@ -19,7 +19,7 @@ namespace RemovableMediaChartsUserControl
         {
             get
             {
-                lock (m_object)
+                lock (m_objectLock)
                 {
                     if (instance == null)
                     {
@@ -54,25 +54,25 @@ namespace RemovableMediaChartsUserControl
             return stringConfigurationFileContents;
         }
 
-        public bool Initialize(string stringConfigruationDataFileName_in)
+        public bool Initialize(string stringConfigurationDataFileName_in)
         {
             bool boolRetValue = false;
 
-            if (String.Compare(stringConfigruationDataFileName_in, m_stringConfigurationDataFileName, true) == 0)
+            if (String.Compare(stringConfigurationDataFileName_in, m_stringConfigurationDataFileName, true) == 0)
             {
                 m_stringConfigExternal = null;
                 boolRetValue = true;
             }
             else
             {
-                if (File.Exists(stringConfigruationDataFileName_in))
+                if (File.Exists(stringConfigurationDataFileName_in))
                 {
-                    m_stringConfigExternal = stringConfigruationDataFileName_in;
+                    m_stringConfigExternal = stringConfigurationDataFileName_in;
                     boolRetValue = true;
                 }
                 else
                 {
-                    MessageBox.Show(String.Format("Configuration file specified:\n{0}\ndoes not exist.", stringConfigruationDataFileName_in), draroTec.RemovableMediaViewModel.m_stringTitleBase, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show(String.Format("Configuration file specified:\n{0}\ndoes not exist.", stringConfigurationDataFileName_in), draroTec.RemovableMediaViewModel.m_stringTitleBase, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
             
@@ -91,13 +91,13 @@ namespace RemovableMediaChartsUserControl
             return boolRetValue;
         }
 
-        public bool SetConfigurationFileContents2(string stringConfigruationDataFileName_in, string stringConfigurationFileContents_in)
+        public bool SetConfigurationFileContents2(string stringConfigurationDataFileName_in, string stringConfigurationFileContents_in)
         {
             var boolRetValue = false;
             
             try
             {
-                StreamWriter sw = new StreamWriter(stringConfigruationDataFileName_in);
+                StreamWriter sw = new StreamWriter(stringConfigurationDataFileName_in);
                 sw.WriteLine(stringConfigurationFileContents_in);
                 sw.Flush();
                 sw.Close();
@@ -107,7 +107,7 @@ namespace RemovableMediaChartsUserControl
             }
             catch (Exception e)
             {
-                MessageBox.Show(string.Format("Error saving file {0}\n{1}.", stringConfigruationDataFileName_in, e.Message), draroTec.RemovableMediaViewModel.m_stringTitleBase, MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(string.Format("Error saving file {0}\n{1}.", stringConfigurationDataFileName_in, e.Message), draroTec.RemovableMediaViewModel.m_stringTitleBase, MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             
             return boolRetValue;

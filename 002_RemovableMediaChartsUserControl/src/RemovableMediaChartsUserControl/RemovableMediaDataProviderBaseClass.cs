@@ -286,7 +286,7 @@ namespace RemovableMediaChartsUserControl
             //  read in thus far
             // indicate if this record is the newest or oldest in this session
 
-            int intCountLatestOldgest
+            int intCountLatestOldest
                     = 0;
 
             // The latest time is static, so a newer event from any provider moves the starting
@@ -307,7 +307,7 @@ namespace RemovableMediaChartsUserControl
                 // Written through the static property, so every instance sees the change.
                 m_DateTimeUniversalLatestRecordObtained = DateTimeUniversal;
 
-                intCountLatestOldgest = 1;
+                intCountLatestOldest = 1;
             }
 
             // Not an else: one event can update both bounds. On fresh state the first event does,
@@ -327,12 +327,12 @@ namespace RemovableMediaChartsUserControl
 
                 m_DateTimeUniversalOldestRecordObtained = DateTimeUniversal;
 
-                intCountLatestOldgest = 2;
+                intCountLatestOldest = 2;
             }
 
             // Zero means neither bound moved. The value 2 also covers the case where both moved,
             // because it is only tested against zero.
-            if (intCountLatestOldgest == 0)
+            if (intCountLatestOldest == 0)
             {
                 stringMessage
                         = string.Format("{0}: ProcessEventTime: NO CHANGE for {1}, UniversalLatestRecordObtained {2}, UniversalOldestRecordObtained: {3} , format in as {4} ",
@@ -456,20 +456,20 @@ namespace RemovableMediaChartsUserControl
 
             // Give thism a unique key, don't waste a bunch of time on exception processing if it is dup
 			DateTime
-				DateTimeCreated2_in = DateTimeCreated_in;
+				DateTimeCreatedUnique = DateTimeCreated_in;
 
 			// Example: three events all at 10:00:00.000 are stored at .000, .001 and .002. Because
 			// of this, Add below does not throw for a duplicate time.
-			while ( _DictionaryOfSecRMMEvents.ContainsKey( DateTimeCreated2_in ) )
+			while ( _DictionaryOfSecRMMEvents.ContainsKey( DateTimeCreatedUnique ) )
 			{
-				DateTimeCreated2_in = DateTimeCreated2_in.AddMilliseconds( 1 );
+				DateTimeCreatedUnique = DateTimeCreatedUnique.AddMilliseconds( 1 );
 			}
-            _DictionaryOfSecRMMEvents.Add( DateTimeCreated2_in, secRMMEventBaseClass_in );
+            _DictionaryOfSecRMMEvents.Add( DateTimeCreatedUnique, secRMMEventBaseClass_in );
 
             UpdateDataRetrievalMessage(stringChartName_in, "processing");
 
             // Uses the shifted key time, so the latest/oldest bounds match the stored keys.
-            ProcessEventTime( DateTimeCreated2_in, enumDateTimeFormat_in);
+            ProcessEventTime( DateTimeCreatedUnique, enumDateTimeFormat_in);
 
             return intReturnCode;
         }
@@ -504,7 +504,7 @@ namespace RemovableMediaChartsUserControl
 											in
 											_DictionaryOfSecRMMEvents
 									where
-											x.Key < (DateTime)DateTimeTrimFrom_in
+											x.Key < DateTimeTrimFrom_in
 									select
 											x.Key
 							).ToArray()
@@ -568,7 +568,7 @@ namespace RemovableMediaChartsUserControl
 				StartDataRetrievalMessages(stringChartName_in);
                 // The delegate's return value is ignored.
                 GetData_in(stringChartName_in, ulongCalledGetSecRMMDataCount_in);
-                StopDataRetrivalMessages(stringChartName_in);
+                StopDataRetrievalMessages(stringChartName_in);
             }
         }
 
@@ -641,7 +641,7 @@ namespace RemovableMediaChartsUserControl
             m_DateTimeDataRetrievalStartTime
                             = DateTime.Now;
 
-            GetSecRMMDataTrace1(stringChartName_in, "START");
+            GetSecRMMDataTrace(stringChartName_in, "START");
 
             // start retreival status messages
             if ( m_RemovableMediaDataProviderDataRetrievalMessageThread != null )
@@ -658,7 +658,7 @@ namespace RemovableMediaChartsUserControl
             m_RemovableMediaDataProviderDataRetrievalMessageThread.StartThread();
         }
 
-        protected void StopDataRetrivalMessages(string stringChartName_in)
+        protected void StopDataRetrievalMessages(string stringChartName_in)
         {
             CancelDataRetrievalThread();
 
@@ -677,7 +677,7 @@ namespace RemovableMediaChartsUserControl
                                     m_DateTimeUniversalLatestRecordObtained.ToLocalTime());
             }
 
-            GetSecRMMDataTrace1(stringChartName_in, "END  ");
+            GetSecRMMDataTrace(stringChartName_in, "END  ");
 }
 
         /// <summary>
@@ -723,7 +723,7 @@ namespace RemovableMediaChartsUserControl
         /// <summary>
         /// trace the latest record time, time zone offset and collection size
         /// </summary>
-        protected void GetSecRMMDataTrace1(string stringChartName_in, string stringState_in)
+        protected void GetSecRMMDataTrace(string stringChartName_in, string stringState_in)
         {
             // This is the offset for the current moment, not for the date of the latest record, so
             // across a daylight-saving change the two can differ.
@@ -732,7 +732,7 @@ namespace RemovableMediaChartsUserControl
                             = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
 
             string
-                    stringDate
+                    stringMessage
 							= string.Format("{0}: {1}: {2}: LatestRecordObtained: UTC: {3} {4} Local: {5} {6}, UTC Offset={7} Collection sizes: {8} Records retrieved: {9}",
 									this.m_stringRemovableMediaDataProviderName,
 									stringChartName_in,
@@ -745,9 +745,9 @@ namespace RemovableMediaChartsUserControl
 									_DictionaryOfSecRMMEvents.Count,
 									m_intRecordsRetrievedCount);
 
-            Trace.WriteLine(stringDate);
+            Trace.WriteLine(stringMessage);
 
-            CMTrace(stringDate, (int)CMTraceWriter.enumTrace.INFO);
+            CMTrace(stringMessage, (int)CMTraceWriter.enumTrace.INFO);
         }
 
 		/// <summary>

@@ -145,7 +145,7 @@ namespace RemovableMediaChartsUserControl
                                                     m_stringCurrentSecRMMDataSourceComputerUserIdFull,
                                                     (m_stringCurrentSecRMMDataSourceComputerDomain != null) ? m_stringCurrentSecRMMDataSourceComputerDomain : "NULL",
                                                     m_stringCurrentSecRMMDataSourceComputerUserId);
-                CMTrace(stringTrace, 1);
+                CMTrace(stringTrace, (int)CMTraceWriter.enumTrace.INFO);
             }
         }
 
@@ -217,7 +217,7 @@ namespace RemovableMediaChartsUserControl
                                                             "FindIdentity2",
                                                             m_stringCurrentSecRMMDataSourceComputerUserId,
                                                             m_ContextType.ToString());
-                        CMTrace(stringTrace, 1);
+                        CMTrace(stringTrace, (int)CMTraceWriter.enumTrace.INFO);
                     }
 
                     PrincipalContext.Dispose();
@@ -264,7 +264,7 @@ namespace RemovableMediaChartsUserControl
 
                 String stringResult = null;
 
-                int intLogType = 1;
+                int intLogType = (int)CMTraceWriter.enumTrace.INFO;
 
                 if (boolImpersonate == true)
                 {
@@ -276,7 +276,7 @@ namespace RemovableMediaChartsUserControl
                     // GetLastWin32Error is meaningful only because the import sets SetLastError =
                     // true and nothing else runs between the call and this read.
                     stringResult = "ERROR: " + Marshal.GetLastWin32Error();
-                    intLogType = 3;
+                    intLogType = (int)CMTraceWriter.enumTrace.INFO_ERROR;
                 }
 
                 String stringTrace = String.Format("{0}: {1}: {2}\\{3}: {4}",
@@ -296,7 +296,7 @@ namespace RemovableMediaChartsUserControl
                                                     stringDomain,
                                                     m_stringCurrentSecRMMDataSourceComputerUserId,
                                                     ex.Message);
-                CMTrace(stringTrace, 3);
+                CMTrace(stringTrace, (int)CMTraceWriter.enumTrace.INFO_ERROR);
             }
 
             return boolImpersonate;
@@ -333,7 +333,7 @@ namespace RemovableMediaChartsUserControl
                                                 "StopImpersonation",
                                                 stringBeforeUndo,
                                                 stringAfterUndo);
-            CMTrace(stringTrace, 1);
+            CMTrace(stringTrace, (int)CMTraceWriter.enumTrace.INFO);
 
             return boolResult;
         }

@@ -13,7 +13,7 @@ namespace RemovableMediaChartsUserControl
     public abstract class RemovableMediaDataProviderWQL : RemovableMediaDataProviderBaseClass, RemovableMediaDataProviderInterface
     {
         public abstract bool Test();
-        private readonly int m_intTimeoutLimit = 1;
+        private readonly int m_intAttemptLimit = 1;
         protected WqlConnectionManager m_WqlConnectionManager;
         public RemovableMediaDataProviderWQL(SettingsDataSource SettingsDataSource_in, string stringRemovableMediaDataProviderName_in) : 
             base(stringRemovableMediaDataProviderName_in, SettingsDataSource_in) { }
@@ -131,7 +131,7 @@ namespace RemovableMediaChartsUserControl
                         intRetValue = ProcessEventRecord(stringChartName_in, pair.Value.longMessageID, pair.Value.DateTimeGenerated,
                                                          pair.Value.MachineName, stringMessage, enumDateTimeFormat.UTC);
 
-                        if (intRetValue == 0)
+                        if (intRetValue == (int)Err.ERROR_SUCCESS)
                         {
                             m_intRecordsRetrievedCount++;
                         }
@@ -163,7 +163,7 @@ namespace RemovableMediaChartsUserControl
 
             var intCurrentAttempt = 0;
 
-            while (oResultObjectCollection == null && intCurrentAttempt++ != m_intTimeoutLimit)
+            while (oResultObjectCollection == null && intCurrentAttempt++ != m_intAttemptLimit)
             {
                 try
                 {
@@ -171,7 +171,7 @@ namespace RemovableMediaChartsUserControl
                 }
                 catch (SmsException e)
                 {
-                    if (intCurrentAttempt == m_intTimeoutLimit)
+                    if (intCurrentAttempt == m_intAttemptLimit)
                         throw e;
 
                     Thread.Sleep(intCurrentAttempt * 1000);

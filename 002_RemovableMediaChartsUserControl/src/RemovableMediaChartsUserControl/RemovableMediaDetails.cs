@@ -118,13 +118,13 @@ namespace RemovableMediaChartsUserControl
 
             // The App Paths lookup reads the default registry view of HKLM, so a 32-bit process
             // sees the redirected 32-bit entries.
-            RegistryKey RegistryKeyCurrentUser = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
+            RegistryKey RegistryKeyLocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
 
-            if (RegistryKeyCurrentUser != null)
+            if (RegistryKeyLocalMachine != null)
             {
                 string stringRegistrySubkey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\excel.exe";
 
-                RegistryKey RegistryKeyRegistrySubkey = RegistryKeyCurrentUser.OpenSubKey(stringRegistrySubkey);
+                RegistryKey RegistryKeyRegistrySubkey = RegistryKeyLocalMachine.OpenSubKey(stringRegistrySubkey);
 
                 if (RegistryKeyRegistrySubkey != null)
                 {
@@ -179,14 +179,14 @@ namespace RemovableMediaChartsUserControl
                                     {
                                         // InstallRoot Path is simply concatenated, so it must end
                                         // with a backslash.
-                                        string stringComleteFilePath = stringExcelPath + @"excel.exe";
-                                        if (File.Exists(stringComleteFilePath))
+                                        string stringCompleteFilePath = stringExcelPath + @"excel.exe";
+                                        if (File.Exists(stringCompleteFilePath))
                                         {
-                                            stringReturn = stringComleteFilePath;
+                                            stringReturn = stringCompleteFilePath;
                                         }
                                         else
                                         {
-                                            MessageBox.Show(string.Format("Excel executable {0} not found.", stringComleteFilePath));
+                                            MessageBox.Show(string.Format("Excel executable {0} not found.", stringCompleteFilePath));
                                         }
                                     }
                                     else

@@ -63,7 +63,7 @@ namespace RemovableMediaChartsUserControl
         {
             var byteArraySerializedObject = Convert.FromBase64String(stringObject_in);
 
-            using (var memoryStreamSerialedObject = new MemoryStream())
+            using (var memoryStreamSerializedObject = new MemoryStream())
             {
                 var binaryFormatter = new BinaryFormatter();
 
@@ -71,11 +71,11 @@ namespace RemovableMediaChartsUserControl
 
                 var byteArrayByteStreamSerializedObject = Decompress(byteArraySerializedObject);
 
-                memoryStreamSerialedObject.Write(byteArrayByteStreamSerializedObject, 0, byteArrayByteStreamSerializedObject.Length);
+                memoryStreamSerializedObject.Write(byteArrayByteStreamSerializedObject, 0, byteArrayByteStreamSerializedObject.Length);
 
-                memoryStreamSerialedObject.Seek(0, SeekOrigin.Begin);
+                memoryStreamSerializedObject.Seek(0, SeekOrigin.Begin);
 
-                return binaryFormatter.Deserialize(memoryStreamSerialedObject);
+                return binaryFormatter.Deserialize(memoryStreamSerializedObject);
             }
         }
 
@@ -85,9 +85,9 @@ namespace RemovableMediaChartsUserControl
 
             using (var memoryStreamCompressed = new System.IO.MemoryStream())
             {
-                using (var gZipStrem = new GZipStream(memoryStreamCompressed, CompressionMode.Compress, true))
+                using (var gZipStream = new GZipStream(memoryStreamCompressed, CompressionMode.Compress, true))
                 {
-                    gZipStrem.Write(input, 0, input.Length);
+                    gZipStream.Write(input, 0, input.Length);
                 }
  
                 result = memoryStreamCompressed.ToArray();
@@ -100,17 +100,17 @@ namespace RemovableMediaChartsUserControl
         {
             byte[] result = null;
 
-            using (var memoryStreamDecopressed = new System.IO.MemoryStream())
+            using (var memoryStreamDecompressed = new System.IO.MemoryStream())
             {
                 using (var memoryStreamCompressed = new MemoryStream(input))
                 {
-                    using (GZipStream gZipStrem = new GZipStream(memoryStreamCompressed, CompressionMode.Decompress))
+                    using (GZipStream gZipStream = new GZipStream(memoryStreamCompressed, CompressionMode.Decompress))
                     {
-                        gZipStrem.CopyTo(memoryStreamDecopressed);
+                        gZipStream.CopyTo(memoryStreamDecompressed);
                     }
                 }
 
-                result = memoryStreamDecopressed.ToArray();
+                result = memoryStreamDecompressed.ToArray();
             }
 
             return result;

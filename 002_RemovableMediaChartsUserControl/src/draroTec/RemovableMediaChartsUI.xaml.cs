@@ -399,11 +399,11 @@ namespace draroTec
                 // The "as" cast gives null for a provider that does not derive from
                 // RemovableMediaDataProviderBaseClass, and the member access on the next line
                 // would then throw.
-                var TaskForThread_intm = m_RemovableMediaViewModel.m_RemovableMediaDataProviderInstance as RemovableMediaDataProviderBaseClass;
+                var RemovableMediaDataProviderBaseClass_intm = m_RemovableMediaViewModel.m_RemovableMediaDataProviderInstance as RemovableMediaDataProviderBaseClass;
                 string stringDataSourceName_intm = null;
-                if (TaskForThread_intm.m_SettingsDataSource != null)
+                if (RemovableMediaDataProviderBaseClass_intm.m_SettingsDataSource != null)
                 {
-                    stringDataSourceName_intm = TaskForThread_intm.m_SettingsDataSource.DataSourceName;
+                    stringDataSourceName_intm = RemovableMediaDataProviderBaseClass_intm.m_SettingsDataSource.DataSourceName;
                 }
                 else
                 {
@@ -417,11 +417,11 @@ namespace draroTec
                 // Waits with an infinite timeout (-1) until the provider signals its
                 // ManualResetEvent. The wait runs on a pool thread and is awaited, so the UI thread
                 // stays free and shows the header text set just above meanwhile.
-                int intReturnValue_intm = await Task.Run(() => WaitHandle.WaitAny(new ManualResetEvent[] { TaskForThread_intm.m_ManualResetEvent }, -1));
+                int intReturnValue_intm = await Task.Run(() => WaitHandle.WaitAny(new ManualResetEvent[] { RemovableMediaDataProviderBaseClass_intm.m_ManualResetEvent }, Timeout.Infinite));
 
                 // Read only after the event is signalled, so m_boolConnected reflects the finished
                 // connect attempt rather than its starting state.
-                if (TaskForThread_intm.m_boolConnected)
+                if (RemovableMediaDataProviderBaseClass_intm.m_boolConnected)
                 {
                     m_TextBlockHeader1.Foreground = Brushes.Black;
                     m_TextBlockHeader1.Text = m_stringTextBlockHeader1Text;
@@ -693,8 +693,7 @@ namespace draroTec
                 object objectPalette_intm = this["CustomPalette" + ConfigurationData_in.ChartName];
                 if (objectPalette_intm != null)
                 {
-                    var ResourceDictionaryCollection_intm = (ResourceDictionaryCollection)objectPalette_intm;
-                    ChartBase_in.Palette = ResourceDictionaryCollection_intm;
+                    ChartBase_in.Palette = (ResourceDictionaryCollection)objectPalette_intm;
                 }
             }
 

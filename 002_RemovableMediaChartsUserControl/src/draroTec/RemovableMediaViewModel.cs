@@ -118,8 +118,8 @@ namespace draroTec {
         /// </summary>
         public void Initialize(RemovableMediaDataProviderInterface RemovableMediaDataProviderInterface_in, Window Window_in)
         {
-            ICommandButtonRefresh = new RelayCommand((Action<object>)ButtonRefresh_Click);
-            ICommandButtonSettings = new RelayCommand((Action<object>)ButtonSettings_Click);
+            ICommandButtonRefresh = new RelayCommand(ButtonRefresh_Click);
+            ICommandButtonSettings = new RelayCommand(ButtonSettings_Click);
 
             m_RemovableMediaDataProviderInstance = RemovableMediaDataProviderInterface_in;
             InitializeData();

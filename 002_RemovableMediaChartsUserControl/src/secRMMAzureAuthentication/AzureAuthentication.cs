@@ -174,11 +174,11 @@ namespace secRMMAzureAuthentication
          * The certificate needs tp be in the local store.
          * RETURNS if successful or not.
          */
-        public static bool RequestAccessUsingCertificate(string stringTestName_in,
+        public static bool RequestAccessUsingCertificate(string stringFunctionName_in,
                                                          string stringTenantId_in, 
                                                          string stringApplicationId_in, 
                                                          string stringUserId_in,
-                                                         string stringCertificatePathInLocalStore_in,
+                                                         string stringCertificateNameInLocalStore_in,
                                                          string stringRedirectURI_in)
         {
             bool l_boolResult = false;
@@ -189,14 +189,14 @@ namespace secRMMAzureAuthentication
             // certificates in the LocalMachine store.
             AzureAuthentication.m_stringAzureTenantId = stringTenantId_in;
             AzureAuthentication.m_stringAzureApplicationId = stringApplicationId_in;
-            AzureAuthentication.m_stringCertificateNameInLocalStore = stringCertificatePathInLocalStore_in;
+            AzureAuthentication.m_stringCertificateNameInLocalStore = stringCertificateNameInLocalStore_in;
             AzureAuthentication.Log("RequestAccessUsingCertificate: Certificate=" + AzureAuthentication.m_stringCertificateNameInLocalStore);
 
             AzureAuthentication.m_enumAuthenticationMethod = _enumAuthenticationMethod.Certificate;
             AzureAuthentication.m_stringErrorMessage = null;
 
 
-            l_boolResult = AzureAuthentication.GetAccess(stringTestName_in);
+            l_boolResult = AzureAuthentication.GetAccess(stringFunctionName_in);
 
             if (AzureAuthentication.m_stringErrorMessage != null)
             {
@@ -823,7 +823,6 @@ namespace secRMMAzureAuthentication
                 // TLS 1.2 is forced process-wide before each attempt, which affects every later
                 // HTTP connection in the process.
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
                 retry = false;
                 try
@@ -876,9 +875,9 @@ namespace secRMMAzureAuthentication
 
             string l_stringEncodedResourceId = HttpUtility.UrlEncode(stringResourceId_in);
 
-            string l_stringEncodedClientSeciet = HttpUtility.UrlEncode(AzureAuthentication.m_AzureApplicationSecret);
+            string l_stringEncodedClientSecret = HttpUtility.UrlEncode(AzureAuthentication.m_AzureApplicationSecret);
 
-            string l_stringRequestContent = string.Format(l_stringUriTemplate, AzureAuthentication.m_stringAzureApplicationId, l_stringEncodedResourceId, l_stringEncodedClientSeciet);
+            string l_stringRequestContent = string.Format(l_stringUriTemplate, AzureAuthentication.m_stringAzureApplicationId, l_stringEncodedResourceId, l_stringEncodedClientSecret);
             string l_stringRequestResult = string.Empty;
 
             HttpWebRequest l_webRequest = (HttpWebRequest)WebRequest.Create(l_stringUri);

@@ -162,13 +162,13 @@ namespace secRMMRemovableMediaDashboard
                     m_stringJSONAzureLogAnalyticsData = streamReader.ReadToEnd();
 
                     // Deserialize JSON
-                    MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(m_stringJSONAzureLogAnalyticsData));
+                    MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(m_stringJSONAzureLogAnalyticsData));
                     DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(AzureLogAnalyticsData));
                     // The rows arrive as JSON arrays, not objects, so the serializer reads each one
                     // into rowValues. ParseRowData then makes a RowsData of each.
-                    m_AzureLogAnalyticsData = (AzureLogAnalyticsData)(ser.ReadObject(m));
+                    m_AzureLogAnalyticsData = (AzureLogAnalyticsData)(ser.ReadObject(memoryStream));
                     // The deserialized data is complete here, so the memory stream is closed.
-                    m.Close();
+                    memoryStream.Close();
 
                     // Parse the row data into Azure Log Analytics Data fields
                     ParseRowData();

@@ -140,10 +140,10 @@ namespace secRMMRemovableMediaDashboard
         #region "GetEventLog"
 
         /// <summary>
-        /// Returns true if any API could read the log. With boolProcesssData_in false, each API
+        /// Returns true if any API could read the log. With boolProcessData_in false, each API
         /// only opens the log and reads at most one record, which is how connection probes work.
         /// </summary>
-        public Boolean GetSecRMMEventLog(String stringChartName_in, Boolean boolProcesssData_in, Boolean boolSuppressErrors_in)
+        public Boolean GetSecRMMEventLog(String stringChartName_in, Boolean boolProcessData_in, Boolean boolSuppressErrors_in)
         {
             Boolean boolSuccess = false;
 
@@ -153,14 +153,14 @@ namespace secRMMRemovableMediaDashboard
             m_stringAPIUsed = "";
 
             // try the .net 4.0 objects - should work for XP thru Win2008R2
-            boolSuccess = GetSecRMMEventLogStaticNewAPI(stringChartName_in, boolProcesssData_in, boolSuppressErrors_in);
+            boolSuccess = GetSecRMMEventLogStaticNewAPI(stringChartName_in, boolProcessData_in, boolSuppressErrors_in);
 
             //  .net 2 0 should work for XP
             if ((!boolSuccess) && (stringEventLogName == m_stringEventLogNameSingle))
             {
                 // EventLog and WMI can only name a log, not a file or the central log, so these
                 // fallbacks run only for the single secRMM log.
-                boolSuccess = GetSecRMMEventLogStaticOldAPI(stringChartName_in, boolProcesssData_in, boolSuppressErrors_in);
+                boolSuccess = GetSecRMMEventLogStaticOldAPI(stringChartName_in, boolProcessData_in, boolSuppressErrors_in);
 
                 // use WMI, should just work for XP and Win7 , and fail for earlier using .Net 2.0 - no .net 4.0 for XP
                 if (!boolSuccess)
@@ -168,7 +168,7 @@ namespace secRMMRemovableMediaDashboard
                     // sql and odbc kinda syntax
                     String stringWQLQuery = GetQueryWMI();
 
-                    boolSuccess = GetSecRMMEventLogStaticUsingWMI(stringChartName_in, boolProcesssData_in, boolSuppressErrors_in, stringWQLQuery);
+                    boolSuccess = GetSecRMMEventLogStaticUsingWMI(stringChartName_in, boolProcessData_in, boolSuppressErrors_in, stringWQLQuery);
                 }
             }
 
@@ -272,7 +272,7 @@ namespace secRMMRemovableMediaDashboard
             {
                 String stringMessage = String.Format("{0}: GetEventLogSession: Error: {1}", m_stringRemovableMediaDataProviderName, Exception_in);
                 System.Diagnostics.Trace.WriteLine(stringMessage);
-                CMTrace(stringMessage, 1);
+                CMTrace(stringMessage, (int)CMTraceWriter.enumTrace.INFO);
 
                 if (boolSuppressErrors_in == false)
                 {
@@ -349,7 +349,7 @@ namespace secRMMRemovableMediaDashboard
             {
                 String stringMessage = String.Format("{0}: GetSecRMMEventLogStaticNewAPI: Error: {1}", m_stringRemovableMediaDataProviderName, m_stringExceptionMessage);
                 System.Diagnostics.Trace.WriteLine(stringMessage);
-                CMTrace(stringMessage, 1);
+                CMTrace(stringMessage, (int)CMTraceWriter.enumTrace.INFO);
 
                 ShowError();
             }
@@ -388,7 +388,7 @@ namespace secRMMRemovableMediaDashboard
                     {
                         int intActualEventId = 0;
                         DateTime timeEvent = DateTime.Now;
-                        String stringEventComputistringName = null;
+                        String stringEventComputerName = null;
 
                         // get the localized version instead of the event log "raw" message which doesn't have friendly variable replacements in it
                         String stringFormattedLocalizedEventLogMessage = null;
@@ -410,7 +410,7 @@ namespace secRMMRemovableMediaDashboard
                                 // TimeCreated is nullable. The cast throws on a record without a
                                 // time, which ends the whole read in the catch below.
                                 timeEvent = (DateTime)EventRecord_in.TimeCreated;
-                                stringEventComputistringName = EventRecord_in.MachineName;
+                                stringEventComputerName = EventRecord_in.MachineName;
 
                                 // check that we are getting localized text
                                 stringFormattedLocalizedEventLogMessage = EventRecord_in.FormatDescription();
@@ -436,7 +436,7 @@ namespace secRMMRemovableMediaDashboard
 
                                 // A return of -2 from ProcessEventRecord stops reading the
                                 // remaining events.
-                                if (ProcessEventRecord(stringChartName_in, intActualEventId, timeEvent, stringEventComputistringName, stringFormattedLocalizedEventLogMessage, enumDateTimeFormat.Local) == -2)
+                                if (ProcessEventRecord(stringChartName_in, intActualEventId, timeEvent, stringEventComputerName, stringFormattedLocalizedEventLogMessage, enumDateTimeFormat.Local) == -2)
                                     break;
                             }
                             EventRecord_in = EventLogReader_in.ReadEvent();
@@ -449,7 +449,7 @@ namespace secRMMRemovableMediaDashboard
                 // This message replaces any earlier text and is logged at type 3.
                 m_stringExceptionMessage = String.Format("{0}: GetSecRMMEventLogStaticNewAPI2: {1}: Error: {2}", m_stringRemovableMediaDataProviderName, m_stringAPIUsed, Exception_in.Message);
                 System.Diagnostics.Trace.WriteLine(m_stringExceptionMessage);
-                CMTrace(m_stringExceptionMessage, 3);
+                CMTrace(m_stringExceptionMessage, (int)CMTraceWriter.enumTrace.INFO_ERROR);
 
                 ShowError();
             }
@@ -528,7 +528,7 @@ namespace secRMMRemovableMediaDashboard
             {
                 m_stringExceptionMessage = String.Format("{0}: GetSecRMMEventLogStaticOldAPI: {1}: Error: {2}", m_stringRemovableMediaDataProviderName, m_stringAPIUsed, Exception_in.Message);
                 Trace.WriteLine(m_stringExceptionMessage);
-                CMTrace(m_stringExceptionMessage,3);
+                CMTrace(m_stringExceptionMessage,(int)CMTraceWriter.enumTrace.INFO_ERROR);
                 ShowError();
             }
 
@@ -632,7 +632,7 @@ namespace secRMMRemovableMediaDashboard
                         // TimeGenerated, ComputerName and Message must be non-null. A null value
                         // throws and ends the whole read.
                         DateTime timeEvent = ManagementDateTimeConverter.ToDateTime(ManagementObject_in.Properties["TimeGenerated"].Value.ToString());
-                        String stringEventComputistringName = ManagementObject_in.Properties["ComputerName"].Value.ToString();
+                        String stringEventComputerName = ManagementObject_in.Properties["ComputerName"].Value.ToString();
                         String stringMessage = ManagementObject_in.Properties["Message"].Value.ToString();
 
                         boolEvents = true;
@@ -648,7 +648,7 @@ namespace secRMMRemovableMediaDashboard
                         // ignore our own Removable Media Security service and SCCM console start/stop events
                         if (longActualEventId != 111)
                         {
-                            ProcessEventRecord(stringChartName_in, longActualEventId, timeEvent, stringEventComputistringName, stringMessage, enumDateTimeFormat.Local);
+                            ProcessEventRecord(stringChartName_in, longActualEventId, timeEvent, stringEventComputerName, stringMessage, enumDateTimeFormat.Local);
                         }
                     }
                 }
@@ -660,7 +660,7 @@ namespace secRMMRemovableMediaDashboard
             {
                 m_stringExceptionMessage = String.Format("{0}: GetSecRMMEventLogStaticUsingWMI: {1}: Error: {2}", m_stringRemovableMediaDataProviderName, m_stringAPIUsed, Exception_in.Message);
                 Trace.WriteLine(m_stringExceptionMessage);
-                CMTrace(m_stringExceptionMessage, 3);
+                CMTrace(m_stringExceptionMessage, (int)CMTraceWriter.enumTrace.INFO_ERROR);
 
                 ShowError();
             }
