@@ -35,7 +35,7 @@ namespace secRMMSCCM2012ConsoleExtension
         /// <summary>
         /// Can be called from any thread; the update always runs on the dispatcher thread.
         /// </summary>
-        public void ChangelLabel1(string stringValue_in)
+        public void ChangeLabel1(string stringValue_in)
         {
             Action<object[]> actionChangeLabel1 = new Action<object[]>(this.ChangeLabel1_1);
             object[] objectArray1 = new object[1];
@@ -148,13 +148,13 @@ namespace secRMMSCCM2012ConsoleExtension
                 // The flag is passed to SaveToSCCM and makes VerifyBeforeSave skip the
                 // duplicate-name check.
                 m_boolIsExistingPolicySet = true;
-                this.ChangelLabel1("Please modify values and click OK to save.");
+                this.ChangeLabel1("Please modify values and click OK to save.");
             }
             else
             {
                 m_boolIsExistingPolicySet = false;
                 labelRevision.Content = "1";
-                this.ChangelLabel1("Please fill in values and click OK to save.");
+                this.ChangeLabel1("Please fill in values and click OK to save.");
             }
         }
 
@@ -180,7 +180,7 @@ namespace secRMMSCCM2012ConsoleExtension
             }
 
             labelRevision.Content = "1";
-            this.ChangelLabel1("Please fill in values and click OK to save.");
+            this.ChangeLabel1("Please fill in values and click OK to save.");
         }
 
         /// <summary>
@@ -277,8 +277,7 @@ namespace secRMMSCCM2012ConsoleExtension
             catch (Exception)
             {
             }
-            var systemDirectory = Environment.SystemDirectory;
-            var path = String.Format(@"{0}\vcruntime140.dll", systemDirectory);
+            var path = String.Format(@"{0}\vcruntime140.dll", Environment.SystemDirectory);
             // Only the system directory is checked; a runtime installed anywhere else counts as
             // missing.
             boolVCRuntimeNotInstalled = !File.Exists(path);
@@ -303,7 +302,7 @@ namespace secRMMSCCM2012ConsoleExtension
             {
                 try
                 {
-                    var process = System.Diagnostics.Process.Start("cmd.exe", " /c " + "\"" + stringCommandFile + "\"");
+                    System.Diagnostics.Process.Start("cmd.exe", " /c " + "\"" + stringCommandFile + "\"");
                 }
                 catch (Exception)
                 {
@@ -599,11 +598,11 @@ namespace secRMMSCCM2012ConsoleExtension
         {
             // Only a row's content carries a RemovableMediaPolicy DataContext; a double-click
             // anywhere else gives null and is ignored.
-            RemovableMediaPolicy RemovableMediaPolicy1 = ((FrameworkElement)e.OriginalSource).DataContext as RemovableMediaPolicy;
-            //RemovableMediaPolicy1 has valid entry.
-            if (RemovableMediaPolicy1 != null)
+            RemovableMediaPolicy RemovableMediaPolicyClicked = ((FrameworkElement)e.OriginalSource).DataContext as RemovableMediaPolicy;
+            //RemovableMediaPolicyClicked has valid entry.
+            if (RemovableMediaPolicyClicked != null)
             {
-                ShowSecRMMPropertyEditorWinFormDialog(ref RemovableMediaPolicy1);
+                ShowSecRMMPropertyEditorWinFormDialog(ref RemovableMediaPolicyClicked);
             }
         }
 
@@ -959,7 +958,7 @@ namespace secRMMSCCM2012ConsoleExtension
 
             if (VerifyBeforeSave(ref e))
             {
-                this.ChangelLabel1("Saving...");
+                this.ChangeLabel1("Saving...");
                 SaveToSCCM();
             }
             else
@@ -967,7 +966,7 @@ namespace secRMMSCCM2012ConsoleExtension
                 Mouse.OverrideCursor = null;
                 // This replaces the status text for every failed check, including a missing or
                 // duplicate name.
-                this.ChangelLabel1("Please specify at least one property value.");
+                this.ChangeLabel1("Please specify at least one property value.");
             }
         }
 
@@ -1007,8 +1006,8 @@ namespace secRMMSCCM2012ConsoleExtension
                         // starts.
                         secRMMSCCM secRMMSCCM = new secRMMSCCM();
                         //Check if exists already
-                        var m_CI_Ids = secRMMSCCM.GetsecRMMPolicySets();
-                        if (m_CI_Ids.ContainsKey(stringName) == false)
+                        var l_DictionaryPolicySets = secRMMSCCM.GetsecRMMPolicySets();
+                        if (l_DictionaryPolicySets.ContainsKey(stringName) == false)
                         {
                             boolResult = true;
                         }
@@ -1080,13 +1079,13 @@ namespace secRMMSCCM2012ConsoleExtension
 
         /// <summary>
         /// BackgroundWorker raises this on the thread that called RunWorkerAsync, here the UI
-        /// thread, so ChangelLabel1 takes its direct path.
+        /// thread, so ChangeLabel1 takes its direct path.
         /// </summary>
         private void backgroundWorkerProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             string stringMessage = (string)e.UserState;
             Trace.WriteLine(String.Format("backgroundWorkerProgressChanged: {0}", stringMessage));
-            this.ChangelLabel1(stringMessage);
+            this.ChangeLabel1(stringMessage);
         }
 
         /// <summary>
@@ -1105,7 +1104,7 @@ namespace secRMMSCCM2012ConsoleExtension
             if (e.Error != null)
             {
                 System.Windows.MessageBox.Show("The 'Removable Media Policy' was not saved.\nError:\n" + e.Error.Message);
-                this.ChangelLabel1("Not saved. Please click OK to try again.");
+                this.ChangeLabel1("Not saved. Please click OK to try again.");
                 return;
             }
             this.DialogResult = true;

@@ -79,7 +79,7 @@ namespace secRMMSCCM2012ConsoleExtension
             }
             return (stringFound);
         }
-        static string m_stringSecRMMSCCMMsgsDll0 = "secRMMSCCMMsgs.dll";
+        static string m_stringSecRMMSCCMMsgsDll = "secRMMSCCMMsgs.dll";
         static private string GetSCCMConsoleMsgsPath()
         {
             string stringFound = null;
@@ -100,8 +100,8 @@ namespace secRMMSCCM2012ConsoleExtension
         {
             bool boolDirectorySucceeded = false;
             string stringConsoleAssemblyPath = GetSecRMMSCCMConsoleExtensionDirectory();
-            string stringSource = String.Format("{0}\\{1}", stringConsoleAssemblyPath, m_stringSecRMMSCCMMsgsDll0);
-            string stringTarget = String.Format("{0}\\{1}", stringSCCMConsoleMsgsPath_in, m_stringSecRMMSCCMMsgsDll0);
+            string stringSource = String.Format("{0}\\{1}", stringConsoleAssemblyPath, m_stringSecRMMSCCMMsgsDll);
+            string stringTarget = String.Format("{0}\\{1}", stringSCCMConsoleMsgsPath_in, m_stringSecRMMSCCMMsgsDll);
 
             if (File.Exists(stringSource))
             {
@@ -171,7 +171,7 @@ namespace secRMMSCCM2012ConsoleExtension
             string stringSCCMConsoleMsgsPath = GetSCCMConsoleMsgsPath();
             if (!String.IsNullOrEmpty(stringSCCMConsoleMsgsPath))
             {
-                if (!File.Exists(String.Format("{0}\\{1}", stringSCCMConsoleMsgsPath, m_stringSecRMMSCCMMsgsDll0)))
+                if (!File.Exists(String.Format("{0}\\{1}", stringSCCMConsoleMsgsPath, m_stringSecRMMSCCMMsgsDll)))
                 {
                     boolDirectorySucceeded = CopySecRMMSCCMMsgsDll(stringSCCMConsoleMsgsPath);
                 }

@@ -232,15 +232,13 @@ namespace secRMMSCCM2012ConsoleExtension
         /// </summary>
         public void MenuItemNewComputerPolicy_Click(object sender, RoutedEventArgs e)
         {
-            string stringComputerType = "Computer";
-            ShowRemovableMediaPolicySetEditorWPFWindow(stringComputerType, false);
+            ShowRemovableMediaPolicySetEditorWPFWindow("Computer", false);
             InitializeData();
         }
 
         private void MenuItemNewUserPolicy_Click(object sender, RoutedEventArgs e)
         {
-            string stringComputerType = "User";
-            ShowRemovableMediaPolicySetEditorWPFWindow(stringComputerType, false);
+            ShowRemovableMediaPolicySetEditorWPFWindow("User", false);
             InitializeData();
         }
 

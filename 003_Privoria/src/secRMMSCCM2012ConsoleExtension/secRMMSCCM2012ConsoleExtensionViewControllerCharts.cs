@@ -58,9 +58,7 @@ namespace secRMMSCCM2012ConsoleExtension
             // view model.
             Content.DataContext = m_RemovableMediaViewModel;
 
-            RemovableMediaDataProviderWQLSCCMInConsole rmdpWQLSCCMIn = new RemovableMediaDataProviderWQLSCCMInConsole((WqlConnectionManager)ConnectionManager);
-
-            m_RemovableMediaViewModel.Initialize(rmdpWQLSCCMIn, null);
+            m_RemovableMediaViewModel.Initialize(new RemovableMediaDataProviderWQLSCCMInConsole((WqlConnectionManager)ConnectionManager), null);
 
             return;
         }

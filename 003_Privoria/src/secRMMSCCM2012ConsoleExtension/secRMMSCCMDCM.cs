@@ -46,7 +46,7 @@ namespace secRMMSCCM2012ConsoleExtension
 
             // The baseline gets the same description as the items: the list reads the type from it
             // and Deploy finds the baseline by it.
-            string l_stringDescription = l_secRMMSCCMDCMConfigurationItem.ProcessDescription1(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
+            string l_stringDescription = l_secRMMSCCMDCMConfigurationItem.ProcessDescription(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
 
             int l_int_Version = 1;
             int l_int_Deployments = 0;
@@ -121,7 +121,7 @@ namespace secRMMSCCM2012ConsoleExtension
 
         /// <summary>
         /// The policy sets are the baselines whose description ends in m_stringRemovableMediaPolicy
-        /// (see secRMMSCCMDCMBase.ProcessDescription1), by name
+        /// (see secRMMSCCMDCMBase.ProcessDescription), by name
         /// </summary>
         public Dictionary<string, secRMMPolicySetRecord> GetsecRMMPolicySets()
         {

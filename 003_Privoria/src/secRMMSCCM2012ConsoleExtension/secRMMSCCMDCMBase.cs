@@ -57,7 +57,7 @@ namespace secRMMSCCM2012ConsoleExtension
         /// <param name="stringSecRMMPolicySetType_in"></param>
         /// <param name="stringSecRMMPolicySetDescription_in"></param>
         /// <returns></returns>
-        public string ProcessDescription1(string stringSecRMMPolicySetName_in, string stringSecRMMPolicySetType_in, string stringSecRMMPolicySetDescription_in)
+        public string ProcessDescription(string stringSecRMMPolicySetName_in, string stringSecRMMPolicySetType_in, string stringSecRMMPolicySetDescription_in)
         {
             string l_stringDescription = (stringSecRMMPolicySetDescription_in ?? "").Trim();
 

@@ -139,7 +139,7 @@ namespace secRMMSCCM2012ConsoleExtension
                         {
                             XmlDocument l_XmlDocument = new XmlDocument();
                             l_XmlDocument.LoadXml(l_string_SDMPackageXML);
-                            XmlNode l_xmlnodel_Root = l_XmlDocument.DocumentElement;
+                            XmlNode l_xmlnode_Root = l_XmlDocument.DocumentElement;
 
                             //Create an xmlnamespace mangager to resolve the prefix
                             XmlNamespaceManager l_xmlnamespacemgr_DesiredConfiguration = new XmlNamespaceManager(l_XmlDocument.NameTable);
@@ -147,25 +147,25 @@ namespace secRMMSCCM2012ConsoleExtension
 
                             //Now let's make the xpath query to get at the nodes we want using the prefix :)
                             //Note that the prefix in the xpath query is mandatory as we want the namesapce qualified nodes !!
-                            XmlNode l_xmlnodeApplication = l_xmlnodel_Root.SelectSingleNode("//sccm:Baseline", l_xmlnamespacemgr_DesiredConfiguration);
+                            XmlNode l_xmlnodeBaseline = l_xmlnode_Root.SelectSingleNode("//sccm:Baseline", l_xmlnamespacemgr_DesiredConfiguration);
 
-                            if (l_xmlnodeApplication != null && l_xmlnodeApplication.Attributes != null)
+                            if (l_xmlnodeBaseline != null && l_xmlnodeBaseline.Attributes != null)
                             {
                                 // The indexer returns null when the Version attribute is absent,
                                 // so .Value throws NullReferenceException, which the general catch
                                 // turns into a message box.
-                                string l_string_Version = l_xmlnodeApplication.Attributes["Version"].Value;
+                                string l_string_Version = l_xmlnodeBaseline.Attributes["Version"].Value;
 
-                                int l_int_Version2 = 0;
+                                int l_int_ParsedVersion = 0;
 
-                                if (Int32.TryParse(l_string_Version, out l_int_Version2))
+                                if (Int32.TryParse(l_string_Version, out l_int_ParsedVersion))
                                 {
                                     // Keeps the maximum across all matching CIs. Example: Baseline
                                     // versions 3 and 5 give 5, and an unparseable "abc" is
                                     // skipped.
-                                    if (l_int_Version2 > l_int_Version)
+                                    if (l_int_ParsedVersion > l_int_Version)
                                     {
-                                        l_int_Version = l_int_Version2;
+                                        l_int_Version = l_int_ParsedVersion;
                                     }
                                 }
                             }
@@ -213,7 +213,7 @@ namespace secRMMSCCM2012ConsoleExtension
                 string l_stringGUID = Guid.NewGuid().ToString();
                 string l_stringApplicationReferencesXML = GetApplicationReferencesXML(stringParentGUID_in, DictionaryChildGUIDs_in);
 
-                bool ExceptionUnhandled_Variable = false;
+                bool l_bool_NullVariable = false;
 
                 // The template Replace calls run only when every value is non-null, because
                 // Replace throws on a null replacement. A missing value is instead reported by
@@ -226,7 +226,7 @@ namespace secRMMSCCM2012ConsoleExtension
                 }
                 else
                 {
-                    ExceptionUnhandled_Variable = true;
+                    l_bool_NullVariable = true;
 
                     string l_stringVariables = "";
 
@@ -258,7 +258,7 @@ namespace secRMMSCCM2012ConsoleExtension
                     MessageBox.Show("Error:\nvariable(s) " + l_stringVariables + " are null and should not be.\nsecRMMSCCMDCMConfigurationBaseline.SaveConfigurationBaseline");
                 }
 
-                if (!ExceptionUnhandled_Variable)
+                if (!l_bool_NullVariable)
                 {
                     l_uint_CI_ID = DCMImportBaselineOrCI(l_stringXML, stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, boolReUseExistingBaseline_in);
 
@@ -589,7 +589,7 @@ namespace secRMMSCCM2012ConsoleExtension
             bool l_bool_Succeeded = false;
 
             ActionDescription l_action_ActionDescription = GetActionDescription();
-            object context = secRMMSCCM2012ConsoleExtensionViewController.m_Context as object;
+            object context = secRMMSCCM2012ConsoleExtensionViewController.m_Context;
             ScopeNode scopeNode = secRMMSCCM2012ConsoleExtensionViewController.m_ScopeNode;
 
             IResultObject l_SMS_ConfigurationBaselineInfo = GetSMS_ConfigurationBaselineInfo(stringSecRMMPolicySetName_in, stringSecRMMPolicySetDescription_in);
@@ -622,24 +622,24 @@ namespace secRMMSCCM2012ConsoleExtension
             string l_GuidsubFolder = @"\Nodes\885e32a6-89e5-4030-839c-f81f1e8e6de9\";
             //SCCM 2012 (may not include R2)
             string l_XmlStorageSubFolderPath = string.Format(@"\XmlStorage\Extensions{0}", l_GuidsubFolder);
-            string l_filename = l_DirectoryInfo_Parent.FullName + l_XmlStorageSubFolderPath;
+            string l_FolderPath = l_DirectoryInfo_Parent.FullName + l_XmlStorageSubFolderPath;
 
             // Falls back to the Nodes GUID folder directly under the parent directory when the
             // XmlStorage path does not exist.
-            if (!Directory.Exists(l_filename))
+            if (!Directory.Exists(l_FolderPath))
             {
                 //Temporary kludge for SCCM 2012 R2 and 2012 SP1
-                l_filename = string.Format(@"{0}{1}", l_DirectoryInfo_Parent.FullName, l_GuidsubFolder);
+                l_FolderPath = string.Format(@"{0}{1}", l_DirectoryInfo_Parent.FullName, l_GuidsubFolder);
             }
 
-            if (Directory.Exists(l_filename))
+            if (Directory.Exists(l_FolderPath))
             {
-                string l_strEditAppXmlFilename = l_filename + "DeployDialog.xml";
+                string l_strDeployDialogXmlFilename = l_FolderPath + "DeployDialog.xml";
                 StreamReader inputStream = null;
 
                 try
                 {
-                    inputStream = new StreamReader(l_strEditAppXmlFilename);
+                    inputStream = new StreamReader(l_strDeployDialogXmlFilename);
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(ActionDescription));
                     l_action_ActionDescription = xmlSerializer.Deserialize(inputStream) as ActionDescription;
                     // Marks the action as external so that ViewUtility.ExecuteAction launches it

@@ -140,7 +140,7 @@ namespace secRMMSCCM2012ConsoleExtension
             if (!string.IsNullOrEmpty(l_stringXML))
             {
                 //Let's fix the description
-                string stringDescription = ProcessDescription1(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
+                string stringDescription = ProcessDescription(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
 
                 // NAME and TYPE appear twice in the template under different placeholders, so both
                 // pairs are replaced with the same values.
@@ -174,7 +174,7 @@ namespace secRMMSCCM2012ConsoleExtension
             string l_stringXML = stringXMLContents_in;
 
             //Let's fix the description
-            string stringDescription = ProcessDescription1(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
+            string stringDescription = ProcessDescription(stringSecRMMPolicySetName_in, stringSecRMMPolicySetType_in, stringSecRMMPolicySetDescription_in);
 
             //Deal with escape characters in our xml
             string escapedEscapedString = null;

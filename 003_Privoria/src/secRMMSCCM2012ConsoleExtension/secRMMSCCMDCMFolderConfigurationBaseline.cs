@@ -13,7 +13,7 @@ namespace secRMMSCCM2012ConsoleExtension
     /// </summary>
     public class secRMMSCCMDCMFolderConfigurationBaseline : secRMMSCCMDCMFolderBase
     {
-        const _enumSCCMFolderObjectTypeIds m_intDCMConfigurationItemObjectTypeId = _enumSCCMFolderObjectTypeIds.SCCMDCMFolderConfigurationBaseline;
+        const _enumSCCMFolderObjectTypeIds m_intDCMConfigurationBaselineObjectTypeId = _enumSCCMFolderObjectTypeIds.SCCMDCMFolderConfigurationBaseline;
         public secRMMSCCMDCMFolderConfigurationBaseline()
         {
             m_intDCMObjectTypeId = _enumSCCMFolderObjectTypeIds.SCCMDCMFolderConfigurationBaseline;
@@ -42,7 +42,7 @@ namespace secRMMSCCM2012ConsoleExtension
 
                 IResultObject resultObjectCollection = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.ExecuteQuery(queryString);
 
-                Dictionary<int, string> DictionaryID_to_CI_UniqueID = new Dictionary<int, string>(); ;
+                Dictionary<int, string> DictionaryID_to_CI_UniqueID = new Dictionary<int, string>();
 
                 if (resultObjectCollection != null)
                 {

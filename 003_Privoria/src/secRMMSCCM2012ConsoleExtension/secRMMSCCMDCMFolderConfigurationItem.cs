@@ -40,7 +40,7 @@ namespace secRMMSCCM2012ConsoleExtension
 
                 IResultObject resultObjectCollection = secRMMSCCM2012ConsoleExtensionViewController.m_secRMMWQL.ExecuteQuery(queryString);
 
-                Dictionary<int, string> DictionaryID_to_CI_UniqueID = new Dictionary<int, string>(); ;
+                Dictionary<int, string> DictionaryID_to_CI_UniqueID = new Dictionary<int, string>();
 
                 if (resultObjectCollection != null)
                 {

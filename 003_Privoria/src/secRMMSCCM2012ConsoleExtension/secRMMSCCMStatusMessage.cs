@@ -64,14 +64,11 @@ namespace secRMMSCCM2012ConsoleExtension
                         DictionaryMethodParams.Add("MessageType", uintMessageType);
                         DictionaryMethodParams.Add("MessageID", uintMessageID);
 
-                        int[] iArray = new int[] { 400 };
-                        DictionaryMethodParams.Add("AttrIDs", iArray);
+                        DictionaryMethodParams.Add("AttrIDs", new int[] { 400 });
 
-                        string[] sArray = new string[] { "secRMM" };
-                        DictionaryMethodParams.Add("AttrValues", sArray);
+                        DictionaryMethodParams.Add("AttrValues", new string[] { "secRMM" });
 
-                        object[] oArray = new object[] { stringStatusMessageText_in };
-                        DictionaryMethodParams.Add("InsStrings", oArray);
+                        DictionaryMethodParams.Add("InsStrings", new object[] { stringStatusMessageText_in });
 
                         WqlConnectionManager.ExecuteMethod(stringClassName, stringMethodName, DictionaryMethodParams);
                         boolRet = true;

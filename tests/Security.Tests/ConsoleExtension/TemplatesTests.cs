@@ -90,11 +90,11 @@ namespace Security.Tests.ConsoleExtension
         [InlineData("Copy of Lab - Computer - Removable Media Policy", "Computer", "Copy of Lab - Computer - Removable Media Policy")]
         public void DescriptionEndsWithItsTypeOnce(string stringDescription_in, string stringType_in, string stringExpected_in)
         {
-            string l_stringDescription = (string)Call("ProcessDescription1", "P1", stringType_in, stringDescription_in);
+            string l_stringDescription = (string)Call("ProcessDescription", "P1", stringType_in, stringDescription_in);
 
             Assert.Equal(stringExpected_in, l_stringDescription);
             Assert.Equal(stringType_in == "User", l_stringDescription.IndexOf("User - Removable Media Policy") != -1);
-            Assert.Equal(l_stringDescription, Call("ProcessDescription1", "P1", stringType_in, l_stringDescription));
+            Assert.Equal(l_stringDescription, Call("ProcessDescription", "P1", stringType_in, l_stringDescription));
         }
 
         // Every node the console reads names a view class, and every right-click action a static method, of the extension.
